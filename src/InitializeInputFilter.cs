@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InitializeInputFilter : MonoBehaviour
+{
+    private void Start()
+    {
+        InputFilter.Initialize();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+public class ItemClickedEventArgs<T> : EventArgs
+{
+    public T Item;
+
+    public ItemClickedEventArgs(T item)
+    {
+        Item = item;
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+/// <summary>
+/// Payload carrying the username to show.
+/// </summary>
+public class SetUserNameEventArgs : EventArgs
+{
+	public string Username { get; set; }
+
+	public SetUserNameEventArgs(string username)
+	{
+		this.Username = username;
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Mutes or unmutes this object's audio source from the "sound" preference; a missing audio source
+/// is skipped.
+/// </summary>
+public class SoundCheckSettings : MonoBehaviour, IEventListener
+{
+	// Use this for initialization
+	void Start () 
+	{
+        if(audio != null)
+        {
+    		var sound = PlayerPrefs.GetInt("sound", 1) == 1;
+    		audio.volume = sound ? 1 : 0;
+        }
+	}
+      
+    /// <summary>
+    /// Start never registers these handlers, so this component reacts to "switchSound" only once
+    /// some other code calls AddEventHandlers.
+    /// </summary>
+    public void AddEventHandlers()
+    {
+        EventDispatcher.Instance.AddEventHandler("switchSound", OnSoundSwitch);
+    }
+
+    public void RemoveEventHandlers()
+    {
+        EventDispatcher.Instance.RemoveEventHandler("switchSound", OnSoundSwitch);
+    }
+
+    private void OnSoundSwitch(EventArgs args)
+    {
+        var boolEvent = args as BoolEventArgs; 
+        var enabled = boolEvent.Value;
+
+        if (audio != null)
+        {
+            audio.volume = enabled ? 1 : 0;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+
+
+class ZoomEventArgs : EventArgs
+    {
+        public float MaxZoom;
+        public float ZoomSpeed;
+    }
