@@ -123,7 +123,7 @@ public class GoToStoreEventArgs: EventArgs
 {
     private ConfirmPopup.OnConfirmDelegate OnConfirm;
 
-    public GoToStoreEventArgs(ConfirmPopup.OnConfirmDelegate onConfirm)
+    public GoToStoreEventArgs(ConfirmPopup.OnConfirmDelegate onConfirm = null)
     {
         OnConfirm = onConfirm;
     }

@@ -32,7 +32,7 @@ public class EmailLoginHangar : MonoBehaviour
     private void LoginEmail(string email, string password)
     {
         PlayerIONetwork.Instance.Disconnect();
-        PlayerPrefs.SetInt("authType", (int) AuthType.Email);
+        PlayerPrefs.SetInt("authType", (int) TypeOfAuthentication.Email);
         PlayerPrefs.SetString("email", email);
         PlayerPrefs.SetString("email-password", password);
         AssetBundleManager.LoadScenes("FirstScene");

@@ -27,6 +27,11 @@ public class EventDispatcher
 		}
 	}
 
+	public void Dispatch(string eventName)
+	{
+		Dispatch(eventName, EventArgs.Empty);
+	}
+
 	public void Dispatch(string eventName, EventArgs args)
 	{
 		// A key can remain with a null delegate once every handler is removed, so both checks are

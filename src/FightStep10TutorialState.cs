@@ -11,7 +11,7 @@ public class FightStep10TutorialState : TutorialState
    
         // Empty args leave NewState at its default value.
         EventDispatcher.Instance.Dispatch("changeShootingRangeState", new MovementStateChangeEventArgs());
-        EventDispatcher.Instance.Dispatch("reloadingBarChanged", new ReloadingBarChangedEventArgs(WeaponSlot.Right, 0));
+        EventDispatcher.Instance.Dispatch("reloadingBarChanged", new ReloadingBarChangedEventArgs(WeaponSlot.Left, 0));
         EventDispatcher.Instance.Dispatch("reloadingBarChanged", new ReloadingBarChangedEventArgs(WeaponSlot.Right, 0));
 
         // Restore button indices 0 and 1 are both hidden.

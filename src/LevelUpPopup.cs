@@ -176,7 +176,7 @@ public class LevelUpPopup : MonoBehaviour
 			}
 		}
 		SyncPlayer player = PlayerIONetwork.Instance.Player;
-		player.LastLevelUpPopupLevel = (int)player.Level;
+		player.LastLevelUpPopupLevel = (uint)player.Level;
 		player.SaveToDb();
 		GoogleAnalytics.SendEvent("Player", "Level Up", string.Empty, 0L);
 	}

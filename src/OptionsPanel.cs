@@ -29,15 +29,15 @@ public class OptionsPanel : MonoBehaviour
 	{
 		Debug.Log("invertx: " + value);
 		InputFilter.InvertX(value);
-		// Stored as the bool's text form, "True" or "False", not as an int like the other flags.
-		PlayerPrefs.SetString("invertX", value.ToString());
+		// Stored as an int, 1 or 0, as InputFilter and ShootingRange read it.
+		PlayerPrefs.SetInt("invertX", value ? 1 : 0);
 	}
 	
 	public void OnInvertYCheckBoxHandler(bool value)
 	{
 		Debug.Log("inverty: " + value);
 		InputFilter.InvertY(value);
-		PlayerPrefs.SetString("invertY", value.ToString());
+		PlayerPrefs.SetInt("invertY", value ? 1 : 0);
 	}
 
 	public void Calibrate()

@@ -482,6 +482,7 @@ public class PlayerIONetwork
         Debug.Log("CreateAndJoinLevelRoom: " + roomId);
 
         var onSuccess = new ConnectionToLevelRoomCallback(state, this);
+        this.LevelRoomConnected = () => Debug.Log("Level room " + roomId + " joined in state " + state);
 
         // Numbers use the invariant culture so the server parses them the same way on every device
         // locale.

@@ -60,7 +60,7 @@ public class PowerUpListView : MonoBehaviour, IEventListener
 		ScrollList.clipRange = new Vector4(clip.x, SCROLL_CLIPPING_Y, clip.z, clip.w);
 	}
 
-	void OnDesable() {
+	void OnDisable() {
 		((UIDraggablePanel) ScrollList.GetComponent<UIDraggablePanel>()).enabled = false;
 	}
 

@@ -31,8 +31,7 @@ public class RocketLauncherGameWeapon : GameWeapon
 
 	public override WeaponType WeaponType
     {
-        // Reports MachineGun, not RocketLauncher.
-        get { return WeaponType.MachineGun; }
+        get { return WeaponType.RocketLauncher; }
     }
 
     public WeaponContext GetContext()

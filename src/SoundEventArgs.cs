@@ -6,6 +6,10 @@ public class SoundEventArgs : System.EventArgs {
     public int SoundEnum;
     public AudioSource Source;
 
+    public SoundEventArgs(int soundEnum) : this(soundEnum, null)
+    {
+    }
+
     public SoundEventArgs(int soundEnum, AudioSource source)
     {
         SoundEnum = soundEnum;

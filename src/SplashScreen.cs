@@ -216,7 +216,7 @@ public class SplashScreen : MonoBehaviour,IEventListener
 	
 	void Authenticate(TypeOfAuthentication authType)
 	{		
-		// Any other stored type, such as Email, falls through without starting authentication.
+		// Any other stored type falls through without starting authentication.
 		switch (authType) 
 		{
 			case TypeOfAuthentication.DeviceId:
@@ -228,6 +228,9 @@ public class SplashScreen : MonoBehaviour,IEventListener
 			case TypeOfAuthentication.FacebookLink:
                 AuthenticateAndLinkFacebook();
                 break;
+			case TypeOfAuthentication.Email:
+				PlayerIONetwork.Instance.Connect(_development, PlayerPrefs.GetString("email"), PlayerPrefs.GetString("email-password"), OnError);
+				break;
         }			
 	}
 	

@@ -64,7 +64,7 @@ public class WeaponButtonHandler : MonoBehaviour
 
         if (hardCurrency > 0)
         {
-            if (PlayerPrefs.GetInt("TutorialStep", 1) == (int)TutorialStep.Complete && !PlayerIONetwork.Instance.Player.ReplenishHardCurrencyDone)
+            if (PlayerPrefs.GetInt("TutorialStep", 1) == (int)TutorialSteps.NoTutorial && !PlayerIONetwork.Instance.Player.ReplenishHardCurrencyDone)
             {
                 _restorePressedCount++;
                 PlayerIONetwork.Instance.Player.RestorePressedCount = _restorePressedCount;

@@ -3,6 +3,15 @@ using PlayerIOClient;
 using System.Collections.Generic;
 using System;
 
+public interface WinStreakAward
+{
+    WinStreakAwardType GetType();
+
+    void Apply();
+
+    int GetValue();
+}
+
 public class WinStreakAwards
 {
     public bool Inited = false;

@@ -549,7 +549,7 @@ namespace Assets.Scripts.Network
 
         public GameObject CloneHangarRobot()
         {
-            return HangarRobot.BuildRobot(Mechs[CurrentMechIndex]);
+            return HangarRobot.BuildRobot(Mechs[CurrentMechIndex], RobotMaterial.Hangar);
         }
 
         public void SetEquipment(UserEquipmentResponseMessage equipmentResponse)

@@ -1,0 +1,19 @@
+/// <summary>
+/// A friend's answer to a call to battle; RoomID is the fight room once one exists, else empty.
+/// </summary>
+public class AnswerToFightWithFriendMessage : BaseMessage {
+	public bool Answer;
+	public string RoomID;
+	public string PlayerConnectID;
+
+	public AnswerToFightWithFriendMessage (PlayerIOClient.Message message) : base("pl_answer_to_friend") {
+		ValidateType(message);
+		Answer = message.GetBoolean(0);
+		RoomID = message.GetString(1);
+		PlayerConnectID = message.GetString(2);
+	}
+
+	public override PlayerIOClient.Message GetMessage() {
+		return PlayerIOClient.Message.Create(Type, Answer, RoomID, PlayerConnectID);
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Icon shown on a blocked weapon.
+/// </summary>
+public enum BLockIconType
+{
+    NoBullets,
+    OverHeat
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Power-up groups.
+/// </summary>
+public enum Group
+{
+    Defense,
+    Sabotage,
+    Damage
+}

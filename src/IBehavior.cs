@@ -1,0 +1,13 @@
+/// <summary>
+/// What drives a battle player: the local player, a remote opponent or the local bot.
+/// </summary>
+public interface IBehavior
+{
+    BattlePlayer Player { get; }
+
+    void Update();
+
+    void AddEventHandlers();
+
+    void RemoveEventHandlers();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A movement that AI ticks every frame.
+/// </summary>
+public interface IMovement
+{
+    void Update();
+}

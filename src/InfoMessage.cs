@@ -1,0 +1,7 @@
+/// <summary>
+/// A message shown in the info hub.
+/// </summary>
+public interface InfoMessage
+{
+    InfoMessageType Type { get; }
+}

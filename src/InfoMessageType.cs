@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of info hub messages.
+/// </summary>
+public enum InfoMessageType
+{
+    FriendRequest
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of items shown in the level-up popup.
+/// </summary>
+public enum LevelUpItemType
+{
+    WeaponUpgrade,
+    NewMech,
+    MechUpgrade
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A robot chosen for preview; nothing reads its members.
+/// </summary>
+public class RobotTemplate
+{
+}

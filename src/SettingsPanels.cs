@@ -1,0 +1,9 @@
+/// <summary>
+/// Tabs of the options panel.
+/// </summary>
+public enum SettingsPanels
+{
+    Game,
+    Notifications,
+    Sound
+}

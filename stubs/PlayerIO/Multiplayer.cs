@@ -1,0 +1,36 @@
+// Stands in for the Player.IO client SDK (and the game server's storage): joining rooms, each join giving a Connection.
+using System.Collections.Generic;
+
+namespace PlayerIOClient
+{
+    public class Multiplayer
+    {
+        /// <summary>Room ids or room types whose next join fails with an error (each entry refuses once); set by whoever plays the server.</summary>
+        public static readonly HashSet<string> Refused = new HashSet<string>();
+
+        public ServerEndpoint DevelopmentServer { get; set; }
+
+        public void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
+        {
+            Join(roomId, roomType, roomData, joinData, successCallback, errorCallback);
+        }
+
+        public void JoinRoom(string roomId, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback = null)
+        {
+            Join(roomId, null, null, joinData, successCallback, errorCallback);
+        }
+
+        private static void Join(string roomId, string roomType, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
+        {
+            if (Refused.Remove(roomId) || (roomType != null && Refused.Remove(roomType)))
+            {
+                if (errorCallback != null)
+                {
+                    errorCallback(new PlayerIOError(ErrorCode.GeneralError, "Could not join room " + roomId));
+                }
+                return;
+            }
+            successCallback(new Connection(roomId, roomType, roomData, joinData));
+        }
+    }
+}
