@@ -33,9 +33,10 @@ public enum TutorialSteps
     DelayStep5,
     DelayStep6,
     ActivateStep,
-    None,
-    NotPlaying,
-    NotStarted,
-    Done,
+    // The tutorial stores NoTutorial once it is over; these names read that same value.
+    None = NoTutorial,
+    NotPlaying = NoTutorial,
+    Done = NoTutorial,
+    NotStarted = ActivateStep + 1,
     FightingWithBot
 }
