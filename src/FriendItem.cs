@@ -68,6 +68,7 @@ public class FriendItem : MonoBehaviour, IEventListener
 
     void OpenMessage()
     {
+        EventDispatcher.Instance.Dispatch("showFriendsMessage", new FriendItemEventArgs(this));
     }
 
     public void OnAcceptClicked()
