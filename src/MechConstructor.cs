@@ -337,7 +337,7 @@ public class MechConstructor : ItemsConstructor<MechConstructor, MechContext>
             weights.Add(range[val.Key]);
         }
 
-        int chosen = GetRandomIndexFromWeights(weights);
+        int chosen = new List<int>(lvlRange.Keys)[GetRandomIndexFromWeights(weights)];
 
         // The direction is random; if that step leaves the window, the opposite direction is used.
         int Direct = UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1;

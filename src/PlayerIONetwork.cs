@@ -526,6 +526,8 @@ public class PlayerIONetwork
 
         if (this.ServiceRoomMessenger != null)
         {
+            if (this.ServiceRoomMessenger.Connection != null)
+                this.ServiceRoomMessenger.Connection.OnDisconnect -= OnServiceRoomDisconect;
             this.ServiceRoomMessenger.Disconnect();
         }
 
