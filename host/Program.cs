@@ -17,6 +17,9 @@ public static class Program
 		screen.Logo = new GameObject("Logo").AddComponent<UISprite>();
 		splash.SetActive(true);
 
+		EventDispatcher.Instance.AddEventHandler("connectingEvent",
+			e => Console.WriteLine("[connecting] " + ((ConnectingEventArgs)e).EventType));
+
 		string status = null;
 		string level = Application.loadedLevelName;
 		bool answered = false;
