@@ -3,29 +3,21 @@ using System;
 /// <summary>
 /// Last screen of the first practice fight; leaving the battle moves on to Step5.
 /// </summary>
-public class FightStep11TutorialState : TutorialState
+public class FightStep11TutorialState : BaseTutorialState
 {
-    public void OnEnter()
+    public override void OnEnter()
     {
         EventDispatcher.Instance.AddEventHandler("retreatButtonClicked", OnRetreat);
     }
 
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.Step5;
     }
 
-    public void OnExit()
+    public override void OnExit()
     {
         EventDispatcher.Instance.RemoveEventHandler("retreatButtonClicked", OnRetreat);
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 
     void OnRetreat(EventArgs obj)

@@ -1,43 +1,10 @@
-using UnityEngine;
-
 /// <summary>
-/// Starts the rocket launcher practice fight from the Hangar; in BattleField it moves on to
-/// FightStep9.
+/// Entry of the rocket launcher practice fight; in BattleField it moves on to FightStep9.
 /// </summary>
-public class FightStep13TutorialState : TutorialState
+public class FightStep13TutorialState : PracticeFightTutorialState
 {
-    bool _inBattle;
-
-    public void OnEnter()
-    {
-        _inBattle = Application.loadedLevelName == "BattleField";
-        if (!_inBattle)
-        {
-            // The step is saved before OnEnter, so the BattleField scene reads it when it loads.
-            PlayerIONetwork.Instance.IsTrain = true;
-            AssetBundleManager.LoadScenes("BattleField");
-        }
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.FightStep9;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
-        // Keeps dispatching every frame until the state changes; the step change stops it.
-        if (_inBattle)
-        {
-            EventDispatcher.Instance.Dispatch("tutorialNextStep", null);
-        }
     }
 }

@@ -1,43 +1,21 @@
-using UnityEngine;
-
 /// <summary>
-/// Starts the first practice fight (machine guns) from the Hangar; in BattleField it moves on to
-/// ActivateStep.
+/// Entry of the first practice fight (machine guns); in BattleField it shows the activate slider
+/// and moves on to ActivateStep, which waits for the mech to be activated.
 /// </summary>
-public class FightStep1TutorialState : TutorialState
+public class FightStep1TutorialState : PracticeFightTutorialState
 {
-    bool _inBattle;
-
-    public void OnEnter()
-    {
-        _inBattle = Application.loadedLevelName == "BattleField";
-        if (!_inBattle)
-        {
-            // The step is saved before OnEnter, so the BattleField scene reads it when it loads.
-            PlayerIONetwork.Instance.IsTrain = true;
-            AssetBundleManager.LoadScenes("BattleField");
-        }
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.ActivateStep;
     }
 
-    public void OnExit()
+    public override void Update()
     {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
-        // Keeps dispatching every frame until the state changes; the step change stops it.
-        if (_inBattle)
+        // A training fight shows no activate slider by itself (LoadingGame); this one asks for it.
+        if (InBattle)
         {
-            EventDispatcher.Instance.Dispatch("tutorialNextStep", null);
+            EventDispatcher.Instance.Dispatch("enableActivateSlider", null);
         }
+        base.Update();
     }
 }

@@ -1,28 +1,16 @@
 /// <summary>
 /// Stops the robots for the restore-button screen; its next button moves on to FightStep5.
 /// </summary>
-public class FightStep4TutorialState : TutorialState
+public class FightStep4TutorialState : BaseTutorialState
 {
-    public void OnEnter()
+    public override void OnEnter()
     {
         // Empty args leave NewState at its default value.
         EventDispatcher.Instance.Dispatch("changeShootingRangeState", new MovementStateChangeEventArgs());
     }
 
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.FightStep5;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
 /// Fight screen; its next button moves on to DelayStep3, the fight to the end.
 /// </summary>
-public class FightStep5TutorialState : TutorialState
+public class FightStep5TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.DelayStep3;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,27 +1,15 @@
 /// <summary>
 /// Power-up fight screen: equips the tutorial power-ups; its next button moves on to DelayStep4.
 /// </summary>
-public class FightStep7TutorialState : TutorialState
+public class FightStep7TutorialState : BaseTutorialState
 {
-    public void OnEnter()
+    public override void OnEnter()
     {
         EventDispatcher.Instance.Dispatch("powerUpTutorialEquip", null);
     }
 
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.DelayStep4;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
 /// Cannon fight screen; its next button moves on to DelayStep5, which starts the battle.
 /// </summary>
-public class FightStep8TutorialState : TutorialState
+public class FightStep8TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.DelayStep5;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

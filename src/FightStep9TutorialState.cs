@@ -1,26 +1,10 @@
 /// <summary>
 /// Rocket launcher fight screen; its next button moves on to DelayStep6, which starts the battle.
 /// </summary>
-public class FightStep9TutorialState : TutorialState
+public class FightStep9TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.DelayStep6;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

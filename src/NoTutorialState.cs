@@ -1,26 +1,10 @@
 /// <summary>
 /// No tutorial: does nothing and stays here.
 /// </summary>
-public class NoTutorialState : TutorialState
+public class NoTutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.NoTutorial;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

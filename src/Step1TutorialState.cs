@@ -1,26 +1,10 @@
 /// <summary>
-/// First Hangar screen; the screen's next button moves on to Step2.
+/// First Hangar screen; its next button moves on to Step2.
 /// </summary>
-public class Step1TutorialState : TutorialState
+public class Step1TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.Step2;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
-/// Hangar screen; the screen's next button moves on to Step3.
+/// Hangar screen; its next button moves on to Step3.
 /// </summary>
-public class Step2TutorialState : TutorialState
+public class Step2TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.Step3;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
-/// Hangar screen; the screen's next button moves on to Step4.
+/// Hangar screen; its next button moves on to Step4.
 /// </summary>
-public class Step3TutorialState : TutorialState
+public class Step3TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.Step4;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
 /// Last Hangar screen before the first practice fight; its next button moves on to FightStep1.
 /// </summary>
-public class Step4TutorialState : TutorialState
+public class Step4TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.FightStep1;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -1,26 +1,10 @@
 /// <summary>
 /// Hangar screen after the first practice fight; its next button moves on to FightStep6.
 /// </summary>
-public class Step5TutorialState : TutorialState
+public class Step5TutorialState : BaseTutorialState
 {
-    public void OnEnter()
-    {
-    }
-
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.FightStep6;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

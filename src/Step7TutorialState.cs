@@ -2,29 +2,15 @@
 /// Hangar screen after the cannon practice fight, which it marks completed; its next button moves
 /// on to FightStep13.
 /// </summary>
-public class Step7TutorialState : TutorialState
+public class Step7TutorialState : BaseTutorialState
 {
-    public void OnEnter()
+    public override void OnEnter()
     {
-        var player = PlayerIONetwork.Instance.Player;
-        player.TutorialTrain[TrainHandler.CanonTrainCompleted] = true;
-        player.SaveToDb();
+        Complete(TrainHandler.CanonTrainCompleted);
     }
 
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.FightStep13;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }

@@ -2,31 +2,16 @@
 /// Last Hangar screen: marks the rocket launcher practice fight and the tutorial completed; its
 /// next button ends the tutorial.
 /// </summary>
-public class Step8TutorialState : TutorialState
+public class Step8TutorialState : BaseTutorialState
 {
-    public void OnEnter()
+    public override void OnEnter()
     {
-        var player = PlayerIONetwork.Instance.Player;
-        player.TutorialTrain[TrainHandler.RocketLauncherTrainCompleted] = true;
         // The server flag keeps Tutorial from restarting the tutorial on a new device.
-        player.TutorialTrain[TrainHandler.TutorialCompleted] = true;
-        player.SaveToDb();
+        Complete(TrainHandler.RocketLauncherTrainCompleted, TrainHandler.TutorialCompleted);
     }
 
-    public TutorialSteps NextStep()
+    public override TutorialSteps NextStep()
     {
         return TutorialSteps.NoTutorial;
-    }
-
-    public void OnExit()
-    {
-    }
-
-    public void Init()
-    {
-    }
-
-    public void Update()
-    {
     }
 }
