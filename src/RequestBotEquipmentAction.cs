@@ -27,7 +27,7 @@ public class RequestBotEquipmentAction : IMessageAction
         response.ConnectUserId = bot.ConnectUserId;
         response.UserName = bot.UserName;
         response.Level = bot.Level;
-        response.MechId = mech.Id;
+        response.MechId = mech.Name;
         response.SkinId = mech.SkinId;
         response.GearLevel = mech.UpgradeLevel;
         response.GearLevels = mech.WeaponUpgrades;
