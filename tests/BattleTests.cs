@@ -37,6 +37,27 @@ public class BattleTests
 		Assert.IsType<EndBattleState>(State(field));
 	}
 
+	[Fact]
+	public void ServerMessagesReachTheHudAndTheEnemyRobot()
+	{
+		var player = World.SignIn();
+		Connection room;
+		StartFight(out room);
+		var sounds = Record("playSound");
+
+		room.Receive(Message.Create("sv_health", player.ConnectUserId, 0.75f));
+		room.Receive(Message.Create("sv_health", "enemy-1", 0.5f));
+		room.Receive(Message.Create("sv_text_message", "first"));
+		room.Receive(Message.Create("sv_text_message", "second"));
+		room.Receive(new StartShootingMessage("enemy-1", player.ConnectUserId, 1).GetMessage());
+		World.Frames(1);
+
+		Assert.Equal(0.75f, Find<PlayerHealthProgressBar>().ProgressBar.sliderValue);
+		Assert.Equal(0.5f, Find<EnemyHealthProgressBar>().ProgressBar.sliderValue);
+		Assert.Equal(new[] { "first", "second" }, Find<TextMessanger>().Labels.Select(l => l.text));
+		Assert.Contains(sounds, s => ((SoundEventArgs)s).SoundEnum == (int)SoundType.EnemyMachineGunShoot);
+	}
+
 	[Theory]
 	[InlineData(false, false, "Hangar")]
 	[InlineData(true, false, "Hangar")]
@@ -92,7 +113,7 @@ public class BattleTests
 		Assert.Null(World.Room("FightRoom"));
 		Assert.True(field.IsTrain);
 		Assert.IsType<FightBattleState>(State(field));
-		var range = (ShootingRange)UnityEngine.Object.FindObjectsOfType(typeof(ShootingRange))[0];
+		var range = Find<ShootingRange>();
 		Assert.True(range.Panel.activeSelf);
 		Assert.False(range.TopHud.activeSelf);
 
@@ -106,7 +127,7 @@ public class BattleTests
 			hits++;
 		}
 		Assert.InRange(hits, 2, 999);
-		Assert.Equal(0f, ((HealthArrow)UnityEngine.Object.FindObjectsOfType(typeof(HealthArrow))[0]).SlideBar.sliderValue);
+		Assert.Equal(0f, Find<HealthArrow>().SlideBar.sliderValue);
 
 		range.OnSettigs();
 		Assert.Equal(1f, bot.Health);
@@ -199,6 +220,11 @@ public class BattleTests
 		return seen;
 	}
 
+	private static T Find<T>() where T : Component
+	{
+		return (T)UnityEngine.Object.FindObjectsOfType(typeof(T)).Single();
+	}
+
 	private static object State(BattleField field)
 	{
 		return typeof(BattleField).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field);
@@ -254,6 +280,9 @@ public class BattleTests
 		weapon.Muzzle.AddComponent<Light>();
 		weapon.Muzzle.AddComponent<animateMuzzleFlash>();
 		weapon.Sparks = Part(gun, "Sparks");
+		weapon.Bullet = Part(gun, "Bullet");
+		weapon.Bullet.AddComponent<MachineGunBullet>();
+		weapon.Bullet.SetActive(false);
 		Part(gun, "LeftHandConnector");
 		Part(gun, "RightHandConnector");
 	}
@@ -273,8 +302,12 @@ public class BattleTests
 	/// <summary>The BattleField scene: the field with its player prefab, camera and HUD, the near area and the enemy shield.</summary>
 	private static BattleField BuildBattleField()
 	{
-		Wire(World.Add<ShootingRange>("ShootingRange"));
-		Wire(World.Add<HealthArrow>("HealthArrow"));
+		Hud<ShootingRange>();
+		Hud<HealthArrow>();
+		Hud<PlayerHealthProgressBar>();
+		Hud<EnemyHealthProgressBar>();
+		var text = Hud<TextMessanger>();
+		text.Labels = new List<UILabel> { text.gameObject.AddComponent<UILabel>(), Part(text.gameObject, "Line").AddComponent<UILabel>() };
 		var root = new GameObject("BattleField");
 		root.SetActive(false);
 		var field = root.AddComponent<BattleField>();
@@ -326,6 +359,17 @@ public class BattleTests
 		{ "CorporationAwardPrefab", WinStreakAwardType.CorporationBonus },
 		{ "PowerUpAwardPrefab", WinStreakAwardType.PowerUp },
 	};
+
+	// A HUD widget, wired before it wakes.
+	private static T Hud<T>() where T : Component
+	{
+		var holder = new GameObject(typeof(T).Name);
+		holder.SetActive(false);
+		var widget = holder.AddComponent<T>();
+		Wire(widget);
+		holder.SetActive(true);
+		return widget;
+	}
 
 	/// <summary>An end-of-battle popup, hidden, with its widgets and (for the win popup) one award icon per award type.</summary>
 	private static T Popup<T>(string name) where T : MonoBehaviour
