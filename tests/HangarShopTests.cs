@@ -1,0 +1,447 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Network;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+public class HangarShopTests
+{
+	[Fact]
+	public void PaintPaysSetsTheSkinSavesAndRepaintsTheRobot()
+	{
+		var player = World.SignIn();
+		BuildHangar();
+		var list = BuildSkinList();
+		var panel = BuildSkinPanel();
+		World.Frames(2);
+		player.HardCurrency = 15;
+
+		var premium = list.Grid.transform.Search("oldrustyPremium").GetComponent<SkinItem>();
+		premium.OnClick();
+		Assert.True(panel.InfoPaint.activeSelf);
+		Assert.False(panel.LoadingGroup.activeSelf);
+		Assert.Equal("oldrustyPremium-body", BodyTexture(player));
+
+		panel.SendMessage("OnPaintClicked");
+		Assert.Equal(5, player.HardCurrency);
+		Assert.Equal("oldrustyPremium", player.CurrentMechContext.SkinId);
+		Assert.Equal("oldrustyPremium", ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetString(1));
+		Assert.True(premium.Selection.activeSelf);
+		Assert.False(list.Grid.transform.Search("oldrusty").GetComponent<SkinItem>().Selection.activeSelf);
+		Assert.False(panel.InfoPaint.activeSelf);
+		Assert.Contains("SendEvent|Texture|Paint Premium|oldrustyPremium|10", GoogleAnalytics.Hits);
+	}
+
+
+	[Fact]
+	public void PackDetailsListTheRowsAndAHardCurrencyPackAppliesEachKind()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var pack = BuildPack("starter-pack");
+		pack.SendMessage("OnClickDetails");
+
+		var details = popups.PackDetailsPopup.GetComponent<PackDetailsPopup>();
+		Assert.True(details.gameObject.activeSelf);
+		Assert.Equal("100", details.HardPrice.text);
+		Assert.Equal(new[] { "Currency", "Currency", "Mech", "Skin", "Weapon", "Weapon", "Weapon", "PowerUp", "Boost" }, Rows(details.Grid));
+
+		player.HardCurrency = 120;
+		details.OnBuyClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(30, player.HardCurrency);
+		Assert.Equal(1000, player.SoftCurrency);
+		Assert.Equal("legion-mk2", player.CurrentMechContext.Name);
+		Assert.Equal("legionBasic", player.CurrentMechContext.SkinId);
+		Assert.Equal(3, player.GetCountFor("pu-d1"));
+		Assert.Equal(2, player.Boosts["boost-armor"]);
+		Assert.Equal(30, Stored(player).GetInt("HardCurrency"));
+		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+		Assert.False(details.gameObject.activeSelf);
+		Assert.Equal(StringLocalization.Instance.Get("pack-bought"), pack.BuyButtonText.text);
+	}
+
+	[Fact]
+	public void MoneyPackGoesToBillingWhichLeavesItUnpaid()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var pack = BuildPack("credits-pack");
+		Assert.Equal("$ 1.99", pack.DollarPrice.text);
+
+		pack.OnBuyClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(new[] { "credits_pack" }, GoogleIAB.Purchases);
+		Assert.False(GoogleIAB.IsPaid("credits_pack"));
+		Assert.Equal(0, player.SoftCurrency);
+	}
+
+	[Fact]
+	public void DailyBonusOnTheNextDayContinuesTheRunAndGrantsTheAcceptedReward()
+	{
+		var player = World.SignIn();
+		new DailyBonus().Check();
+		Assert.Equal(0, player.DbObject.GetInt("daysInRow"));
+		player.DbObject.Set("visitDate", DateTime.UtcNow.Date.AddDays(-1));
+		var popups = BuildPopups();
+		BuildHangar();
+		World.Frames(2);
+
+		var popup = popups.DailyBonusPopup;
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal(1, Stored(player).GetInt("daysInRow"));
+		var days = popup.Days.GetComponentsInChildren<DayItem>();
+		Assert.Equal(7, days.Length);
+		Assert.True(days[0].AcceptButton.collider.enabled);
+		Assert.False(days[1].AcceptButton.collider.enabled);
+		Assert.Equal("105", days[0].Grid.GetComponentInChildren<SoftCurrencyDailyReward>().Value.text);
+		Assert.Equal("?", days[1].Grid.GetComponentInChildren<SoftCurrencyDailyReward>().Value.text);
+
+		days[0].Accept();
+		Assert.Equal(105, player.SoftCurrency);
+		Assert.Equal(105, Stored(player).GetInt("SoftCurrency"));
+		Assert.False(popup.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SmugglerMechSearchIsPaidFoundAfterEightHoursAndBought()
+	{
+		var player = World.SignIn();
+		PlayerPrefs.SetInt("smugglerTutorial", 1);
+		var smuggler = BuildSmuggler();
+		var timer = Build<ShowTimerMainMenu>();
+		player.HardCurrency = 150;
+		smuggler.SendMessage("OnClickButton");
+		Assert.True(smuggler.Default.activeSelf);
+
+		smuggler.Default.SendMessage("SearchMechStart");
+		Assert.Equal(140, player.HardCurrency);
+		Assert.Equal("mechSearching", Stored(player).GetString("SmugglerStepId"));
+		Assert.True(smuggler.StepMechSearching.activeSelf);
+		World.Frames(1);
+		Assert.StartsWith("07:59:", smuggler.StepMechSearching.GetComponent<PeriodBuy>().Time.text);
+		Assert.True(timer.IconSearch.activeSelf);
+
+		smuggler.Steps.SetActive(false);
+		smuggler.StepMechSearching.SetActive(false);
+		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
+		World.Frames(2);
+		Assert.Equal("foundMech", player.SmugglerStepId);
+		Assert.True(timer.IconReady.activeSelf);
+
+		smuggler.SendMessage("OnClickButton");
+		var found = smuggler.StepMechFound;
+		Assert.True(found.gameObject.activeSelf);
+		Assert.Equal("Cult MK1", found.Name.text);
+		found.BoxAnimation.SendMessage("OnPushPressed");
+		Assert.Equal("openedMech", Stored(player).GetString("SmugglerStepId"));
+
+		found.SendMessage("OnBuyClicked");
+		Assert.Equal(40, player.HardCurrency);
+		Assert.Equal("cult-mk1", player.CurrentMechContext.Name);
+		Assert.Equal(5u, player.CurrentMechContext.UpgradeLevel);
+		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+	}
+
+	[Fact]
+	public void SmugglerWeaponSearchFindsTheFirstUnboughtWeaponOfACultMech()
+	{
+		var player = World.SignIn();
+		PlayerPrefs.SetInt("smugglerTutorial", 1);
+		player.Mechs.Add(ItemsConstructor<MechConstructor, MechContext>.Instance.GetContext("cult-mk1"));
+		var cult = player.Mechs[1];
+		cult.WeaponUpgrades[0] = 5;
+		var smuggler = BuildSmuggler();
+		var item = Build<SmugglerMechItem>();
+		item.Init(cult);
+		player.HardCurrency = 50;
+		smuggler.SendMessage("OnClickButton");
+		World.Frames(1);
+		var search = smuggler.Default.GetComponentInChildren<SearchWeapon>();
+
+		item.OnClick();
+		Assert.True(search.SearchGroup.activeSelf);
+		search.SendMessage("SearchWeaponStart");
+		Assert.Equal(30, player.HardCurrency);
+		Assert.Equal("weaponSearching", Stored(player).GetString("SmugglerStepId"));
+		Assert.True(smuggler.StepWeaponSearching.activeSelf);
+
+		smuggler.StepWeaponSearching.SetActive(false);
+		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
+		smuggler.SendMessage("OnClickButton");
+		var found = smuggler.StepWeaponFound;
+		Assert.Equal("Cannon", found.Name.text);
+		Assert.Equal("foundWeapon", Stored(player).GetString("SmugglerStepId"));
+
+		found.SendMessage("OnBuyClicked");
+		Assert.Equal(0, player.HardCurrency);
+		Assert.Equal(new uint[] { 5, 0, 5, 5, 0, 0 }, cult.WeaponUpgrades);
+		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
+	}
+
+	[Fact]
+	public void EnergyComesFromTheServerRegeneratesAndIsBoughtQuickly()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var energy = Build<RequestEnergy>();
+		var label = World.Add<UILabel>("EnergyLabel");
+		label.gameObject.AddComponent<EnergyLabelView>();
+		var bar = BuildEnergyBar(energy);
+		World.Frames(1);
+		var room = World.ServiceRoom;
+		Assert.Contains(room.Sent, m => m.Type == "pl_energy_used");
+
+		room.Receive(Message.Create("pl_energy_used", 3, 2f, false));
+		Assert.Equal(3, player.Energy);
+		Assert.Equal("3", label.text);
+		Assert.Equal(0.3f, bar.GetComponent<UISliderNG>().sliderValue, 3);
+
+		int asks = room.Sent.Count(m => m.Type == "pl_energy_used");
+		World.Frames(3, 1.5f);
+		Assert.Equal(4, energy.Energy);
+		Assert.Equal("4", label.text);
+		Assert.Equal("08:00", bar.Text.text);
+		Assert.Equal(asks + 1, room.Sent.Count(m => m.Type == "pl_energy_used"));
+
+		player.HardCurrency = 10;
+		World.Add<EnergyClick>("EnergyButton").SendMessage("OnClick");
+		Assert.True(popups.QuickEnergyPopup.activeSelf);
+		popups.QuickEnergyPopup.SendMessage("OnBuy");
+		Assert.Equal(4, player.HardCurrency);
+		Assert.Equal(10, room.Sent.Last(m => m.Type == "energyAddMessage").GetInt(0));
+		Assert.Equal(4, Stored(player).GetInt("HardCurrency"));
+		Assert.False(popups.QuickEnergyPopup.activeSelf);
+	}
+
+	[Fact]
+	public void RateUsRewardsTheMarkAndOptionsAreReadBack()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		var rate = popups.RateUsPopup.GetComponent<RateUsPopup>();
+		Assert.False(rate.RateButton.collider.enabled);
+		rate.SendMessage("Star5");
+		rate.Rate();
+		Assert.Equal(20, player.HardCurrency);
+		Assert.Equal(20, Stored(player).GetInt("HardCurrency"));
+		Assert.True(rate.GoodMarkScreen.activeSelf);
+		rate.CollectBadReward();
+		Assert.False(rate.gameObject.activeSelf);
+
+		var options = Build<OptionsPanel>();
+		options.OnInvertXCheckBoxHandler(true);
+		options.OnInvertYCheckBoxHandler(false);
+		var range = Build<ShootingRange>();
+		World.Frames(1);
+		Assert.True(range.InverXAxis.isChecked);
+		Assert.False(range.InverYAxis.isChecked);
+		InputFilter.Initialize();
+		Assert.Equal(-1f, InputFilter.InvertCoefficentX);
+	}
+
+	[Fact]
+	public void LevelUpGrantsTheRewardsListsTheNewItemsAndMarksThemUnread()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		player.Level = 6;
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.LevelUpPopup));
+
+		var popup = popups.LevelUpPopup;
+		Assert.True(popup.gameObject.activeSelf);
+		var rewards = popup.RewardList.GetComponentsInChildren<LevelUpReward>();
+		Assert.Equal(2, rewards.Length);
+		Assert.Equal("1", rewards[0].Value.text);
+		Assert.Equal(1, player.HardCurrency);
+		Assert.Equal(rewards[1].Value.text, player.SoftCurrency.ToString());
+		Assert.True(player.SoftCurrency > 0);
+		var row = popup.NewItemsList.GetComponentsInChildren<NewItemLevelUpPrefab>().Single();
+		Assert.Equal(LevelUpItemType.NewMech, row.Type);
+		Assert.Equal("icon-legion", row.Preview.spriteName);
+		Assert.True(player.MechsUnread.Single(u => u.Mechid == "legion-mk2").NewMech);
+		Assert.Equal(6u, Stored(player).GetUInt("LastLevelUpPopupLevel"));
+		Assert.True(Stored(player).GetObject("Unread-legion-mk2").GetBool("NewMech"));
+	}
+
+	/// <summary>The player's stored PlayerObjects entry.</summary>
+	private static DatabaseObject Stored(SyncPlayer player)
+	{
+		return BigDB.Tables["PlayerObjects"][player.ConnectUserId];
+	}
+
+	private static string BodyTexture(SyncPlayer player)
+	{
+		return player.PlayerRobot.transform.Search("HeadLocator").GetComponentInChildren<MeshRenderer>().material.mainTexture.name;
+	}
+
+	/// <summary>
+	/// The Hangar scene's WindowManager with the robot anchor; the robot is built on it at Start. The blank
+	/// models get the locators and renderer that the mech art carries.
+	/// </summary>
+	private static WindowManager BuildHangar()
+	{
+		foreach (string body in new[] { "old-rusty", "legion-mk2" })
+		{
+			Child(Model("Robots/" + body + "/model-legs.fbx"), "HeadLocator");
+			var head = Model("Robots/" + body + "/model-body.fbx");
+			head.AddComponent<MeshRenderer>();
+			Child(head, "LeftWeaponConnector");
+			Child(head, "RightWeaponConnector");
+		}
+		return Build<WindowManager>();
+	}
+
+	private static GameObject Model(string path)
+	{
+		return AssetBundleManager.LoadAsset<GameObject>(path);
+	}
+
+	private static SkinListView BuildSkinList()
+	{
+		var prefab = Prefab<SkinItem>("SkinItem");
+		return Build<SkinListView>(v => v.Prefab = prefab.gameObject);
+	}
+
+	private static SkinPanelView BuildSkinPanel()
+	{
+		return Build<SkinPanelView>(v =>
+		{
+			v.Rows = new[] { Child(v.gameObject, "Row0"), Child(v.gameObject, "Row1") };
+			v.RowSCIcons = new[] { Child(v.Rows[0], "SC"), Child(v.Rows[1], "SC") };
+			v.RowXPs = new[] { Child(v.Rows[0], "XP"), Child(v.Rows[1], "XP") };
+			v.RowTexts = v.Rows.Select(r => Child(r, "Text").AddComponent<UIAnchor>().gameObject.AddComponent<UILabel>()).ToArray();
+		});
+	}
+
+	private static string[] Rows(UIGrid grid)
+	{
+		return grid.transform.Cast<Transform>().Select(t => t.GetComponents<MonoBehaviour>().Single().GetType().Name.Replace("IncludedItem", "")).ToArray();
+	}
+
+	private static PackItem BuildPack(string id)
+	{
+		var pack = Build<PackItem>();
+		pack.Init(ItemsConstructor<PackConstructor, PackContext>.Instance.GetContext(id));
+		return pack;
+	}
+
+	/// <summary>The Hangar's PopupTrigger with its popups, built inactive as the scene holds them.</summary>
+	private static PopupTrigger BuildPopups()
+	{
+		var dayItem = Prefab<DayItem>("DayItem", d =>
+		{
+			d.gameObject.AddComponent<UIPanelNG>();
+			d.PowerUpDailyReward = Prefab<PowerUpDailyReward>("PowerUp");
+			d.HardCurrencyDailyReward = Prefab<HardCurrencyDailyReward>("HardCurrency");
+			d.SoftCurrencyDailyReward = Prefab<SoftCurrencyDailyReward>("SoftCurrency");
+		});
+		var newItem = Prefab<NewItemLevelUpPrefab>("NewItem", n => n.WeaponPreviewAtlas = new UIAtlas[4]);
+		return Build<PopupTrigger>(t =>
+		{
+			t.ConfirmPopup = Build<ConfirmPopup>(null, false);
+			t.DailyBonusPopup = Build<DailyBonusPopup>(d => d.DayItem = dayItem.gameObject, false);
+			t.DailyBonusPopup.Scroll.gameObject.AddComponent<UIPanelNG>();
+			t.LevelUpPopup = Build<LevelUpPopup>(l =>
+			{
+				l.NewItemPrefab = newItem.gameObject;
+				l.SoftCurrencyRewardPrefab = Prefab<LevelUpReward>("SoftCurrency");
+				l.HardCurrencyRewardPrefab = Prefab<LevelUpReward>("HardCurrency");
+			}, false);
+			t.QuickEnergyPopup = Build<QuickEnergyPopup>(null, false).gameObject;
+			t.RateUsPopup = Build<RateUsPopup>(r => r.Stars = Enumerable.Range(0, 5).Select(i => Child(r.gameObject, "Star").AddComponent<UISprite>()).ToList(), false).gameObject;
+			t.ReplenishPopup = Build<ReplenishPopup>(null, false).gameObject;
+			t.PackDetailsPopup = Build<PackDetailsPopup>(p =>
+			{
+				p.MechItemPrefab = Prefab<MechIncludedItem>("Mech").gameObject;
+				p.WeaponItemPrefab = Prefab<WeaponIncludedItem>("Weapon").gameObject;
+				p.SkinItemPrefab = Prefab<SkinIncludedItem>("Skin").gameObject;
+				p.PowerUpItemPrefab = Prefab<PowerUpIncludedItem>("PowerUp").gameObject;
+				p.BoostItemPrefab = Prefab<BoostIncludedItem>("Boost").gameObject;
+				p.CurrencyItemPrefab = Prefab<CurrencyIncludedItem>("Currency").gameObject;
+			}, false).gameObject;
+			foreach (var popup in new[] { t.InviteFriendsPopup, t.ConnectionFailedPopup, t.EmptySlotPopup, t.LanguageChangePopup })
+				popup.SetActive(false);
+		});
+	}
+
+	/// <summary>The smuggler window: its handler and the step panels, each panel leading to the next.</summary>
+	private static SmugglerHundler BuildSmuggler()
+	{
+		var mechFound = Build<FoundNewMech>(f => f.BoxAnimation = Build<BoxAnimation>(), false);
+		var weaponFound = Build<FoundNewWeapon>(f => { f.BoxAnimation = Build<BoxAnimation>(); f.WeaponPreviewAtlas = new UIAtlas[4]; }, false);
+		var mechWait = Build<PeriodBuy>(p => p.NextStep = mechFound.gameObject, false);
+		var weaponWait = Build<PeriodBuyWeapon>(p => p.NextStep = weaponFound.gameObject, false);
+		var mechSearch = Build<SearchMechs>(s => s.NextStep = mechWait.gameObject, false);
+		var weaponSearch = Build<SearchWeapon>(s => { s.NextStep = weaponWait.gameObject; s.transform.parent = mechSearch.transform; });
+		mechWait.CurrentStep = mechWait.gameObject;
+		weaponWait.CurrentStep = weaponWait.gameObject;
+		mechSearch.CurrentStep = weaponSearch.CurrentStep = mechSearch.gameObject;
+		return Build<SmugglerHundler>(h =>
+		{
+			h.Default = mechSearch.gameObject;
+			h.StepMechSearching = mechWait.gameObject;
+			h.StepWeaponSearching = weaponWait.gameObject;
+			h.StepMechFound = mechFound;
+			h.StepWeaponFound = weaponFound;
+			h.Steps.SetActive(false);
+			h.TutorialStep.SetActive(false);
+		});
+	}
+
+	private static EnergyProgressBarView BuildEnergyBar(RequestEnergy energy)
+	{
+		return Build<EnergyProgressBarView>(b =>
+		{
+			b.gameObject.AddComponent<UISliderNG>();
+			b.EnergyRequest = energy;
+			b.ProgressBar = Enumerable.Range(0, 10).Select(i => Child(b.gameObject, "Segment").AddComponent<UISprite>().gameObject).ToList();
+		});
+	}
+
+	/// <summary>A prefab: built as Build does, but kept under an inactive holder so that only its copies run.</summary>
+	private static T Prefab<T>(string name, Action<T> setup = null) where T : MonoBehaviour
+	{
+		var holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		var prefab = Build<T>(setup);
+		prefab.name = name;
+		prefab.transform.parent = holder.transform;
+		return prefab;
+	}
+
+	/// <summary>
+	/// A behaviour on an object built inactive, its object, transform and widget fields filled with blank children
+	/// (objects with a collider, as buttons have), then activated unless it waits inactive as a popup.
+	/// </summary>
+	private static T Build<T>(Action<T> setup = null, bool active = true) where T : MonoBehaviour
+	{
+		var owner = new GameObject(typeof(T).Name);
+		owner.SetActive(false);
+		var behaviour = owner.AddComponent<T>();
+		foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.GetValue(behaviour) == null))
+		{
+			if (field.FieldType == typeof(GameObject))
+				field.SetValue(behaviour, Child(owner, field.Name).AddComponent<BoxCollider>().gameObject);
+			else if (field.FieldType == typeof(Transform))
+				field.SetValue(behaviour, Child(owner, field.Name).transform);
+			else if (typeof(Component).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly != typeof(T).Assembly)
+				field.SetValue(behaviour, Child(owner, field.Name).AddComponent(field.FieldType));
+		}
+		if (setup != null)
+			setup(behaviour);
+		owner.SetActive(active);
+		return behaviour;
+	}
+
+	private static GameObject Child(GameObject parent, string name)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+}
