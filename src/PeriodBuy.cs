@@ -38,6 +38,7 @@ public class PeriodBuy : NextButton
 			player.SaveToDb();
 			
 			ClickNextStep();
+			NextStep.GetComponent<FoundNewMech>().Init(false);
 		}
 		else
 		{

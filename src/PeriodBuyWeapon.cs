@@ -36,6 +36,7 @@ public class PeriodBuyWeapon : NextButton
 			player.SaveToDb();
 		
 			ClickNextStep();
+			NextStep.GetComponent<FoundNewWeapon>().Init( false );
 		}
 		else
 		{

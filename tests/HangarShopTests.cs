@@ -34,6 +34,26 @@ public class HangarShopTests
 		Assert.Contains("SendEvent|Texture|Paint Premium|oldrustyPremium|10", GoogleAnalytics.Hits);
 	}
 
+	[Fact]
+	public void PaintWithoutEnoughMaterialXOffersTheStoreAndShowsTheSkinBonus()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var list = BuildSkinList();
+		var panel = BuildSkinPanel();
+		World.Frames(2);
+		Assert.False(panel.Rows[0].activeSelf);
+
+		player.HardCurrency = 5;
+		list.Grid.transform.Search("oldrustyPremium").GetComponent<SkinItem>().OnClick();
+		Assert.Equal(new[] { "10%", "10%" }, panel.RowTexts.Select(t => t.text));
+		Assert.True(panel.RowXPs[0].activeSelf);
+		Assert.True(panel.RowSCIcons[1].activeSelf);
+		panel.SendMessage("OnPaintClicked");
+		Assert.Equal(5, player.HardCurrency);
+		Assert.Equal("oldrusty", player.CurrentMechContext.SkinId);
+		Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+	}
 
 	[Fact]
 	public void PackDetailsListTheRowsAndAHardCurrencyPackAppliesEachKind()
@@ -79,6 +99,28 @@ public class HangarShopTests
 	}
 
 	[Fact]
+	public void PackWithoutEnoughMaterialXIsNotAppliedAndABoughtPackIsNotSoldTwice()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var pack = BuildPack("starter-pack");
+		player.HardCurrency = 99;
+		pack.OnBuyClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(99, player.HardCurrency);
+		Assert.Single(player.Mechs);
+		Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+
+		player.HardCurrency = 200;
+		popups.ConfirmPopup.OnCloseClicked();
+		pack.OnBuyClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		pack.OnBuyClicked();
+		Assert.False(popups.ConfirmPopup.gameObject.activeSelf);
+		Assert.Equal(110, player.HardCurrency);
+	}
+
+	[Fact]
 	public void DailyBonusOnTheNextDayContinuesTheRunAndGrantsTheAcceptedReward()
 	{
 		var player = World.SignIn();
@@ -103,6 +145,23 @@ public class HangarShopTests
 		Assert.Equal(105, player.SoftCurrency);
 		Assert.Equal(105, Stored(player).GetInt("SoftCurrency"));
 		Assert.False(popup.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(0, 3, 3, false)]
+	[InlineData(3, 4, 0, false)]
+	[InlineData(1, 7, 1, true)]
+	public void DailyBonusRunGrowsOnlyDayByDay(int daysSinceVisit, int runBefore, int runAfter, bool shown)
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		new DailyBonus().Check();
+		var today = DateTime.UtcNow.Date;
+		player.DbObject.Set("visitDate", today.AddDays(-daysSinceVisit)).Set("daysInRow", runBefore);
+		new DailyBonus().Check();
+		Assert.Equal(runAfter, Stored(player).GetInt("daysInRow"));
+		Assert.Equal(today, Stored(player).GetDateTime("visitDate").Date);
+		Assert.Equal(shown, popups.DailyBonusPopup.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -147,6 +206,37 @@ public class HangarShopTests
 	}
 
 	[Fact]
+	public void SmugglerShowsTheTutorialFirstRefusesAnUnpaidSearchAndDropsAnOldOffer()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var smuggler = BuildSmuggler();
+		smuggler.SendMessage("OnClickButton");
+		Assert.True(smuggler.TutorialStep.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("smugglerTutorial"));
+
+		smuggler.Default.SetActive(true);
+		smuggler.Default.SendMessage("SearchMechStart");
+		Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+		Assert.Equal("default", player.SmugglerStepId);
+
+		// Left open, the search panel hands over to the found crate when the 8 hours are over.
+		player.HardCurrency = 110;
+		smuggler.Default.SendMessage("SearchMechStart");
+		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
+		World.Frames(1);
+		Assert.Equal("foundMech", Stored(player).GetString("SmugglerStepId"));
+		smuggler.StepMechFound.SendMessage("OnBuyClicked");
+		Assert.Equal("cult-mk1", player.CurrentMechContext.Name);
+
+		// An opened offer that is 24 hours old is gone when the window opens again.
+		player.SmugglerStepId = "openedMech";
+		player.DateBuySmuggler = DateTime.Now.AddHours(-24);
+		smuggler.SendMessage("OnClickButton");
+		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
+	}
+
+	[Fact]
 	public void SmugglerWeaponSearchFindsTheFirstUnboughtWeaponOfACultMech()
 	{
 		var player = World.SignIn();
@@ -169,10 +259,10 @@ public class HangarShopTests
 		Assert.Equal("weaponSearching", Stored(player).GetString("SmugglerStepId"));
 		Assert.True(smuggler.StepWeaponSearching.activeSelf);
 
-		smuggler.StepWeaponSearching.SetActive(false);
 		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
-		smuggler.SendMessage("OnClickButton");
+		World.Frames(1);
 		var found = smuggler.StepWeaponFound;
+		Assert.False(smuggler.StepWeaponSearching.activeSelf);
 		Assert.Equal("Cannon", found.Name.text);
 		Assert.Equal("foundWeapon", Stored(player).GetString("SmugglerStepId"));
 
@@ -218,6 +308,32 @@ public class HangarShopTests
 	}
 
 	[Fact]
+	public void EnergyAboveTheCapStopsTheTimerAndQuickEnergyWithoutMaterialXGoesToTheStore()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var energy = Build<RequestEnergy>();
+		var bar = BuildEnergyBar(energy);
+		World.Frames(1);
+		World.ServiceRoom.Receive(Message.Create("pl_energy_used", 14, 0f, false));
+		World.Frames(2, 1f);
+		Assert.Equal(14, energy.Energy);
+		Assert.Equal("14", bar.Counter.text);
+		Assert.False(bar.TimerIcon.activeSelf);
+		Assert.Equal(1f, bar.GetComponent<UISliderNG>().sliderValue);
+
+		string panel = null;
+		EventDispatcher.Instance.AddEventHandler("switchPanel", a => panel = ((SwitchPanelEventArgs)a).PanelName);
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.QuickEnergyPopup));
+		player.HardCurrency = 5;
+		popups.QuickEnergyPopup.SendMessage("OnBuy");
+		Assert.Equal("CurrencyPanel", panel);
+		Assert.Equal(5, player.HardCurrency);
+		Assert.DoesNotContain(World.ServiceRoom.Sent, m => m.Type == "energyAddMessage");
+		Assert.False(popups.QuickEnergyPopup.activeSelf);
+	}
+
+	[Fact]
 	public void RateUsRewardsTheMarkAndOptionsAreReadBack()
 	{
 		var player = World.SignIn();
@@ -230,7 +346,7 @@ public class HangarShopTests
 		Assert.Equal(20, player.HardCurrency);
 		Assert.Equal(20, Stored(player).GetInt("HardCurrency"));
 		Assert.True(rate.GoodMarkScreen.activeSelf);
-		rate.CollectBadReward();
+		rate.VisitMarket();
 		Assert.False(rate.gameObject.activeSelf);
 
 		var options = Build<OptionsPanel>();
@@ -242,6 +358,91 @@ public class HangarShopTests
 		Assert.False(range.InverYAxis.isChecked);
 		InputFilter.Initialize();
 		Assert.Equal(-1f, InputFilter.InvertCoefficentX);
+	}
+
+	[Fact]
+	public void RateUsGivesCreditsForALowMarkAndIsNotShownAgain()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		var rate = popups.RateUsPopup.GetComponent<RateUsPopup>();
+		rate.SendMessage("Star3");
+		rate.Rate();
+		Assert.Equal(300, player.SoftCurrency);
+		Assert.Equal(0, player.HardCurrency);
+		Assert.True(rate.BadMarkScreen.activeSelf);
+
+		rate.Later();
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		Assert.False(rate.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ReplenishExplorationAndLanguageRewardsAndChoices()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		player.RestorePressedCount = 7;
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.ReplenishPopup));
+		Assert.Equal("7", popups.ReplenishPopup.GetComponent<ReplenishPopup>().Value.text);
+		Assert.Equal(7, player.HardCurrency);
+		Assert.True(Stored(player).GetBool("ReplenishHardCurrencyDone"));
+
+		foreach (var name in new[] { "tutorialArmor", "tutorialPowerUp", "tutorialWeapon" })
+			PlayerPrefs.SetInt(name, 1);
+		var explored = Build<RewardForExploring>(r => r.thisTutorialName = "tutorialPaint");
+		Assert.True(explored.Target.activeSelf);
+		Assert.Equal(27, player.HardCurrency);
+		explored.gameObject.SetActive(false);
+		explored.gameObject.SetActive(true);
+		Assert.Equal(27, Stored(player).GetInt("HardCurrency"));
+		Assert.True(Stored(player).GetBool("ReceivedHangarExploreReward"));
+
+		var language = Build<LanguageChangePopup>();
+		language.name = StringLocalization.Instance.currentLanguage;
+		language.ChooseLanguage();
+		Assert.False(language._languageChangePopup.activeSelf);
+		language.name = "Russian";
+		language.ChooseLanguage();
+		Assert.Equal("Russian", StringLocalization.Instance.currentLanguage);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void OptionTabsStoreTheirValuesAndReadThemBack()
+	{
+		World.SignIn();
+		bool? sound = null;
+		EventDispatcher.Instance.AddEventHandler("switchSound", a => sound = ((BoolEventArgs)a).Value);
+		var soundTab = Build<SoundTabOptions>();
+		Assert.True(soundTab.SoundCheckbox.isChecked);
+		soundTab.SendMessage("OnSoundCheckbox", false);
+		soundTab.SendMessage("OnMusicCheckbox", false);
+		Assert.False(sound);
+
+		var notifications = Build<NotificationsTabOptions>();
+		notifications.OnEnergyCheckbox(false);
+		notifications.OnTournamentsCheckbox(false);
+		var range = Build<ShootingRange>();
+		World.Frames(1);
+		range.Sensitivity.sliderValue = 1f;
+		range.OnSliderChange();
+
+		foreach (var tab in new MonoBehaviour[] { soundTab, notifications, range })
+			UnityEngine.Object.Destroy(tab.gameObject);
+		World.Frames(1);
+		soundTab = Build<SoundTabOptions>();
+		notifications = Build<NotificationsTabOptions>();
+		range = Build<ShootingRange>();
+		World.Frames(1);
+		Assert.False(soundTab.SoundCheckbox.isChecked || soundTab.MusicCheckbox.isChecked);
+		Assert.False(notifications.EnergyCheckbox.isChecked || notifications.TournamentCheckbox.isChecked);
+		Assert.True(notifications.SalesCheckbox.isChecked);
+		Assert.Equal(1f, range.Sensitivity.sliderValue);
+		InputFilter.Initialize();
+		Assert.Equal(300f, InputFilter.HorizontalSensitivity);
+		Assert.Equal(120f, InputFilter.VerticalSensitivity);
 	}
 
 	[Fact]
@@ -266,6 +467,29 @@ public class HangarShopTests
 		Assert.True(player.MechsUnread.Single(u => u.Mechid == "legion-mk2").NewMech);
 		Assert.Equal(6u, Stored(player).GetUInt("LastLevelUpPopupLevel"));
 		Assert.True(Stored(player).GetObject("Unread-legion-mk2").GetBool("NewMech"));
+	}
+
+	[Fact]
+	public void LevelUpToLevelTwoMarksTheArmourAndWeaponUpgradesUnlessUnlockedEarly()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		player.Level = 2;
+		player.UnlockedItems.Add("mech1-Cannon-3");
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.LevelUpPopup));
+
+		var popup = popups.LevelUpPopup;
+		Assert.Equal("20", popup.RewardList.GetComponentInChildren<LevelUpReward>().Value.text);
+		Assert.Equal(20, player.HardCurrency);
+		Assert.Equal(0, player.SoftCurrency);
+		var rows = popup.NewItemsList.GetComponentsInChildren<NewItemLevelUpPrefab>();
+		Assert.Equal(new[] { LevelUpItemType.MechUpgrade, LevelUpItemType.WeaponUpgrade, LevelUpItemType.WeaponUpgrade, LevelUpItemType.WeaponUpgrade }, rows.Select(r => r.Type));
+		Assert.Equal("Upgrade 2", rows[0].Description.text);
+		var unread = player.MechsUnread.Single(u => u.Mechid == "mech1");
+		Assert.True(unread.NewArmorUpgrade);
+		Assert.Equal(new[] { true, true, true, false, true, true }, unread.WeaponsUpgrades);
+		Assert.Empty(player.UnlockedItems);
+		Assert.False(Stored(player).GetObject("Unread-mech1").GetBool("WeaponUpgrade3"));
 	}
 
 	/// <summary>The player's stored PlayerObjects entry.</summary>

@@ -21,6 +21,8 @@ public static class World
 		GoogleAnalytics.Hits.Clear();
 		FlurryAndroid.Events.Clear();
 		LocalNotifications.CancellAllNotifications();
+		// The aiming options are statics read from the (now empty) preferences.
+		InputFilter.Initialize();
 		// Singletons: every static field of the game's own classes that holds an instance of its class.
 		foreach (var type in typeof(PlayerIONetwork).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 		{
