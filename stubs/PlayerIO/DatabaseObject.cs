@@ -30,6 +30,12 @@ namespace PlayerIOClient
 
         public DatabaseObject Set(string name, object value)
         {
+            // Dates are kept to the millisecond, as the database stores them.
+            if (value is DateTime)
+            {
+                var date = (DateTime)value;
+                value = new DateTime(date.Ticks - date.Ticks % TimeSpan.TicksPerMillisecond, date.Kind);
+            }
             _properties[name] = value;
             return this;
         }
