@@ -8,6 +8,19 @@ namespace PlayerIOClient
         /// <summary>Room ids or room types whose next join fails with an error (each entry refuses once); set by whoever plays the server.</summary>
         public static readonly HashSet<string> Refused = new HashSet<string>();
 
+        /// <summary>Room ids or room types whose next join is answered only by Answer() (a server answering later, as the real one does).</summary>
+        public static readonly HashSet<string> Held = new HashSet<string>();
+
+        internal static readonly List<System.Action> Waiting = new List<System.Action>();
+
+        /// <summary>Answers the held joins.</summary>
+        public static void Answer()
+        {
+            var joins = Waiting.ToArray();
+            Waiting.Clear();
+            foreach (var join in joins) join();
+        }
+
         public ServerEndpoint DevelopmentServer { get; set; }
 
         public void CreateJoinRoom(string roomId, string roomType, bool visible, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
@@ -28,6 +41,11 @@ namespace PlayerIOClient
                 {
                     errorCallback(new PlayerIOError(ErrorCode.GeneralError, "Could not join room " + roomId));
                 }
+                return;
+            }
+            if (Held.Remove(roomId) || (roomType != null && Held.Remove(roomType)))
+            {
+                Waiting.Add(() => successCallback(new Connection(roomId, roomType, roomData, joinData)));
                 return;
             }
             successCallback(new Connection(roomId, roomType, roomData, joinData));

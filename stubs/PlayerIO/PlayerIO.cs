@@ -22,6 +22,8 @@ namespace PlayerIOClient
             BigDB.Reset();
             Connection.All.Clear();
             Multiplayer.Refused.Clear();
+            Multiplayer.Held.Clear();
+            Multiplayer.Waiting.Clear();
         }
     }
 }
