@@ -62,7 +62,7 @@ public class LobbyTests
 		return panel.AddComponent<T>();
 	}
 
-	private static T Label<T>(Component parent, string name) where T : Component
+	private static T Child<T>(Component parent, string name) where T : Component
 	{
 		var component = World.Add<T>(name);
 		component.transform.parent = parent.transform;
@@ -81,39 +81,54 @@ public class LobbyTests
 		main.gameObject.SetActive(true);
 		manager._currentPanel = main.gameObject;
 		var pre = Panel<PrematchingPanel>(manager, "PreMatchingPanel");
-		pre.ProgressBar = Label<UISliderNG>(pre, "ProgressBar");
-		pre.Counter = Label<UILabel>(pre, "Counter");
-		pre.PLayerRobotPlaceholder = Label<Transform>(pre, "PlayerRobot");
-		pre.EnemyRobotPlaceholder = Label<Transform>(pre, "EnemyRobot");
-		pre.EnemyStatus = Label<UILabel>(pre, "EnemyStatus");
-		pre.PlayerStatus = Label<UILabel>(pre, "PlayerStatus");
-		pre.PlayerNick = Label<UILabel>(pre, "PlayerNick");
-		pre.EnemyNick = Label<UILabel>(pre, "EnemyNick");
-		pre.EnemyName = Label<UILabel>(pre, "EnemyName");
-		pre.EnemyLevel = Label<UILabel>(pre, "EnemyLevel");
-		pre.ProfileButton = Label<ProfileButton>(pre, "ProfileButton");
-		pre.ProfileImage = Label<ProfileImage>(pre, "ProfileImage");
+		pre.ProgressBar = Child<UISliderNG>(pre, "ProgressBar");
+		pre.Counter = Child<UILabel>(pre, "Counter");
+		pre.PLayerRobotPlaceholder = Child<Transform>(pre, "PlayerRobot");
+		pre.EnemyRobotPlaceholder = Child<Transform>(pre, "EnemyRobot");
+		pre.EnemyStatus = Child<UILabel>(pre, "EnemyStatus");
+		pre.PlayerStatus = Child<UILabel>(pre, "PlayerStatus");
+		pre.PlayerNick = Child<UILabel>(pre, "PlayerNick");
+		pre.EnemyNick = Child<UILabel>(pre, "EnemyNick");
+		pre.EnemyName = Child<UILabel>(pre, "EnemyName");
+		pre.EnemyLevel = Child<UILabel>(pre, "EnemyLevel");
+		pre.ProfileButton = Child<ProfileButton>(pre, "ProfileButton");
+		pre.ProfileImage = Child<ProfileImage>(pre, "ProfileImage");
 		var waiting = Panel<WaitingPanel>(manager, "WaitingPanel");
-		waiting.Label = Label<UILabel>(waiting, "Label");
+		waiting.Label = Child<UILabel>(waiting, "Label");
 		var waitingFriend = Panel<WaitingFriendPanel>(manager, "WaitingFriendPanel");
-		waitingFriend.Text = Label<UILabel>(waitingFriend, "Text");
+		waitingFriend.Text = Child<UILabel>(waitingFriend, "Text");
 		root.SetActive(true);
 
 		var popups = new GameObject("Popups");
 		popups.SetActive(false);
 		var trigger = popups.AddComponent<PopupTrigger>();
-		trigger.CallToBattlePopup = Label<CallToBattlePopup>(trigger, "CallToBattlePopup");
-		trigger.CallToBattlePopup.Name = Label<UILabel>(trigger.CallToBattlePopup, "Name");
-		trigger.CallToBattlePopup.Decline = Label<UILabel>(trigger.CallToBattlePopup, "Decline");
+		trigger.CallToBattlePopup = Child<CallToBattlePopup>(trigger, "CallToBattlePopup");
+		trigger.CallToBattlePopup.Name = Child<UILabel>(trigger.CallToBattlePopup, "Name");
+		trigger.CallToBattlePopup.Decline = Child<UILabel>(trigger.CallToBattlePopup, "Decline");
 		trigger.CallToBattlePopup.gameObject.SetActive(false);
-		trigger.DeclineBattlePopup = Label<DeclineBattlePopup>(trigger, "DeclineBattlePopup");
-		trigger.DeclineBattlePopup.Name = Label<UILabel>(trigger.DeclineBattlePopup, "Name");
+		trigger.DeclineBattlePopup = Child<DeclineBattlePopup>(trigger, "DeclineBattlePopup");
+		trigger.DeclineBattlePopup.Name = Child<UILabel>(trigger.DeclineBattlePopup, "Name");
 		trigger.DeclineBattlePopup.gameObject.SetActive(false);
-		trigger.ConnectionFailedPopup = new GameObject("ConnectionFailedPopup");
-		trigger.ConnectionFailedPopup.SetActive(false);
+		trigger.ConnectionFailedPopup = Hidden("ConnectionFailedPopup");
+		trigger.QuickEnergyPopup = Hidden("QuickEnergyPopup");
+		trigger.RateUsPopup = Hidden("RateUsPopup");
+		trigger.EmptySlotPopup = Hidden("EmptySlotPopup");
+		trigger.LanguageChangePopup = Hidden("LanguageChangePopup");
+		trigger.PackDetailsPopup = Hidden("PackDetailsPopup");
+		trigger.ReplenishPopup = Hidden("ReplenishPopup");
+		trigger.LevelUpPopup = Hidden("LevelUpPopup").AddComponent<LevelUpPopup>();
+		trigger.ConfirmPopup = Hidden("ConfirmPopup").AddComponent<ConfirmPopup>();
+		trigger.DailyBonusPopup = Hidden("DailyBonusPopup").AddComponent<DailyBonusPopup>();
 		popups.SetActive(true);
 		World.Frames(1);
 		return trigger;
+	}
+
+	private static GameObject Hidden(string name)
+	{
+		var popup = new GameObject(name);
+		popup.SetActive(false);
+		return popup;
 	}
 
 	private static string Shown()
@@ -381,5 +396,137 @@ public class LobbyTests
 		Server(service, "pl_answer_to_friend", false, "", "friend-f");
 		Assert.IsType<ListRoomState>(Room.CurrentState);
 		Assert.NotEqual("BattleField", Application.loadedLevelName);
+	}
+
+	/// <summary>Signed in with the hangar built, in matching room "match-1" searching for an opponent.</summary>
+	private static Connection Searching()
+	{
+		World.SignIn();
+		BuildHangar();
+		// Nothing in the game joins the matching room yet; the join is played as PlayerIONetwork would.
+		PlayerIONetwork.Instance.Client.Multiplayer.CreateJoinRoom("match-1", RoomsID.MatchingRoom, true, null, null, PlayerIONetwork.Instance.InitializeMatchingRoom, null);
+		PlayerIONetwork.Instance.MatchingRoom.SetState(State.SearchingForOpponent);
+		return World.Room(RoomsID.MatchingRoom);
+	}
+
+	/// <summary>The matching room found level room "level-9", where the opponent joined.</summary>
+	private static Connection Matched(string opponent)
+	{
+		var matching = Searching();
+		Multiplayer.Held.Add("LevelRoom");
+		Server(matching, "matchAskOpponent", "level-9");
+		Assert.IsType<ConnectingToLevelRoomAfterMatchMakingState>(Room.CurrentState);
+		Multiplayer.Answer();
+		var level = World.Room("LevelRoom");
+		Assert.Equal("level-9", level.RoomId);
+		Assert.IsType<WaitingUntilAnotherPlayerJoinsState>(Room.CurrentState);
+		Assert.Contains(level.Sent, m => m.Type == "sv_playerlist");
+		Server(level, "pl_jnd_lr", opponent);
+		Equipment(opponent, "Opp");
+		return level;
+	}
+
+	[Fact]
+	public void MatchmakingFindsAnOpponentAndThePrematchTimerAgrees()
+	{
+		var matching = Searching();
+		Assert.Equal("WaitingPanel", Shown());
+		Server(matching, "matchTime", 3);
+		Seconds(2);
+		Assert.DoesNotContain(matching.Sent, m => m.Type == "matchAskOpponent");
+		Seconds(2);
+		Assert.Single(matching.Sent, m => m.Type == "matchAskOpponent");
+		Seconds(4);
+		Assert.Single(matching.Sent, m => m.Type == "matchAskOpponent");
+
+		var level = Matched("zed");
+		Assert.IsType<InviteReceivedState>(Room.CurrentState);
+		Assert.Equal("zed", Room.Opponent.ConnectUserId);
+		Assert.Equal("PreMatchingPanel", Shown());
+		var panel = GameObject.Find("PreMatchingPanel").GetComponent<PrematchingPanel>();
+		Seconds(5);
+		Assert.Equal("10", panel.Counter.text);
+		Assert.DoesNotContain(level.Sent, m => m.Type == "sv_agree");
+		Seconds(10);
+		Assert.Equal("zed", level.Sent.Single(m => m.Type == "sv_agree").GetString(1));
+		Assert.Equal("WaitingPanel", Shown());
+
+		Server(level, "pl_create_room", "other", Me, "fight-0");
+		Assert.NotEqual("BattleField", Application.loadedLevelName);
+		Server(level, "pl_create_room", "zed", Me, "fight-7");
+		Assert.Equal("fight-7", PlayerIONetwork.Instance.FightRoomId);
+		Assert.Equal("BattleField", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ReadyFlagsAgreeBeforeTheTimerAndTheInviterWaitsAfterIt()
+	{
+		var level = Matched("zed");
+		var panel = GameObject.Find("PreMatchingPanel").GetComponent<PrematchingPanel>();
+		panel.SendMessage("OnReadyClicked");
+		var ready = level.Sent.Single(m => m.Type == "readyForBattle");
+		Assert.Equal(new[] { Me, "zed" }, new[] { ready.GetString(0), ready.GetString(1) });
+		Assert.Equal(Color.red, panel.PlayerStatus.color);
+		Server(level, "readyForBattle", "zed", "someone-else");
+		Assert.DoesNotContain(level.Sent, m => m.Type == "sv_agree");
+		Server(level, "readyForBattle", "zed", Me);
+		Assert.Single(level.Sent, m => m.Type == "sv_agree");
+		Assert.Equal(Color.red, panel.EnemyStatus.color);
+		Seconds(16);
+		Assert.Single(level.Sent, m => m.Type == "sv_agree");
+
+		level = Matched("abe");
+		Assert.IsType<InviteSentState>(Room.CurrentState);
+		Seconds(16);
+		Assert.Equal("WaitingPanel", Shown());
+		Assert.IsType<InviteSentState>(Room.CurrentState);
+		Assert.DoesNotContain(level.Sent, m => m.Type == "sv_agree");
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void BotFightStartsAfterTheTimerInTheTutorialElseWhenBothAreReady(bool tutorial)
+	{
+		JoinLevelRoom("simplebot1-x", 2);
+		BuildHangar();
+		if (tutorial)
+		{
+			PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightingWithBot);
+		}
+		var bot = Room.Players.Single();
+		Room.Opponent = bot;
+		Room.SetState("preparingToFightWithBot");
+		Assert.Equal("PreMatchingPanel", Shown());
+		Seconds(16);
+		if (!tutorial)
+		{
+			Assert.Null(World.Room("FightRoom"));
+			GameObject.Find("PreMatchingPanel").SendMessage("OnReadyClicked");
+		}
+		var fight = World.Room("FightRoom");
+		Assert.Equal("True", fight.RoomData["BotMode"]);
+		Assert.Same(bot, PlayerIONetwork.Instance.Player.Bot);
+		Assert.Equal("BattleField", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void NoOpponentFoundReturnsToTheLevelRoomAndTheWaitingPanelTimesOut()
+	{
+		var matching = Searching();
+		Server(matching, "matchTime", 1);
+		Server(matching, "matchPlayerNotFound");
+		Assert.False(matching.Connected);
+		Assert.Null(PlayerIONetwork.Instance.MatchingRoomMessenger);
+		Assert.IsType<ConnectingToLevelRoomState>(Room.CurrentState);
+		Assert.Single(World.ServiceRoom.Sent, m => m.Type == "pl_ask_room_id");
+		Seconds(2);
+		Assert.Empty(matching.Sent);
+
+		int energy = World.ServiceRoom.Sent.Count(m => m.Type == "pl_energy_used");
+		Seconds(14);
+		Assert.Equal("MainMenuPanel", Shown());
+		Assert.True(GameObject.Find("ConnectionFailedPopup").activeSelf);
+		Assert.Equal(energy + 1, World.ServiceRoom.Sent.Count(m => m.Type == "pl_energy_used"));
 	}
 }
