@@ -12,13 +12,14 @@ namespace UnityEngine
 
 		internal static void BeginFrame() { down.UnionWith(next); next.Clear(); }
 		internal static void EndFrame() { down.Clear(); }
-		internal static void Reset() { next.Clear(); down.Clear(); }
+		internal static void Reset() { next.Clear(); down.Clear(); acceleration = Vector3.zero; }
 
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
+		// For tests: the device tilt, held until set again.
+		public static Vector3 acceleration { get; set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 	}
