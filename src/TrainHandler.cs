@@ -60,19 +60,19 @@ public class TrainHandler : MonoBehaviour
     public void OnPowerUpTrain()
     {
         // The saved step picks which scripted fight Tutorial resumes once BattleField loads.
-        PlayerPrefs.SetInt("TutorialStep", (int) TutorialSteps.FightStep2);
+        PlayerPrefs.SetInt("TutorialStep", (int) TutorialSteps.FightStep6);
         OnFreeTrain();
     }
 
     public void OnCanonTrain()
     {
-        PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightStep4);
+        PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightStep12);
         OnFreeTrain();
     }
 
     public void OnRocketLauncherTrain()
     {
-        PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightStep5);
+        PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightStep13);
         OnFreeTrain();
     }
 }

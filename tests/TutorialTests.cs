@@ -142,4 +142,19 @@ public class TutorialTests
 		var saved = BigDB.Tables["PlayerObjects"][PlayerIONetwork.Instance.Client.ConnectUserId];
 		Assert.True(saved.GetObject("TutorialTrain").GetBool(TrainHandler.TutorialCompleted));
 	}
+
+	[Theory]
+	[InlineData("OnPowerUpTrain", FightStep7)]
+	[InlineData("OnCanonTrain", FightStep8)]
+	[InlineData("OnRocketLauncherTrain", FightStep9)]
+	public void PracticeFightFromTheMenuRunsItsScriptedFight(string button, TutorialSteps expected)
+	{
+		World.SignIn();
+		PlayerPrefs.SetInt("TutorialStep", (int)NoTutorial);
+		World.Add<TrainHandler>("TrainHandler").SendMessage(button);
+		Assert.Equal("BattleField", Application.loadedLevelName);
+		Scene("BattleField");
+		World.Frames(1);
+		Assert.Equal(expected, Stored());
+	}
 }
