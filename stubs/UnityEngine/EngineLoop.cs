@@ -74,6 +74,7 @@ namespace UnityEngine
 			Input.Reset();
 			Application.loadedLevelName = "";
 			Resources.files = null;
+			Resources.prefabs.Clear();
 		}
 
 		private static List<MonoBehaviour> Live()

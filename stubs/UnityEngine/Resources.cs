@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		internal static Dictionary<string, string> files;
+		internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
 
 		// Finds Resources/<path>.* beside the running assembly; a TextAsset gets the text, other types a blank object.
 		public static Object Load(string path, Type systemTypeInstance)
@@ -29,7 +30,13 @@ namespace UnityEngine
 			string name = Path.GetFileNameWithoutExtension(found);
 			if (systemTypeInstance == typeof(Object)) systemTypeInstance = MainAssetType(Path.GetExtension(found).ToLowerInvariant());
 			if (systemTypeInstance == typeof(TextAsset)) return new TextAsset { name = name, text = File.ReadAllText(found) };
-			if (systemTypeInstance == typeof(GameObject)) return new GameObject(name, true);
+			// As in Unity, a prefab or model is one asset: each load of its path gives the same object.
+			if (systemTypeInstance == typeof(GameObject))
+			{
+				GameObject prefab;
+				if (!prefabs.TryGetValue(found, out prefab)) prefabs[found] = prefab = new GameObject(name, true);
+				return prefab;
+			}
 			if (typeof(Component).IsAssignableFrom(systemTypeInstance))
 			{
 				var holder = new GameObject(name, true);

@@ -1,0 +1,476 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Network;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 7 to 12: hangar start, panels and popups, mech store, armour, weapons, power-ups.</summary>
+public class HangarTests
+{
+
+	[Fact]
+	public void HangarStartShowsThePlayerOnTheTopBarAndBuildsTheRobot()
+	{
+		var player = SignIn();
+		var stored = Stored(player);
+		stored.Set("Level", 3u);
+		stored.Set("LastLevelUpPopupLevel", 2u);
+		stored.Set("XP", 60u);
+		stored.Set("SoftCurrency", 1234);
+		stored.Set("HardCurrency", 56);
+		stored.Set("Rank", 1500);
+		var shown = Shown("showHangarPopup");
+		var soft = Widget<UILabel, SoftCurrencyLabelView>();
+		var hard = Widget<UILabel, HardCurrencyLabelView>();
+		var level = Widget<UILabel, LevelLabelView>();
+		var xp = Widget<UISliderNG, ExperienceProgressBarView>();
+		var energy = Widget<UILabel, EnergyLabelView>();
+		var rank = Build<PlayerRank>("Rank");
+		World.Add<RequestEnergy>("Energy");
+		var hangar = BuildHangar();
+		World.Frames(20);
+		World.ServiceRoom.Receive(Message.Create("pl_energy_used", 7, 120f, false));
+		World.Frames(2);
+
+		Assert.Equal("1,234", soft.text);
+		Assert.Equal("56", hard.text);
+		Assert.Equal("Lvl: 3-", level.text);
+		Assert.Equal(60f / GameEconomics.Instance.XpToLevelUp(3), xp.sliderValue, 3);
+		Assert.EndsWith("1500", rank.RankPlayer.text);
+		Assert.Equal("7", energy.text);
+		var robot = player.PlayerRobot;
+		Assert.Same(hangar.PlayerRobot.transform, robot.transform.parent);
+		Assert.NotNull(robot.GetComponent<HangarRobot>());
+		Assert.Equal("hangar-cubemap", robot.GetComponentInChildren<MeshRenderer>().material.GetTexture("_Cube").name);
+		Assert.Equal(new[] { HangarPopups.LevelUpPopup }, shown.Select(a => ((PopupEventArgs)a).Popup));
+	}
+
+	[Theory]
+	[InlineData(3u, false, false, 0, false, false)]
+	[InlineData(0u, false, false, 0, false, false)]
+	[InlineData(2u, true, false, 1, true, true)]
+	[InlineData(3u, true, false, 1, false, true)]
+	[InlineData(3u, true, true, 1, false, false)]
+	[InlineData(3u, true, false, 0, false, false)]
+	[InlineData(3u, false, false, 1, false, false)]
+	public void HangarStartShowsTheLevelUpAndReplenishPopupsOnlyWhenDue(uint lastPopupLevel, bool firstFightDone, bool replenished, int restores, bool levelUp, bool replenish)
+	{
+		var player = SignIn();
+		var stored = Stored(player);
+		stored.Set("Level", 3u);
+		if (lastPopupLevel > 0)
+		{
+			stored.Set("LastLevelUpPopupLevel", lastPopupLevel);
+		}
+		player.FirstFreeFightDone = firstFightDone;
+		player.ReplenishHardCurrencyDone = replenished;
+		player.RestorePressedCount = restores;
+		var shown = Shown("showHangarPopup");
+		BuildHangar();
+		World.Frames(2);
+
+		var popups = shown.Select(a => ((PopupEventArgs)a).Popup).ToList();
+		Assert.Equal(levelUp, popups.Contains(HangarPopups.LevelUpPopup));
+		Assert.Equal(replenish, popups.Contains(HangarPopups.ReplenishPopup));
+	}
+
+	[Fact]
+	public void PanelsSwitchAndTheBackKeyClosesAPopupThenGoesBack()
+	{
+		SignIn();
+		var panels = BuildPanels();
+		var popups = BuildPopups();
+		BuildBackButtonHandler(popups);
+		var store = panels.Panels[1];
+		var back = new GameObject("BackButton");
+		back.transform.parent = store.transform;
+		back.AddComponent<SwitchPanelOnClick>().SwitchTo = "MainMenuPanel";
+		var hardwareBack = store.AddComponent<HardwareBack>();
+		hardwareBack.Target = back;
+		hardwareBack.FunctionName = "OnClick";
+		var storeButton = World.Add<SwitchPanelOnClick>("StoreButton");
+		storeButton.SwitchTo = "StorePanel";
+		World.Frames(1);
+
+		storeButton.SendMessage("OnClick");
+		Assert.Equal(new[] { "StorePanel" }, Active(panels));
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		Assert.True(popups.RateUsPopup.activeSelf);
+
+		Input.PressKey(KeyCode.Escape);
+		World.Frames(1);
+		Assert.False(popups.RateUsPopup.activeSelf);
+		Assert.Equal(new[] { "StorePanel" }, Active(panels));
+		Input.PressKey(KeyCode.Escape);
+		World.Frames(1);
+		Assert.Equal(new[] { "MainMenuPanel" }, Active(panels));
+	}
+
+	[Fact]
+	public void PanelManagerGoesBackThroughItsStack()
+	{
+		SignIn();
+		var panels = BuildPanels();
+		World.Frames(1);
+		foreach (var name in new[] { "StorePanel", "StorePanel", "UpgradeArmorPanel" })
+		{
+			EventDispatcher.Instance.Dispatch("switchPanel", new SwitchPanelEventArgs(name));
+		}
+		var shown = new List<string>();
+		for (int i = 0; i < 3; i++)
+		{
+			EventDispatcher.Instance.Dispatch("switchPanelToPreviousPanel");
+			shown.Add(Active(panels).Single());
+		}
+		Assert.Equal(new[] { "StorePanel", "MainMenuPanel", "MainMenuPanel" }, shown);
+
+		EventDispatcher.Instance.Dispatch("switchPanel", new SwitchPanelEventArgs("StorePanel"));
+		EventDispatcher.Instance.Dispatch("clearPanelManagerStack");
+		EventDispatcher.Instance.Dispatch("switchPanelToPreviousPanel");
+		Assert.Equal(new[] { "StorePanel" }, Active(panels));
+	}
+
+	[Fact]
+	public void PopupsShowHideAndConfirm()
+	{
+		SignIn();
+		var panels = BuildPanels();
+		var popups = BuildPopups();
+		var tabs = Shown("SwitchTabCurrencyPanel");
+		World.Frames(1);
+
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		Assert.True(popups.RateUsPopup.activeSelf);
+		EventDispatcher.Instance.Dispatch("hideHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		Assert.False(popups.RateUsPopup.activeSelf);
+		PlayerPrefs.SetInt("isRatedUs", 1);
+		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
+		Assert.False(popups.IsAnyPopupOpen());
+
+		bool confirmed = false;
+		EventDispatcher.Instance.Dispatch("showConfirmPopup", new ConfirmPopupEventArgs("Title", "Message", () => confirmed = true));
+		Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+		Assert.Equal("Title", popups.ConfirmPopup.Title.text);
+		Assert.Equal("Message", popups.ConfirmPopup.Message.text);
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.True(confirmed);
+		Assert.False(popups.ConfirmPopup.gameObject.activeSelf);
+
+		EventDispatcher.Instance.Dispatch("notEnoughCredits", new GoToStoreEventArgs());
+		Assert.Equal("Not enough credits", popups.ConfirmPopup.Title.text);
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(new[] { "CurrencyPanel" }, Active(panels));
+		EventDispatcher.Instance.Dispatch("notEnoughMaterialX");
+		Assert.Equal("Not enough Material X", popups.ConfirmPopup.Title.text);
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(new[] { CurrencyPanelTab.Credits, CurrencyPanelTab.Material }, tabs.Select(a => ((SwitchCurrencyPanelTabEventArgs)a).Tab));
+	}
+
+	[Fact]
+	public void BackKeyGoesToTheTopmostOpenPartFirst()
+	{
+		SignIn();
+		var popups = BuildPopups();
+		var handler = BuildBackButtonHandler(popups);
+		var tutorial = new GameObject("Tutorial");
+		handler.Tutorials.Add(tutorial);
+		var open = new Dictionary<string, Action>
+		{
+			{ "backPopups", null }, { "backLeaderboard", () => handler.Leaderboard.SetActive(false) },
+			{ "backInfoHub", () => handler.FriendsHub.SetActive(false) }, { "backSmuggler", () => handler.Smuggler.SetActive(false) },
+			{ "backProfile", () => handler.Profile.PlayerProfile.SetActive(false) },
+			{ "backTutorial", () => tutorial.SetActive(false) }, { "backPanelManager", () => { } }
+		};
+		var heard = new List<string>();
+		foreach (var pair in open)
+		{
+			EventDispatcher.Instance.AddEventHandler(pair.Key, a => { heard.Add(pair.Key); if (pair.Value != null) pair.Value(); });
+		}
+		handler.Leaderboard.SetActive(true);
+		handler.FriendsHub.SetActive(true);
+		handler.Smuggler.SetActive(true);
+		handler.Profile.PlayerProfile.SetActive(true);
+		popups.QuickEnergyPopup.SetActive(true);
+		popups.RateUsPopup.SetActive(true);
+		World.Frames(1);
+
+		for (int i = 0; i < 8; i++)
+		{
+			Input.PressKey(KeyCode.Escape);
+			World.Frames(1);
+		}
+		Assert.Equal(new[] { "backPopups", "backPopups", "backLeaderboard", "backInfoHub", "backSmuggler", "backProfile", "backTutorial", "backPanelManager" }, heard);
+	}
+
+	[Fact]
+	public void MechStoreBuysTheChosenMechWithSoftCurrency()
+	{
+		var player = SignIn();
+		player.SoftCurrency = 1500;
+		BuildHangar();
+		var popups = BuildPopups();
+		var panel = BuildMechStore();
+		World.Frames(2);
+
+		var item = StoreItem("legion-mk1");
+		item.OnClick();
+		Assert.True(panel.BuyButton.activeSelf);
+		Assert.Equal("1000", panel.SoftCurrencyPrice.text);
+		panel.OnBuyClicked();
+
+		Assert.Equal(500, player.SoftCurrency);
+		Assert.Equal("legion-mk1", player.CurrentMechContext.Body.Id);
+		Assert.Equal(500, Stored(player).GetInt("SoftCurrency"));
+		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+		Assert.Equal("icon-buyed-item", item.StatusIcon.spriteName);
+		Assert.True(popups.RateUsPopup.activeSelf);
+	}
+
+	[Theory]
+	[InlineData("techno-mk1", 0, 60, 0, 10, null)]
+	[InlineData("legion-mk1", 10, 0, 10, 0, "Not enough credits")]
+	[InlineData("techno-mk1", 0, 10, 0, 10, "Not enough Material X")]
+	public void MechStoreTakesHardCurrencyOrOffersTheCurrencyStore(string mech, int soft, int hard, int softLeft, int hardLeft, string popup)
+	{
+		var player = SignIn();
+		player.SoftCurrency = soft;
+		player.HardCurrency = hard;
+		BuildHangar();
+		var popups = BuildPopups();
+		var panel = BuildMechStore();
+		World.Frames(2);
+
+		StoreItem(mech).OnClick();
+		panel.OnBuyClicked();
+
+		Assert.Equal(softLeft, player.SoftCurrency);
+		Assert.Equal(hardLeft, Stored(player).GetInt("HardCurrency", hard));
+		Assert.Equal(popup == null, player.Mechs.Any(m => m.Body.Id == mech));
+		Assert.Equal(popup != null, popups.ConfirmPopup.gameObject.activeSelf);
+		if (popup != null)
+		{
+			Assert.Equal(popup, popups.ConfirmPopup.Title.text);
+		}
+	}
+
+	[Fact]
+	public void MechStoreUnlocksAMechEarlyWithHardCurrency()
+	{
+		var player = SignIn();
+		player.HardCurrency = 10;
+		player.SoftCurrency = 5000;
+		BuildHangar();
+		var popups = BuildPopups();
+		var panel = BuildMechStore();
+		World.Frames(2);
+
+		StoreItem("legion-mk2").OnClick();
+		Assert.True(panel.Locked.activeSelf);
+		Assert.False(panel.BuyButton.activeSelf);
+		Assert.Equal("15", panel.UnlockCostLabel.text);
+		panel.OnUnlockClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(10, player.HardCurrency);
+		Assert.Equal("Not enough Material X", popups.ConfirmPopup.Title.text);
+
+		player.HardCurrency = 20;
+		panel.OnUnlockClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(5, player.HardCurrency);
+		Assert.Equal(new[] { "legion-mk2" }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.True(panel.BuyButton.activeSelf);
+		Assert.False(panel.Locked.activeSelf);
+
+		panel.OnBuyClicked();
+		Assert.Equal("legion-mk2", player.CurrentMechContext.Body.Id);
+		Assert.Empty(player.UnlockedItems);
+	}
+
+	// ---- scene builders ----
+
+	private static SyncPlayer SignIn()
+	{
+		var player = World.SignIn();
+		RobotArt();
+		return player;
+	}
+
+	private static DatabaseObject Stored(SyncPlayer player)
+	{
+		return BigDB.Tables["PlayerObjects"][player.ConnectUserId];
+	}
+
+	/// <summary>The blank robot models get the locators and a renderer, as the real art carries them.</summary>
+	private static void RobotArt()
+	{
+		foreach (var mech in ItemsConstructor<MechConstructor, MechContext>.Instance.GetContexts().Values)
+		{
+			var legs = AssetBundleManager.LoadAsset<GameObject>(mech.Body.LegsPath);
+			var body = AssetBundleManager.LoadAsset<GameObject>(mech.Body.MeshPath);
+			if (legs.GetComponent<MeshRenderer>() == null)
+			{
+				legs.AddComponent<MeshRenderer>();
+				new GameObject("HeadLocator").transform.parent = legs.transform;
+			}
+			if (body.transform.Search("LeftWeaponConnector") == null)
+			{
+				new GameObject("LeftWeaponConnector").transform.parent = body.transform;
+				new GameObject("RightWeaponConnector").transform.parent = body.transform;
+			}
+		}
+	}
+
+	/// <summary>Every dispatch of the event, in order.</summary>
+	private static List<EventArgs> Shown(string eventName)
+	{
+		var seen = new List<EventArgs>();
+		EventDispatcher.Instance.AddEventHandler(eventName, seen.Add);
+		return seen;
+	}
+
+	private static TWidget Widget<TWidget, TView>() where TWidget : Component where TView : Component
+	{
+		var widget = World.Add<TWidget>(typeof(TView).Name);
+		widget.gameObject.AddComponent<TView>();
+		return widget;
+	}
+
+	private static string[] Active(PanelManager panels)
+	{
+		return panels.Panels.Where(p => p.activeSelf).Select(p => p.name).ToArray();
+	}
+
+	/// <summary>The hangar's panel manager with its listener; the main menu panel shows first.</summary>
+	private static PanelManager BuildPanels()
+	{
+		var go = new GameObject("PanelManager");
+		go.SetActive(false);
+		var manager = go.AddComponent<PanelManager>();
+		foreach (var name in new[] { "MainMenuPanel", "StorePanel", "UpgradeArmorPanel", "UpgradeWeaponPanel", "UpgradePowerUpPanel", "CurrencyPanel" })
+		{
+			manager.Panels.Add(Child(manager, name, manager.Panels.Count == 0));
+		}
+		manager._currentPanel = manager.Panels[0];
+		go.AddComponent<PanelManagerEventListener>();
+		go.SetActive(true);
+		return manager;
+	}
+
+	/// <summary>The popup trigger with its popups, all closed.</summary>
+	private static PopupTrigger BuildPopups()
+	{
+		var popups = Build<PopupTrigger>("Popups");
+		foreach (var field in typeof(PopupTrigger).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+		{
+			((GameObject)field.GetValue(popups)).SetActive(false);
+		}
+		return popups;
+	}
+
+	private static BackButtonHandler BuildBackButtonHandler(PopupTrigger popups)
+	{
+		var go = new GameObject("BackButtonHandler");
+		go.SetActive(false);
+		var handler = go.AddComponent<BackButtonHandler>();
+		handler.Popups = popups;
+		Fill(handler);
+		foreach (var hub in new[] { handler.MessageHub, handler.FriendsHub, handler.Leaderboard, handler.Smuggler, handler.Profile.PlayerProfile, handler.Profile.EnemyProfile })
+		{
+			hub.SetActive(false);
+		}
+		go.SetActive(true);
+		return handler;
+	}
+
+	/// <summary>The mech store: the info panel, then the list with its grid and item prefab.</summary>
+	private static MechStorePanelView BuildMechStore()
+	{
+		var panel = Build<MechStorePanelView>("MechStorePanel");
+		Build<MechStoreListView>("MechStoreList", list => list.Prefab = Prefab<MechStoreItem>());
+		return panel;
+	}
+
+	private static MechStoreItem StoreItem(string bodyId)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(MechStoreItem)).Cast<MechStoreItem>().Single(i => i.Context.Body.Id == bodyId);
+	}
+
+	/// <summary>An item prefab: kept out of the scene under a closed holder, its fields filled.</summary>
+	private static GameObject Prefab<T>() where T : Component
+	{
+		var holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		var prefab = Child(holder.transform, typeof(T).Name, true);
+		Fill(prefab.AddComponent<T>());
+		return prefab;
+	}
+
+	private static WindowManager BuildHangar()
+	{
+		return Build<WindowManager>("WindowManager");
+	}
+
+	/// <summary>
+	/// A scene object with T, its public object fields filled as the scene fills them: blank objects
+	/// and widgets, closed (inactive) game components, five blank entries for empty object lists.
+	/// </summary>
+	private static T Build<T>(string name, Action<T> setup = null, bool active = true) where T : Component
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		var component = go.AddComponent<T>();
+		if (setup != null)
+		{
+			setup(component);
+		}
+		Fill(component);
+		go.SetActive(active);
+		return component;
+	}
+
+	private static void Fill(Component component, int depth = 0)
+	{
+		foreach (var field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			var value = field.GetValue(component);
+			if (field.FieldType == typeof(List<GameObject>))
+			{
+				var list = (List<GameObject>)value;
+				while (list.Count < 5)
+				{
+					list.Add(Child(component, field.Name + list.Count, false));
+				}
+				continue;
+			}
+			if (value is UnityEngine.Object o && o != null || !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType))
+			{
+				continue;
+			}
+			if (field.FieldType == typeof(GameObject))
+			{
+				field.SetValue(component, Child(component, field.Name, true));
+			}
+			else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
+			{
+				bool widget = field.FieldType.Assembly != typeof(WindowManager).Assembly;
+				var part = Child(component, field.Name, widget).AddComponent(field.FieldType);
+				field.SetValue(component, part);
+				if (!widget && depth == 0)
+				{
+					Fill(part, 1);
+				}
+			}
+		}
+	}
+
+	private static GameObject Child(Component parent, string name, bool active)
+	{
+		var child = new GameObject(name);
+		child.SetActive(active);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+}
