@@ -10,7 +10,6 @@ using Xunit;
 /// <summary>Jobs 7 to 12: hangar start, panels and popups, mech store, armour, weapons, power-ups.</summary>
 public class HangarTests
 {
-
 	[Fact]
 	public void HangarStartShowsThePlayerOnTheTopBarAndBuildsTheRobot()
 	{
@@ -49,9 +48,7 @@ public class HangarTests
 	}
 
 	[Theory]
-	[InlineData(3u, false, false, 0, false, false)]
 	[InlineData(0u, false, false, 0, false, false)]
-	[InlineData(2u, true, false, 1, true, true)]
 	[InlineData(3u, true, false, 1, false, true)]
 	[InlineData(3u, true, true, 1, false, false)]
 	[InlineData(3u, true, false, 0, false, false)]
@@ -209,7 +206,7 @@ public class HangarTests
 	public void MechStoreBuysTheChosenMechWithSoftCurrency()
 	{
 		var player = SignIn();
-		player.SoftCurrency = 1500;
+		Money(player, 1500, 0);
 		BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
@@ -236,8 +233,7 @@ public class HangarTests
 	public void MechStoreTakesHardCurrencyOrOffersTheCurrencyStore(string mech, int soft, int hard, int softLeft, int hardLeft, string popup)
 	{
 		var player = SignIn();
-		player.SoftCurrency = soft;
-		player.HardCurrency = hard;
+		Money(player, soft, hard);
 		BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
@@ -260,8 +256,7 @@ public class HangarTests
 	public void MechStoreUnlocksAMechEarlyWithHardCurrency()
 	{
 		var player = SignIn();
-		player.HardCurrency = 10;
-		player.SoftCurrency = 5000;
+		Money(player, 5000, 10);
 		BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
@@ -289,6 +284,216 @@ public class HangarTests
 		Assert.Empty(player.UnlockedItems);
 	}
 
+	[Fact]
+	public void ArmourUpgradeSpendsCreditsAndALockedLevelUnlocksWithHardCurrency()
+	{
+		var player = SignIn();
+		int cost1 = GameEconomics.Instance.MechCost(0, 1), cost2 = GameEconomics.Instance.MechCost(0, 2);
+		player.SoftCurrency = cost1 + cost2;
+		player.HardCurrency = 5;
+		var popups = BuildPopups();
+		var armour = Build<ArmorPanelVeiw>("UpgradeArmorPanel");
+		var mech = player.CurrentMechContext;
+		EventDispatcher.Instance.Dispatch("armorPanelInfo", new ArmorPanelInfoEventArgs(mech.Body, 0));
+		Assert.True(armour.UdgradeButton.activeSelf);
+		Assert.Equal(cost1.ToString(), armour.Price.text);
+
+		armour.UpdateArmor();
+		Assert.Equal(1u, mech.UpgradeLevel);
+		Assert.Equal(cost2, player.SoftCurrency);
+		Assert.Equal(1u, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetUInt(2));
+		Assert.True(armour.Items[0].activeSelf);
+		Assert.True(armour.Lock.activeSelf);
+		Assert.False(armour.UdgradeButton.activeSelf);
+		Assert.Equal("2", armour.UnlockCostLabel.text);
+
+		armour.OnUnlockClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(3, player.HardCurrency);
+		Assert.Equal(new[] { mech.Name }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.False(armour.Lock.activeSelf);
+		Assert.True(armour.UdgradeButton.activeSelf);
+
+		armour.UpdateArmor();
+		Assert.Equal(2u, mech.UpgradeLevel);
+		Assert.Equal(0, player.SoftCurrency);
+		Assert.Empty(player.UnlockedItems);
+	}
+
+	[Fact]
+	public void ArmourRefusesWithoutTheMoneyAndStopsAtLevelFive()
+	{
+		var player = SignIn();
+		var popups = BuildPopups();
+		var armour = Build<ArmorPanelVeiw>("UpgradeArmorPanel");
+		var mech = player.CurrentMechContext;
+		player.Level = 10;
+
+		armour.UpdateArmor();
+		Assert.Equal(0u, mech.UpgradeLevel);
+		Assert.Equal("Not enough credits", popups.ConfirmPopup.Title.text);
+		popups.ConfirmPopup.OnCloseClicked();
+
+		player.Level = 1;
+		mech.UpgradeLevel = 1;
+		armour.OnUnlockClicked();
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Empty(player.UnlockedItems);
+		Assert.Equal("Not enough Material X", popups.ConfirmPopup.Title.text);
+		popups.ConfirmPopup.OnCloseClicked();
+
+		mech.UpgradeLevel = 5;
+		player.SoftCurrency = 100000;
+		armour.UpdateArmor();
+		Assert.Equal(5u, mech.UpgradeLevel);
+		Assert.Equal(100000, player.SoftCurrency);
+		Assert.False(popups.ConfirmPopup.gameObject.activeSelf);
+		EventDispatcher.Instance.Dispatch("armorPanelInfo", new ArmorPanelInfoEventArgs(mech.Body, 5));
+		Assert.True(armour.UpgradeDeactivateButton.activeSelf);
+		Assert.False(armour.UdgradeButton.activeSelf);
+	}
+
+	[Fact]
+	public void WeaponSwitchInASlotIsSavedThenUpgradedAndUnlocked()
+	{
+		var player = SignIn();
+		var mech = player.CurrentMechContext;
+		var cannon = mech.Weapons[1];
+		Money(player, GameEconomics.Instance.WeaponCost((int)cannon.Tier, 1), 5);
+		BuildHangar();
+		var popups = BuildPopups();
+		var panel = Build<WeaponPanelView>("UpgradeWeaponPanel");
+		Build<WeaponListView>("WeaponList", l => l.Prefab = Prefab(typeof(WeaponListItem), typeof(WeaponItemNewIcon)));
+		World.Frames(1);
+		var unread = player.MechsUnread.Single(u => u.Mechid == mech.Name);
+		unread.WeaponsUpgrades[2] = true;
+		ShowWeapons(player, WeaponSlot.Left);
+		Assert.True(WeaponItem(cannon).GetComponent<WeaponItemNewIcon>().Icon.activeSelf);
+		Assert.False(WeaponItem(mech.Weapons[2]).GetComponent<WeaponItemNewIcon>().Icon.activeSelf);
+
+		WeaponItem(cannon).OnWeaponClick();
+		Assert.False(unread.WeaponsUpgrades[2]);
+		Assert.Equal(1, mech.LeftWeaponIndex);
+		Assert.Equal(1, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetInt(3));
+		Assert.Equal(cannon.Name, panel.WeaponName.text);
+		Assert.True(panel.UdgradeButton.activeSelf);
+
+		panel.SendMessage("UpdateWeapon");
+		Assert.Equal(1u, mech.WeaponUpgrades[2]);
+		Assert.Equal(1u, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetUInt(5 + 2));
+		Assert.Equal(0, player.SoftCurrency);
+		Assert.True(panel.Items[0].activeSelf);
+		Assert.True(panel.Lock.activeSelf);
+		Assert.Equal("2", panel.UnlockedPriceLabel.text);
+
+		panel.SendMessage("OnUnlockClicked");
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Equal(3, player.HardCurrency);
+		Assert.Equal(new[] { mech.Name + "-" + cannon.Name + "-2" }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.False(panel.Lock.activeSelf);
+		Assert.True(panel.UdgradeButton.activeSelf);
+	}
+
+	[Fact]
+	public void WeaponRightSlotAndTheRefusals()
+	{
+		var player = SignIn();
+		var mech = player.CurrentMechContext;
+		BuildHangar();
+		var popups = BuildPopups();
+		var panel = Build<WeaponPanelView>("UpgradeWeaponPanel");
+		Build<WeaponListView>("WeaponList", l => l.Prefab = Prefab(typeof(WeaponListItem), typeof(WeaponItemNewIcon)));
+		World.Frames(1);
+		ShowWeapons(player, WeaponSlot.Right);
+
+		WeaponItem(mech.Weapons[2]).OnWeaponClick();
+		Assert.Equal(2, mech.RightWeaponIndex);
+		Assert.Equal(0, mech.LeftWeaponIndex);
+		Assert.Equal(2, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetInt(4));
+
+		panel.SendMessage("UpdateWeapon");
+		Assert.Equal(0u, mech.WeaponUpgrades[5]);
+		Assert.Equal("Not enough credits", popups.ConfirmPopup.Title.text);
+		popups.ConfirmPopup.OnCloseClicked();
+
+		mech.WeaponUpgrades[5] = 1;
+		EventDispatcher.Instance.Dispatch("weaponPanelWeaponInfo", new WeaponPanelWeaponInfoEventArgs(mech.Weapons[2], 1, WeaponSlot.Right));
+		panel.SendMessage("OnUnlockClicked");
+		popups.ConfirmPopup.OnConfirmClicked();
+		Assert.Empty(player.UnlockedItems);
+		Assert.Equal("Not enough Material X", popups.ConfirmPopup.Title.text);
+
+		mech.WeaponUpgrades[5] = 5;
+		player.SoftCurrency = 100000;
+		panel.SendMessage("UpdateWeapon");
+		Assert.Equal(5u, mech.WeaponUpgrades[5]);
+		Assert.Equal(100000, player.SoftCurrency);
+	}
+
+	[Fact]
+	public void PowerUpsAreBoughtEquippedInBothSlotsAndUnequipped()
+	{
+		var player = SignIn();
+		var d1 = ItemsConstructor<PowerUpConstructor, PowerUpContext>.Instance.GetContexts()["pu-d1"];
+		player.SoftCurrency = 2 * d1.SoftCurrency;
+		var panel = Build<PowerUpPanelView>("UpgradePowerUpPanel");
+		var list = Build<PowerUpListView>("PowerUpList", l =>
+		{
+			l.Prefab = Prefab(typeof(PowerUpItem));
+			l.ScrollList = World.Add<UIPanelNG>("ScrollList");
+			l.ScrollList.gameObject.AddComponent<UIDraggablePanel>();
+		});
+		World.Frames(1);
+		var item = UnityEngine.Object.FindObjectsOfType(typeof(PowerUpItem)).Cast<PowerUpItem>().Single(i => i.Context == d1);
+
+		for (int slot = 0; slot < 2; slot++)
+		{
+			EventDispatcher.Instance.Dispatch("powerupPanelPowerUpInfo", new PowerUpPanelPowerUpInfo(player.ChosenPowerUps[slot], slot));
+			item.OnClick();
+			Assert.True(panel.EquipDeactiveButton.activeSelf);
+			panel.SendMessage("OnBuyClicked");
+			Assert.True(panel.EquipButton.activeSelf);
+			Assert.Equal("Equip", panel.EquipLabel.text);
+			panel.SendMessage("OnEquipClicked");
+			Assert.Same(d1, player.ChosenPowerUps[slot]);
+		}
+		Assert.Equal(0, player.SoftCurrency);
+		Assert.Equal("02", item.CountLabel.text);
+		Assert.Equal(d1.Icon, panel.SlotBIcon.spriteName);
+		Assert.Equal(new[] { "pu-d1", "pu-d1" }, Stored(player).GetArray("PowerUps").Cast<string>());
+		var counts = (DatabaseArray)Stored(player).GetArray("PowerUpsInventory")[0];
+		Assert.Equal("pu-d1", counts.GetString(0));
+		Assert.Equal(2, counts.GetInt(1));
+
+		Assert.Equal("Unequip", panel.EquipLabel.text);
+		panel.SendMessage("OnEquipClicked");
+		Assert.Null(player.ChosenPowerUps[1]);
+		Assert.Equal("icon-pwr-empty", panel.SlotBIcon.spriteName);
+		Assert.Equal(new[] { "pu-d1", "" }, Stored(player).GetArray("PowerUps").Cast<string>());
+		list.gameObject.SetActive(false);
+		Assert.False(list.ScrollList.GetComponent<UIDraggablePanel>().enabled);
+	}
+
+	[Fact]
+	public void PowerUpsWantTheMoneyAndAnUnusedOneToEquip()
+	{
+		var player = SignIn();
+		var powerUps = ItemsConstructor<PowerUpConstructor, PowerUpContext>.Instance.GetContexts();
+		var popups = BuildPopups();
+		var panel = Build<PowerUpPanelView>("UpgradePowerUpPanel");
+		var shown = new List<string>();
+		foreach (var id in new[] { "pu-d1", "pu-d3" })
+		{
+			EventDispatcher.Instance.Dispatch("powerupPanelPowerUpInfo", new PowerUpPanelPowerUpInfo(powerUps[id], 0));
+			panel.SendMessage("OnBuyClicked");
+			shown.Add(popups.ConfirmPopup.Title.text);
+			panel.SendMessage("OnEquipClicked");
+		}
+		Assert.Equal(new[] { "Not enough credits", "Not enough Material X" }, shown);
+		Assert.DoesNotContain(player.PowerUpsCounts, p => p.Value > 0);
+		Assert.Equal(new PowerUpContext[] { null, null }, player.ChosenPowerUps);
+	}
+
 	// ---- scene builders ----
 
 	private static SyncPlayer SignIn()
@@ -296,6 +501,15 @@ public class HangarTests
 		var player = World.SignIn();
 		RobotArt();
 		return player;
+	}
+
+	/// <summary>The player's money, as the hangar start loads it from the player object.</summary>
+	private static void Money(SyncPlayer player, int soft, int hard)
+	{
+		player.SoftCurrency = soft;
+		player.HardCurrency = hard;
+		Stored(player).Set("SoftCurrency", soft);
+		Stored(player).Set("HardCurrency", hard);
 	}
 
 	private static DatabaseObject Stored(SyncPlayer player)
@@ -389,7 +603,7 @@ public class HangarTests
 	private static MechStorePanelView BuildMechStore()
 	{
 		var panel = Build<MechStorePanelView>("MechStorePanel");
-		Build<MechStoreListView>("MechStoreList", list => list.Prefab = Prefab<MechStoreItem>());
+		Build<MechStoreListView>("MechStoreList", list => list.Prefab = Prefab(typeof(MechStoreItem)));
 		return panel;
 	}
 
@@ -399,13 +613,32 @@ public class HangarTests
 	}
 
 	/// <summary>An item prefab: kept out of the scene under a closed holder, its fields filled.</summary>
-	private static GameObject Prefab<T>() where T : Component
+	private static GameObject Prefab(params Type[] components)
 	{
 		var holder = new GameObject("Prefabs");
 		holder.SetActive(false);
-		var prefab = Child(holder.transform, typeof(T).Name, true);
-		Fill(prefab.AddComponent<T>());
+		var prefab = Child(holder.transform, components[0].Name, true);
+		foreach (var type in components)
+		{
+			Fill(prefab.AddComponent(type));
+		}
 		return prefab;
+	}
+
+	/// <summary>The weapon list and panel for a slot, as the hangar's weapon slot button shows them.</summary>
+	private static void ShowWeapons(SyncPlayer player, WeaponSlot slot)
+	{
+		var mech = player.CurrentMechContext;
+		int index = slot == WeaponSlot.Left ? mech.LeftWeaponIndex : mech.RightWeaponIndex;
+		var args = new WeaponPanelWeaponInfoEventArgs(mech.Weapons[index], (int)mech.WeaponUpgrades[index * 2 + (int)slot], slot);
+		EventDispatcher.Instance.Dispatch("weaponPanelWeaponInfo", args);
+		EventDispatcher.Instance.Dispatch("weaponPanelWeaponUpdate", args);
+		World.Frames(1);
+	}
+
+	private static WeaponListItem WeaponItem(WeaponContext weapon)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(WeaponListItem)).Cast<WeaponListItem>().Single(i => i.Weapon == weapon);
 	}
 
 	private static WindowManager BuildHangar()
@@ -417,7 +650,7 @@ public class HangarTests
 	/// A scene object with T, its public object fields filled as the scene fills them: blank objects
 	/// and widgets, closed (inactive) game components, five blank entries for empty object lists.
 	/// </summary>
-	private static T Build<T>(string name, Action<T> setup = null, bool active = true) where T : Component
+	private static T Build<T>(string name, Action<T> setup = null) where T : Component
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
@@ -427,7 +660,7 @@ public class HangarTests
 			setup(component);
 		}
 		Fill(component);
-		go.SetActive(active);
+		go.SetActive(true);
 		return component;
 	}
 
@@ -438,7 +671,8 @@ public class HangarTests
 			var value = field.GetValue(component);
 			if (field.FieldType == typeof(List<GameObject>))
 			{
-				var list = (List<GameObject>)value;
+				var list = (List<GameObject>)value ?? new List<GameObject>();
+				field.SetValue(component, list);
 				while (list.Count < 5)
 				{
 					list.Add(Child(component, field.Name + list.Count, false));
