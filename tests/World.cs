@@ -21,11 +21,13 @@ public static class World
 		GoogleAnalytics.Hits.Clear();
 		FlurryAndroid.Events.Clear();
 		LocalNotifications.CancellAllNotifications();
-		// The aiming options are statics read from the (now empty) preferences.
-		InputFilter.Initialize();
-		// Singletons: every static field of the game's own classes that holds an instance of its class.
+		// The game's statics go back to their first values, and singletons to none.
 		foreach (var type in typeof(PlayerIONetwork).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 		{
+			if (type.TypeInitializer != null)
+			{
+				type.TypeInitializer.Invoke(null, null);
+			}
 			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				if (!field.IsLiteral && !field.IsInitOnly && field.FieldType == type)
