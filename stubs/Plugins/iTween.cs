@@ -11,7 +11,7 @@ public class iTween : MonoBehaviour
 	private Hashtable _args;
 	private float _time, _delay, _elapsed, _fromValue, _toValue;
 	private Vector3 _from, _to;
-	private bool _local, _loop, _started;
+	private bool _loop, _started;
 
 	// Keys are read case-blind: "easeType" and "easetype" are the same key.
 	public static Hashtable Hash(params object[] args)
@@ -33,7 +33,6 @@ public class iTween : MonoBehaviour
 		tween._args = args;
 		tween._time = Number(args, "time", 1f);
 		tween._delay = Number(args, "delay", 0f);
-		tween._local = args["islocal"] is bool local && local;
 		tween._loop = "loop".Equals(Convert.ToString(args["looptype"]), StringComparison.OrdinalIgnoreCase);
 	}
 
@@ -60,6 +59,7 @@ public class iTween : MonoBehaviour
 		Destroy(this);
 	}
 
+	// As the game asks: MoveTo and RotateTo in local space (islocal), MoveBy in the object's own space (Space.Self).
 	private void Begin()
 	{
 		_started = true;
@@ -70,17 +70,15 @@ public class iTween : MonoBehaviour
 				_toValue = Number(_args, "to", 0f);
 				break;
 			case Kind.MoveTo:
-				_from = _local ? transform.localPosition : transform.position;
+				_from = transform.localPosition;
 				_to = (Vector3)_args["position"];
 				break;
 			case Kind.MoveBy:
-				_local = false;
 				_from = transform.position;
-				Vector3 by = new Vector3(Number(_args, "x", 0f), Number(_args, "y", 0f), Number(_args, "z", 0f));
-				_to = _from + (_args["space"] is Space space && space == Space.World ? by : transform.rotation * by);
+				_to = _from + transform.rotation * new Vector3(Number(_args, "x", 0f), Number(_args, "y", 0f), Number(_args, "z", 0f));
 				break;
 			case Kind.RotateTo:
-				_from = _local ? transform.localEulerAngles : transform.eulerAngles;
+				_from = transform.localEulerAngles;
 				Vector3 to = (Vector3)_args["rotation"];
 				_to = new Vector3(_from.x + Turn(_from.x, to.x), _from.y + Turn(_from.y, to.y), _from.z + Turn(_from.z, to.z));
 				break;
@@ -102,12 +100,8 @@ public class iTween : MonoBehaviour
 			return;
 		}
 		Vector3 v = Vector3.Lerp(_from, _to, p);
-		if (_kind == Kind.RotateTo)
-		{
-			if (_local) transform.localEulerAngles = v;
-			else transform.eulerAngles = v;
-		}
-		else if (_local) transform.localPosition = v;
-		else transform.position = v;
+		if (_kind == Kind.RotateTo) transform.localEulerAngles = v;
+		else if (_kind == Kind.MoveBy) transform.position = v;
+		else transform.localPosition = v;
 	}
 }

@@ -33,22 +33,21 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public AnimationClip clip { get; internal set; }
-		public string name { get { return clip.name; } }
+		internal AnimationClip clip;
 		public int layer { get; set; }
 		public float weight { get; set; }
 		public float speed { get; set; } = 1f;
 		public bool enabled { get; set; }
 		public float time { get; set; }
-		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length == 0 ? 0 : time / length; } set { time = value * length; } }
+		// Clips hold no frames here: every state is 0 seconds long.
+		public float length { get { return 0f; } }
+		public float normalizedTime { get { return 0f; } }
 	}
 
 	public class AnimationClip : Object
 	{
 		public WrapMode wrapMode { get; set; }
-		public float length { get; set; }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Loop }
 }

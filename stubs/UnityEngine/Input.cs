@@ -26,12 +26,12 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
+		public TouchPhase phase { get; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
-	public enum KeyCode { None = 0, Escape = 27, A = 97, D = 100, S = 115, W = 119 }
+	public enum KeyCode { Escape = 27, A = 97, D = 100, S = 115, W = 119 }
 }

@@ -61,20 +61,18 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class QualitySettings
 	{
-		private static int level = 3;
-		public static void IncreaseLevel() { level = Math.Min(level + 1, 5); }
-		public static void DecreaseLevel() { level = Math.Max(level - 1, 0); }
+		public static void IncreaseLevel() { }
+		public static void DecreaseLevel() { }
 	}
 
 	public static class Handheld
@@ -84,11 +82,11 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		public static bool CleanCache() { return true; }
+		public static void CleanCache() { }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class HideInInspector : Attribute { }

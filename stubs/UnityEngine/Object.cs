@@ -47,7 +47,6 @@ namespace UnityEngine
 			foreach (GameObject g in EngineLoop.objects.ToArray())
 			{
 				if (!g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) found.Add(g);
 				foreach (Component c in g.components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
@@ -58,13 +57,7 @@ namespace UnityEngine
 		private static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source == null)
-			{
-				var copy = original is Material m ? new Material(m) : (Object)original.MemberwiseClone();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CopyTree(source, null, map, pairs);

@@ -16,18 +16,18 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public Collider collider { get; set; }
+		public Vector3 point { get; }
+		public Vector3 normal { get; }
+		public Collider collider { get; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Rigidbody : Component
 	{
-		public float mass { get; set; } = 1f;
+		public float mass { get; set; }
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public bool useGravity { get; set; } = true;
+		public float angularDrag { get; set; }
+		public bool useGravity { get; set; }
 		public bool isKinematic { get; set; }
 		public RigidbodyInterpolation interpolation { get; set; }
 		public CollisionDetectionMode collisionDetectionMode { get; set; }
@@ -48,24 +48,19 @@ namespace UnityEngine
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
+		public float radius { get; set; }
+		public float height { get; set; }
+		public int direction { get; set; }
 	}
 
 	public struct LayerMask
 	{
-		private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "NGUI" };
-
-		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
+		// The one layer the game names, NGUI's, is the first user layer.
+		public static int NameToLayer(string layerName) { return layerName == "NGUI" ? 8 : -1; }
 	}
 
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+	public enum RigidbodyInterpolation { Interpolate }
+	public enum CollisionDetectionMode { Discrete }
 	[System.Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-	}
+	public enum RigidbodyConstraints { FreezePositionY = 4, FreezeRotationX = 16 }
 }

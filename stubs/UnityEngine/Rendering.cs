@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled { get; set; } = true;
 		public Material[] materials { get; set; } = new Material[0];
 		public Material material
 		{
@@ -27,16 +26,12 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		private readonly Dictionary<int, Vector3> _positions = new Dictionary<int, Vector3>();
-		public Color startColor { get; private set; }
-		public Color endColor { get; private set; }
-		public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetColors(Color start, Color end) { }
 	}
 
 	public class Material : Object
 	{
-		private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 		private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
 
 		private Material() { }
@@ -45,15 +40,14 @@ namespace UnityEngine
 		{
 			name = source.name;
 			shader = source.shader;
-			_colors = new Dictionary<string, Color>(source._colors);
 			_textures = new Dictionary<string, Texture>(source._textures);
 		}
 
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		// Colours are never read back, so they are not kept.
+		public Color color { set { } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { Color c; return _colors.TryGetValue(propertyName, out c) ? c : Color.white; }
+		public void SetColor(string propertyName, Color color) { }
 		public void SetTexture(string propertyName, Texture texture) { _textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return _textures.TryGetValue(propertyName, out t) ? t : null; }
 	}
@@ -64,7 +58,6 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 
 	public class Camera : Behaviour
 	{

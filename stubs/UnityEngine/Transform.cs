@@ -23,24 +23,21 @@ namespace UnityEngine
 			get { return ReferenceEquals(parentValue, null) ? localRotation : parentValue.rotation * localRotation; }
 			set { localRotation = ReferenceEquals(parentValue, null) ? value : Quaternion.Inverse(parentValue.rotation) * value; }
 		}
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return ReferenceEquals(parentValue, null) ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
-		public Vector3 InverseTransformPoint(Vector3 point)
+		internal Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
+		internal Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 local = Quaternion.Inverse(rotation) * (point - position), s = lossyScale;
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
 
-		public Transform root { get { return ReferenceEquals(parentValue, null) ? this : parentValue.root; } }
+		internal Transform root { get { return ReferenceEquals(parentValue, null) ? this : parentValue.root; } }
 		public Transform parent
 		{
 			get { return parentValue; }
