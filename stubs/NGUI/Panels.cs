@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIDrawCall
 {
-	public enum Clipping { None, AlphaClip, SoftClip }
+	public enum Clipping { None }
 }
 
 public class UIPanelNG : MonoBehaviour
@@ -27,8 +27,7 @@ public class SpringPanel : MonoBehaviour
 {
 	public delegate void OnFinished();
 
-	public Vector3 target;
-	public float strength = 10f;
+	private Vector3 _target;
 	public OnFinished onFinished;
 
 	// Reaches the target on the next frame, shifts the panel's clip by the opposite amount, then calls onFinished.
@@ -36,16 +35,15 @@ public class SpringPanel : MonoBehaviour
 	{
 		SpringPanel sp = go.GetComponent<SpringPanel>();
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
+		sp._target = pos;
 		sp.enabled = true;
 		return sp;
 	}
 
 	void Update()
 	{
-		Vector3 delta = target - transform.localPosition;
-		transform.localPosition = target;
+		Vector3 delta = _target - transform.localPosition;
+		transform.localPosition = _target;
 		UIPanelNG panel = GetComponent<UIPanelNG>();
 		if (panel != null) panel.clipRange = new Vector4(panel.clipRange.x - delta.x, panel.clipRange.y - delta.y, panel.clipRange.z, panel.clipRange.w);
 		enabled = false;

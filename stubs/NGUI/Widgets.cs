@@ -10,7 +10,7 @@ public class UIWidget : MonoBehaviour
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 	public Transform cachedTransform { get { return transform; } }
 	public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-	public virtual void MakePixelPerfect() { }
+	public void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
