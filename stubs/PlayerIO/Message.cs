@@ -7,7 +7,7 @@ namespace PlayerIOClient
     {
         private readonly List<object> _values = new List<object>();
 
-        public Message(string type, params object[] parameters)
+        private Message(string type, params object[] parameters)
         {
             Type = type;
             Add(parameters);
@@ -25,11 +25,6 @@ namespace PlayerIOClient
             get { return _values.Count; }
         }
 
-        public object this[int index]
-        {
-            get { return _values[index]; }
-        }
-
         public void Add(params object[] parameters)
         {
             _values.AddRange(parameters);
@@ -41,11 +36,7 @@ namespace PlayerIOClient
 
         public uint GetUInt(int index) { return DatabaseObject.To(_values[index], 0u); }
 
-        public long GetLong(int index) { return DatabaseObject.To(_values[index], 0L); }
-
         public float GetFloat(int index) { return DatabaseObject.To(_values[index], 0f); }
-
-        public double GetDouble(int index) { return DatabaseObject.To(_values[index], 0d); }
 
         public bool GetBoolean(int index) { return DatabaseObject.To(_values[index], false); }
 

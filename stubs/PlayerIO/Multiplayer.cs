@@ -35,7 +35,7 @@ namespace PlayerIOClient
 
         private static void Join(string roomId, string roomType, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
         {
-            if (Refused.Remove(roomId) || (roomType != null && Refused.Remove(roomType)))
+            if (Take(Refused, roomId, roomType))
             {
                 if (errorCallback != null)
                 {
@@ -43,12 +43,19 @@ namespace PlayerIOClient
                 }
                 return;
             }
-            if (Held.Remove(roomId) || (roomType != null && Held.Remove(roomType)))
+            System.Action join = () => successCallback(new Connection(roomId, roomType, roomData, joinData));
+            if (Take(Held, roomId, roomType))
             {
-                Waiting.Add(() => successCallback(new Connection(roomId, roomType, roomData, joinData)));
+                Waiting.Add(join);
                 return;
             }
-            successCallback(new Connection(roomId, roomType, roomData, joinData));
+            join();
+        }
+
+        // Takes the room id, or else the room type, out of the set; true when one was there.
+        private static bool Take(HashSet<string> rooms, string roomId, string roomType)
+        {
+            return rooms.Remove(roomId) || (roomType != null && rooms.Remove(roomType));
         }
     }
 }

@@ -5,12 +5,6 @@ namespace PlayerIOClient
     {
         public ServerEndpoint(string address, int port)
         {
-            Address = address;
-            Port = port;
         }
-
-        public string Address { get; private set; }
-
-        public int Port { get; private set; }
     }
 }
