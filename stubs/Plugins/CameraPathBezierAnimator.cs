@@ -15,7 +15,6 @@ public class CameraPathBezierAnimator : MonoBehaviour
 		if (!isPlaying) return;
 		isPlaying = false;
 		Type dispatcher = Type.GetType("EventDispatcher, Game");
-		if (dispatcher == null) return;
 		object instance = dispatcher.GetProperty("Instance").GetValue(null);
 		dispatcher.GetMethod("Dispatch", new[] { typeof(string), typeof(EventArgs) }).Invoke(instance, new object[] { "cameraPathEnd", EventArgs.Empty });
 	}

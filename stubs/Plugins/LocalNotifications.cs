@@ -11,7 +11,6 @@ public class LocalNotifications
 
 	public static readonly LocalNotifications Instance = new LocalNotifications();
 	public static readonly List<Notification> Scheduled = new List<Notification>();
-	public readonly List<string> SavedIds = new List<string>();
 
 	public static void SimpleTimedNotification(string title, string text, string id, long delayMilliseconds)
 	{
@@ -20,9 +19,5 @@ public class LocalNotifications
 
 	public static void CancellAllNotifications() { Scheduled.Clear(); }
 
-	public void SavePendingIds()
-	{
-		SavedIds.Clear();
-		foreach (Notification n in Scheduled) SavedIds.Add(n.Id);
-	}
+	public void SavePendingIds() { }
 }
