@@ -3,15 +3,12 @@ using System.Collections.Generic;
 
 public static class GoogleIAB
 {
-	public static string Key;
 	public static readonly List<string> Purchases = new List<string>();
-	private static readonly HashSet<string> _paid = new HashSet<string>();
 
-	public static void init(string key) { Key = key; }
+	public static void init(string key) { }
 	public static void purchaseProduct(string sku) { Purchases.Add(sku); }
 
-	public static bool IsPaid(string sku) { return _paid.Contains(sku); }
-	// For tests only: nothing in the game or the stand-in marks a purchase paid.
-	public static void MarkPaid(string sku) { _paid.Add(sku); }
-	public static void Reset() { Key = null; Purchases.Clear(); _paid.Clear(); }
+	// Nothing here marks a purchase paid.
+	public static bool IsPaid(string sku) { return false; }
+	public static void Reset() { Purchases.Clear(); }
 }
