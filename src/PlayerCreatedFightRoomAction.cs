@@ -1,31 +1,9 @@
-using PlayerIOClient;
-
 /// <summary>
 /// The opponent has created the fight room.
 /// </summary>
-public class PlayerCreatedFightRoomAction : IMessageAction
+public class PlayerCreatedFightRoomAction : PassToLevelRoomAction<CreatedFightRoomMessage>
 {
-    private readonly LevelRoom _room;
-
-    public PlayerCreatedFightRoomAction(LevelRoom room)
-    {
-        _room = room;
-    }
-
-    public string Type
-    {
-        get
-        {
-            return "pl_create_room";
-        }
-    }
-
-    public void UpdateAction(Message message)
-    {
-        _room.ReceiveMessage(new CreatedFightRoomMessage(message));
-    }
-
-    public void InstantAction(Message message)
+    public PlayerCreatedFightRoomAction(LevelRoom room) : base(room, "pl_create_room")
     {
     }
 }
