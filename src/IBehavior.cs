@@ -3,11 +3,7 @@
 /// </summary>
 public interface IBehavior
 {
-    BattlePlayer Player { get; }
-
     void Update();
-
-    void AddEventHandlers();
 
     void RemoveEventHandlers();
 }

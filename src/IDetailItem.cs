@@ -3,7 +3,4 @@
 /// </summary>
 public interface IDetailItem
 {
-	void Init(IncludedInPackContext context);
-	void OnItemClick();
-	void Select(bool active);
 }

@@ -3,5 +3,4 @@
 /// </summary>
 public interface InfoMessage
 {
-    InfoMessageType Type { get; }
 }
