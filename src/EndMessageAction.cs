@@ -2,8 +2,8 @@ using System;
 using PlayerIOClient;
 
 /// <summary>
-/// Turns the server's "sv_endgassme" into the "endGame" event that ends the battle. The values are
-/// read in the order DelayStep3TutorialState fills them; the battle time travels as float seconds.
+/// Turns the server's "sv_endgassme" into the "endGame" event that ends the battle; the battle time
+/// travels as float seconds.
 /// </summary>
 public class EndMessageAction : IMessageAction
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// A robot chosen for preview; nothing reads its members.
+/// A robot chosen for preview.
 /// </summary>
 public class RobotTemplate
 {

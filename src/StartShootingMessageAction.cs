@@ -1,8 +1,7 @@
 using PlayerIOClient;
 
 /// <summary>
-/// Makes the remote player's weapon start shooting: "weaponShoot" for the sender's slot. The local
-/// WeaponManager sends only its own owner's events, so this is not echoed back.
+/// Makes the remote player's weapon start shooting: "weaponShoot" for the sender's slot.
 /// </summary>
 public class StartShootingMessageAction : IMessageAction
 {
