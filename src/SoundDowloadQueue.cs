@@ -60,7 +60,7 @@ public class SoundDowloadQueue : MonoBehaviour
 		foreach (Task task in _tasks.FindAll(o => o.Key == key))
 		{
 			_tasks.Remove(task);
-			if (success && task.Source != null)
+			if (success)
 			{
 				task.Source.clip = AssetBundleManager.LoadAsset<AudioClip>(task.ClipName);
 				task.Source.Play();
