@@ -94,7 +94,6 @@ public class HangarShopTests
 		pack.OnBuyClicked();
 		popups.ConfirmPopup.OnConfirmClicked();
 		Assert.Equal(new[] { "credits_pack" }, GoogleIAB.Purchases);
-		Assert.False(GoogleIAB.IsPaid("credits_pack"));
 		Assert.Equal(0, player.SoftCurrency);
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using PlayerIOClient;
@@ -13,6 +14,8 @@ using Xunit;
 /// </summary>
 public static class World
 {
+	private static Dictionary<FieldInfo, object> _firstValues;
+
 	public static void Reset()
 	{
 		EngineLoop.Reset();
@@ -21,21 +24,20 @@ public static class World
 		GoogleAnalytics.Hits.Clear();
 		FlurryAndroid.Events.Clear();
 		LocalNotifications.CancellAllNotifications();
-		// The game's statics go back to their first values, and singletons to none.
-		foreach (var type in typeof(PlayerIONetwork).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		// The game's statics, singletons among them, go back to the values they had before the first test.
+		if (_firstValues == null)
 		{
-			if (type.TypeInitializer != null)
-			{
-				type.TypeInitializer.Invoke(null, null);
-			}
-			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				if (!field.IsLiteral && !field.IsInitOnly && field.FieldType == type)
-				{
-					field.SetValue(null, null);
-				}
-			}
+			_firstValues = typeof(PlayerIONetwork).Assembly.GetTypes()
+				.Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly)
+				.ToDictionary(f => f, f => f.GetValue(null));
 		}
+		foreach (var pair in _firstValues)
+		{
+			pair.Key.SetValue(null, pair.Value);
+		}
+		UnityEngine.Random.seed = 1;
 	}
 
 	public static void Frames(int count, float deltaTime = 0.02f)

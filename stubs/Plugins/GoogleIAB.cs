@@ -8,7 +8,5 @@ public static class GoogleIAB
 	public static void init(string key) { }
 	public static void purchaseProduct(string sku) { Purchases.Add(sku); }
 
-	// Nothing here marks a purchase paid.
-	public static bool IsPaid(string sku) { return false; }
 	public static void Reset() { Purchases.Clear(); }
 }
