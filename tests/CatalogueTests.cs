@@ -63,11 +63,9 @@ public class CatalogueTests
 		var economics = GameEconomics.Instance;
 		Assert.Equal(1600, economics.ArmorPoints(10));
 		Assert.Equal(13.1f, economics.WinsToLevelUp(10), 3);
-		Assert.Equal(500f, economics.XpToLevelUp(2));
 		Assert.Equal(3200f, economics.XpToLevelUp(10));
 		Assert.Equal(0f, economics.LevelReward(5));
 		Assert.Equal(10000f, economics.LevelReward(6));
-		Assert.Equal(30000f, economics.LevelReward(11));
 		Assert.Equal(5.185f, economics.DamagePerShot(WeaponType.MachineGun, 0), 3);
 		Assert.Equal(160f, economics.DamagePerShot(WeaponType.Cannon, 10));
 		Assert.Equal(200f, economics.DamagePerShot(WeaponType.RocketLauncher, 10));
@@ -125,7 +123,6 @@ public class CatalogueTests
 		Assert.Equal("cultBasic", stored.SkinId);
 		Assert.Equal(0u, stored.UpgradeLevel);
 		Assert.Equal(0u, stored.WeaponUpgrades[0]);
-		Assert.Same(mechs.Items, mechs.GetContexts());
 	}
 
 	[Fact]

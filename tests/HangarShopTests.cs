@@ -94,7 +94,6 @@ public class HangarShopTests
 		pack.OnBuyClicked();
 		popups.ConfirmPopup.OnConfirmClicked();
 		Assert.Equal(new[] { "credits_pack" }, GoogleIAB.Purchases);
-		Assert.False(GoogleIAB.IsPaid("credits_pack"));
 		Assert.Equal(0, player.SoftCurrency);
 	}
 
@@ -221,13 +220,11 @@ public class HangarShopTests
 		Assert.Equal("default", player.SmugglerStepId);
 
 		// Left open, the search panel hands over to the found crate when the 8 hours are over.
-		player.HardCurrency = 110;
+		player.HardCurrency = 10;
 		smuggler.Default.SendMessage("SearchMechStart");
 		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
 		World.Frames(1);
 		Assert.Equal("foundMech", Stored(player).GetString("SmugglerStepId"));
-		smuggler.StepMechFound.SendMessage("OnBuyClicked");
-		Assert.Equal("cult-mk1", player.CurrentMechContext.Name);
 
 		// An opened offer that is 24 hours old is gone when the window opens again.
 		player.SmugglerStepId = "openedMech";

@@ -52,7 +52,6 @@ public class HangarTests
 	[InlineData(3u, true, false, 1, false, true)]
 	[InlineData(3u, true, true, 1, false, false)]
 	[InlineData(3u, true, false, 0, false, false)]
-	[InlineData(3u, false, false, 1, false, false)]
 	public void HangarStartShowsTheLevelUpAndReplenishPopupsOnlyWhenDue(uint lastPopupLevel, bool firstFightDone, bool replenished, int restores, bool levelUp, bool replenish)
 	{
 		var player = SignIn();

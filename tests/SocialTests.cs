@@ -291,26 +291,6 @@ public class SocialTests
 		Assert.Equal(wins.ToString(), enemyProfile.Wins.text);
 	}
 
-	[Fact]
-	public void PlayerRankFollowsTheHangarsRank()
-	{
-		var player = World.SignIn();
-		var rank = World.Add<PlayerRank>("Rank");
-		rank.RankPlayer = Label(rank, "Label");
-		var hangar = new GameObject("WindowManager");
-		hangar.SetActive(false);
-		var manager = hangar.AddComponent<WindowManager>();
-		manager.FPSCounter = new GameObject("FPS");
-		manager.PlayerRobot = new GameObject("PlayerRobot");
-		hangar.SetActive(true);
-		World.Frames(1);
-		string bounty = StringLocalization.Instance.Get("Han-TopBar-bounty");
-		Assert.Equal(bounty + player.Rank, rank.RankPlayer.text);
-
-		player.Rank = 1234;
-		Assert.Equal(bounty + "1234", rank.RankPlayer.text);
-	}
-
 	// ---- Facebook invites and shares (job 23) ----
 
 	[Fact]

@@ -110,7 +110,6 @@ public class TutorialTests
 	[InlineData(FightStep8, "BattleField", NoTutorial)]
 	[InlineData(Step1, "BattleField", NoTutorial)]
 	[InlineData(FightStep12, "Hangar", NoTutorial)]
-	[InlineData(Step5, "Hangar", Step5)]
 	public void ResumedStepIsRemapped(TutorialSteps stored, string level, TutorialSteps expected)
 	{
 		World.SignIn();

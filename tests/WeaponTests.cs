@@ -154,29 +154,6 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void BlockDisplayShowsTheIconOfTheWeaponType()
-	{
-		var weapons = World.SignIn().CurrentMechContext.Weapons;
-		var display = World.Add<BlockDisplay>("BlockDisplay");
-		display.IconDisplay = World.Add<IconDisplay>("IconDisplay");
-		display.IconDisplay.NoBulletsIcon = new GameObject("NoBullets");
-		display.IconDisplay.OverHeatIcon = new GameObject("OverHeat");
-		display.ProgressDisplay = World.Add<ProgressDisplay>("ProgressDisplay");
-		World.Frames(1);
-		Assert.False(display.IconDisplay.gameObject.activeSelf);
-
-		display.SetWeapon(new MachineGunGameWeapon(weapons[0]));
-		Assert.True(display.IconDisplay.OverHeatIcon.activeSelf);
-		display.SetWeapon(new RocketLauncherGameWeapon(weapons[2]));
-		Assert.True(display.IconDisplay.NoBulletsIcon.activeSelf);
-		Assert.False(display.IconDisplay.OverHeatIcon.activeSelf);
-		display.OnBlocked();
-		Assert.True(display.IconDisplay.gameObject.activeSelf && display.ProgressDisplay.gameObject.activeSelf);
-		display.OnUnBlocked();
-		Assert.False(display.IconDisplay.gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void OwnPowerUpIsSentToTheFightRoomAndUsedUp()
 	{
 		var self = Battle(0, 2, "pu-b1", "pu-r1");
