@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using PlayerIOClient;
@@ -13,6 +14,8 @@ using Xunit;
 /// </summary>
 public static class World
 {
+	private static Dictionary<FieldInfo, object> _firstValues;
+
 	public static void Reset()
 	{
 		EngineLoop.Reset();
@@ -21,18 +24,35 @@ public static class World
 		GoogleAnalytics.Hits.Clear();
 		FlurryAndroid.Events.Clear();
 		LocalNotifications.CancellAllNotifications();
-		// The game's statics go back to their first values, and singletons to none.
+		// The game's value and string statics go back to the values the first reset found (a type
+		// initializer does not run twice), and singletons to none.
+		bool first = _firstValues == null;
+		if (first)
+		{
+			_firstValues = new Dictionary<FieldInfo, object>();
+		}
 		foreach (var type in typeof(PlayerIONetwork).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 		{
-			if (type.TypeInitializer != null)
-			{
-				type.TypeInitializer.Invoke(null, null);
-			}
 			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (!field.IsLiteral && !field.IsInitOnly && field.FieldType == type)
+				if (field.IsLiteral || field.IsInitOnly)
+				{
+					continue;
+				}
+				if (field.FieldType == type)
 				{
 					field.SetValue(null, null);
+				}
+				else if (field.FieldType.IsValueType || field.FieldType == typeof(string))
+				{
+					if (first)
+					{
+						_firstValues[field] = field.GetValue(null);
+					}
+					else
+					{
+						field.SetValue(null, _firstValues[field]);
+					}
 				}
 			}
 		}
