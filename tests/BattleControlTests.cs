@@ -20,7 +20,7 @@ public class BattleControlTests
 		var init = waypoints.AddComponent<BattlefieldWaypointsInitialization>();
 		init.Radius = new GameObject("Radius").transform;
 		init.Radius.localScale = new Vector3(4, 1, 4);
-		init.WayPointPrefab = WeaponTests.Prefab("WayPoint").transform;
+		init.WayPointPrefab = World.Prefab("WayPoint").transform;
 		init.WayPointPrefab.gameObject.tag = "WayPoint";
 		init.AI = World.Add<AI>("AI");
 		init.BattleField = field;

@@ -12,8 +12,8 @@ public class BattleTests
 	public void OnlineBattleJoinsFightsAndEnds()
 	{
 		var player = World.SignIn();
-		var connected = Record("playerConnected");
-		var started = Record("gameStarted");
+		var connected = World.Record("playerConnected");
+		var started = World.Record("gameStarted");
 		Connection room;
 		var field = StartFight(out room);
 
@@ -43,7 +43,7 @@ public class BattleTests
 		var player = World.SignIn();
 		Connection room;
 		StartFight(out room);
-		var sounds = Record("playSound");
+		var sounds = World.Record("playSound");
 
 		room.Receive(Message.Create("sv_health", player.ConnectUserId, 0.75f));
 		room.Receive(Message.Create("sv_health", "enemy-1", 0.5f));
@@ -203,7 +203,7 @@ public class BattleTests
 		PlayerPrefs.SetInt("WinStreak", streak - 1);
 		var popup = Popup<WinPopup>("WinPopup");
 		popup.gameObject.SetActive(true);
-		var added = Record("endPopupSoftCurrencyAdd");
+		var added = World.Record("endPopupSoftCurrencyAdd");
 
 		popup.Init("enemy", 3, 300, 120, 1200, player);
 
@@ -211,13 +211,6 @@ public class BattleTests
 		Assert.Equal(expected.OrderBy(t => t), shown.OrderBy(t => t));
 		Assert.Equal(expected.Length > 0 ? new[] { 30 * (streak - 1) } : new int[0], added.Select(a => ((EndPopupValueChangeEventArgs)a).Value));
 		Assert.Equal(expected.Contains(WinStreakAwardType.PowerUp) ? 1 : 0, player.PowerUpsCounts.Values.Sum());
-	}
-
-	private static List<EventArgs> Record(string eventName)
-	{
-		var seen = new List<EventArgs>();
-		EventDispatcher.Instance.AddEventHandler(eventName, seen.Add);
-		return seen;
 	}
 
 	private static T Find<T>() where T : Component
@@ -267,36 +260,19 @@ public class BattleTests
 	// The art the battle loads by path: what the blank placeholder models and the machine-gun prefab would carry.
 	private static void DressArt()
 	{
-		var legs = Asset("Robots/old-rusty/model-legs");
-		legs.AddComponent<Animation>();
-		Part(legs, "HeadLocator");
-		var body = Asset("Robots/old-rusty/model-body");
-		Part(body, "LeftWeaponConnector");
-		Part(body, "RightWeaponConnector");
-		var gun = Asset("Weapons/machine-gun");
+		World.DressRobots();
+		var gun = (GameObject)Resources.Load("Weapons/machine-gun", typeof(GameObject));
 		var weapon = gun.AddComponent<MachineGunWeapon>();
 		gun.AddComponent<AudioSource>();
-		weapon.Muzzle = Part(gun, "Muzzle");
+		weapon.Muzzle = World.Child(gun, "Muzzle");
 		weapon.Muzzle.AddComponent<Light>();
 		weapon.Muzzle.AddComponent<animateMuzzleFlash>();
-		weapon.Sparks = Part(gun, "Sparks");
-		weapon.Bullet = Part(gun, "Bullet");
+		weapon.Sparks = World.Child(gun, "Sparks");
+		weapon.Bullet = World.Child(gun, "Bullet");
 		weapon.Bullet.AddComponent<MachineGunBullet>();
 		weapon.Bullet.SetActive(false);
-		Part(gun, "LeftHandConnector");
-		Part(gun, "RightHandConnector");
-	}
-
-	private static GameObject Asset(string path)
-	{
-		return (GameObject)Resources.Load(path, typeof(GameObject));
-	}
-
-	private static GameObject Part(GameObject parent, string name)
-	{
-		var part = new GameObject(name);
-		part.transform.parent = parent.transform;
-		return part;
+		World.Child(gun, "LeftHandConnector");
+		World.Child(gun, "RightHandConnector");
 	}
 
 	/// <summary>The BattleField scene: the field with its player prefab, camera and HUD, the near area and the enemy shield.</summary>
@@ -307,7 +283,7 @@ public class BattleTests
 		Hud<PlayerHealthProgressBar>();
 		Hud<EnemyHealthProgressBar>();
 		var text = Hud<TextMessanger>();
-		text.Labels = new List<UILabel> { text.gameObject.AddComponent<UILabel>(), Part(text.gameObject, "Line").AddComponent<UILabel>() };
+		text.Labels = new List<UILabel> { text.gameObject.AddComponent<UILabel>(), World.Child(text.gameObject, "Line").AddComponent<UILabel>() };
 		var root = new GameObject("BattleField");
 		root.SetActive(false);
 		var field = root.AddComponent<BattleField>();
@@ -333,14 +309,12 @@ public class BattleTests
 		hud.EndGameWinPanel = Popup<EndGameWinPopup>("EndGameWinPopup");
 		Wire(hud);
 
-		var prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
-		field.PlayerPrefab = Part(prefabs, "PlayerRobot");
+		field.PlayerPrefab = World.Prefab("PlayerRobot");
 		field.PlayerPrefab.AddComponent<CapsuleCollider>();
-		var head = Part(field.PlayerPrefab, "mech_head");
-		Part(head, "LeftWeaponConnector");
-		Part(head, "RightWeaponConnector");
-		Part(field.PlayerPrefab, "CameraHolder");
+		var head = World.Child(field.PlayerPrefab, "mech_head");
+		World.Child(head, "LeftWeaponConnector");
+		World.Child(head, "RightWeaponConnector");
+		World.Child(field.PlayerPrefab, "CameraHolder");
 		var aiming = field.PlayerPrefab.AddComponent<PlayerAiming>();
 		aiming.MechTransform = field.PlayerPrefab.transform;
 		aiming.Motor = field.PlayerPrefab.AddComponent<MechMovementMotor>();
@@ -381,7 +355,7 @@ public class BattleTests
 		foreach (var field in typeof(T).GetFields().Where(f => Awards.ContainsKey(f.Name)))
 		{
 			var type = Awards[field.Name];
-			var icon = Part(holder, field.Name);
+			var icon = World.Child(holder, field.Name);
 			icon.SetActive(false);
 			var value = type == WinStreakAwardType.PowerUp ? icon.AddComponent<StringAwardValue>() : icon.AddComponent<AwardValue>();
 			value.Type = type;
@@ -402,12 +376,12 @@ public class BattleTests
 			var type = field.FieldType;
 			if (type == typeof(GameObject))
 			{
-				field.SetValue(component, Part(component.gameObject, field.Name));
+				field.SetValue(component, World.Child(component.gameObject, field.Name));
 			}
 			else if (type == typeof(AudioSource) || type == typeof(ProfileImage) || type.Name.StartsWith("UI") && typeof(MonoBehaviour).IsAssignableFrom(type))
 			{
-				var widget = Part(component.gameObject, field.Name).AddComponent(type);
-				if (widget is UISliderNG slider) slider.foreground = Part(widget.gameObject, "Foreground").AddComponent<UISprite>().transform;
+				var widget = World.Child(component.gameObject, field.Name).AddComponent(type);
+				if (widget is UISliderNG slider) slider.foreground = World.Child(widget.gameObject, "Foreground").AddComponent<UISprite>().transform;
 				field.SetValue(component, widget);
 			}
 		}

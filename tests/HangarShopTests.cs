@@ -12,7 +12,7 @@ public class HangarShopTests
 	public void PaintPaysSetsTheSkinSavesAndRepaintsTheRobot()
 	{
 		var player = World.SignIn();
-		BuildHangar();
+		World.BuildHangar();
 		var list = BuildSkinList();
 		var panel = BuildSkinPanel();
 		World.Frames(2);
@@ -27,7 +27,7 @@ public class HangarShopTests
 		panel.SendMessage("OnPaintClicked");
 		Assert.Equal(5, player.HardCurrency);
 		Assert.Equal("oldrustyPremium", player.CurrentMechContext.SkinId);
-		Assert.Equal("oldrustyPremium", ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetString(1));
+		Assert.Equal("oldrustyPremium", ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetString(1));
 		Assert.True(premium.Selection.activeSelf);
 		Assert.False(list.Grid.transform.Search("oldrusty").GetComponent<SkinItem>().Selection.activeSelf);
 		Assert.False(panel.InfoPaint.activeSelf);
@@ -77,8 +77,8 @@ public class HangarShopTests
 		Assert.Equal("legionBasic", player.CurrentMechContext.SkinId);
 		Assert.Equal(3, player.GetCountFor("pu-d1"));
 		Assert.Equal(2, player.Boosts["boost-armor"]);
-		Assert.Equal(30, Stored(player).GetInt("HardCurrency"));
-		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+		Assert.Equal(30, World.Stored(player).GetInt("HardCurrency"));
+		Assert.Equal(2, World.Stored(player).GetArray("Mechs").Count);
 		Assert.False(details.gameObject.activeSelf);
 		Assert.Equal(StringLocalization.Instance.Get("pack-bought"), pack.BuyButtonText.text);
 	}
@@ -127,12 +127,12 @@ public class HangarShopTests
 		Assert.Equal(0, player.DbObject.GetInt("daysInRow"));
 		player.DbObject.Set("visitDate", DateTime.UtcNow.Date.AddDays(-1));
 		var popups = BuildPopups();
-		BuildHangar();
+		World.BuildHangar();
 		World.Frames(2);
 
 		var popup = popups.DailyBonusPopup;
 		Assert.True(popup.gameObject.activeSelf);
-		Assert.Equal(1, Stored(player).GetInt("daysInRow"));
+		Assert.Equal(1, World.Stored(player).GetInt("daysInRow"));
 		var days = popup.Days.GetComponentsInChildren<DayItem>();
 		Assert.Equal(7, days.Length);
 		Assert.True(days[0].AcceptButton.collider.enabled);
@@ -142,7 +142,7 @@ public class HangarShopTests
 
 		days[0].Accept();
 		Assert.Equal(105, player.SoftCurrency);
-		Assert.Equal(105, Stored(player).GetInt("SoftCurrency"));
+		Assert.Equal(105, World.Stored(player).GetInt("SoftCurrency"));
 		Assert.False(popup.gameObject.activeSelf);
 	}
 
@@ -158,8 +158,8 @@ public class HangarShopTests
 		var today = DateTime.UtcNow.Date;
 		player.DbObject.Set("visitDate", today.AddDays(-daysSinceVisit)).Set("daysInRow", runBefore);
 		new DailyBonus().Check();
-		Assert.Equal(runAfter, Stored(player).GetInt("daysInRow"));
-		Assert.Equal(today, Stored(player).GetDateTime("visitDate").Date);
+		Assert.Equal(runAfter, World.Stored(player).GetInt("daysInRow"));
+		Assert.Equal(today, World.Stored(player).GetDateTime("visitDate").Date);
 		Assert.Equal(shown, popups.DailyBonusPopup.gameObject.activeSelf);
 	}
 
@@ -176,7 +176,7 @@ public class HangarShopTests
 
 		smuggler.Default.SendMessage("SearchMechStart");
 		Assert.Equal(140, player.HardCurrency);
-		Assert.Equal("mechSearching", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("mechSearching", World.Stored(player).GetString("SmugglerStepId"));
 		Assert.True(smuggler.StepMechSearching.activeSelf);
 		World.Frames(1);
 		Assert.StartsWith("07:59:", smuggler.StepMechSearching.GetComponent<PeriodBuy>().Time.text);
@@ -194,14 +194,14 @@ public class HangarShopTests
 		Assert.True(found.gameObject.activeSelf);
 		Assert.Equal("Cult MK1", found.Name.text);
 		found.BoxAnimation.SendMessage("OnPushPressed");
-		Assert.Equal("openedMech", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("openedMech", World.Stored(player).GetString("SmugglerStepId"));
 
 		found.SendMessage("OnBuyClicked");
 		Assert.Equal(40, player.HardCurrency);
 		Assert.Equal("cult-mk1", player.CurrentMechContext.Name);
 		Assert.Equal(5u, player.CurrentMechContext.UpgradeLevel);
-		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
-		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+		Assert.Equal("default", World.Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal(2, World.Stored(player).GetArray("Mechs").Count);
 	}
 
 	[Fact]
@@ -224,13 +224,13 @@ public class HangarShopTests
 		smuggler.Default.SendMessage("SearchMechStart");
 		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
 		World.Frames(1);
-		Assert.Equal("foundMech", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("foundMech", World.Stored(player).GetString("SmugglerStepId"));
 
 		// An opened offer that is 24 hours old is gone when the window opens again.
 		player.SmugglerStepId = "openedMech";
 		player.DateBuySmuggler = DateTime.Now.AddHours(-24);
 		smuggler.SendMessage("OnClickButton");
-		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("default", World.Stored(player).GetString("SmugglerStepId"));
 	}
 
 	[Fact]
@@ -253,7 +253,7 @@ public class HangarShopTests
 		Assert.True(search.SearchGroup.activeSelf);
 		search.SendMessage("SearchWeaponStart");
 		Assert.Equal(30, player.HardCurrency);
-		Assert.Equal("weaponSearching", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("weaponSearching", World.Stored(player).GetString("SmugglerStepId"));
 		Assert.True(smuggler.StepWeaponSearching.activeSelf);
 
 		player.DateBuySmuggler = player.DateBuySmuggler.AddHours(-8);
@@ -261,12 +261,12 @@ public class HangarShopTests
 		var found = smuggler.StepWeaponFound;
 		Assert.False(smuggler.StepWeaponSearching.activeSelf);
 		Assert.Equal("Cannon", found.Name.text);
-		Assert.Equal("foundWeapon", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("foundWeapon", World.Stored(player).GetString("SmugglerStepId"));
 
 		found.SendMessage("OnBuyClicked");
 		Assert.Equal(0, player.HardCurrency);
 		Assert.Equal(new uint[] { 5, 0, 5, 5, 0, 0 }, cult.WeaponUpgrades);
-		Assert.Equal("default", Stored(player).GetString("SmugglerStepId"));
+		Assert.Equal("default", World.Stored(player).GetString("SmugglerStepId"));
 	}
 
 	[Fact]
@@ -300,7 +300,7 @@ public class HangarShopTests
 		popups.QuickEnergyPopup.SendMessage("OnBuy");
 		Assert.Equal(4, player.HardCurrency);
 		Assert.Equal(10, room.Sent.Last(m => m.Type == "energyAddMessage").GetInt(0));
-		Assert.Equal(4, Stored(player).GetInt("HardCurrency"));
+		Assert.Equal(4, World.Stored(player).GetInt("HardCurrency"));
 		Assert.False(popups.QuickEnergyPopup.activeSelf);
 	}
 
@@ -341,7 +341,7 @@ public class HangarShopTests
 		rate.SendMessage("Star5");
 		rate.Rate();
 		Assert.Equal(20, player.HardCurrency);
-		Assert.Equal(20, Stored(player).GetInt("HardCurrency"));
+		Assert.Equal(20, World.Stored(player).GetInt("HardCurrency"));
 		Assert.True(rate.GoodMarkScreen.activeSelf);
 		rate.VisitMarket();
 		Assert.False(rate.gameObject.activeSelf);
@@ -384,7 +384,7 @@ public class HangarShopTests
 		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.ReplenishPopup));
 		Assert.Equal("7", popups.ReplenishPopup.GetComponent<ReplenishPopup>().Value.text);
 		Assert.Equal(7, player.HardCurrency);
-		Assert.True(Stored(player).GetBool("ReplenishHardCurrencyDone"));
+		Assert.True(World.Stored(player).GetBool("ReplenishHardCurrencyDone"));
 
 		foreach (var name in new[] { "tutorialArmor", "tutorialPowerUp", "tutorialWeapon" })
 			PlayerPrefs.SetInt(name, 1);
@@ -393,8 +393,8 @@ public class HangarShopTests
 		Assert.Equal(27, player.HardCurrency);
 		explored.gameObject.SetActive(false);
 		explored.gameObject.SetActive(true);
-		Assert.Equal(27, Stored(player).GetInt("HardCurrency"));
-		Assert.True(Stored(player).GetBool("ReceivedHangarExploreReward"));
+		Assert.Equal(27, World.Stored(player).GetInt("HardCurrency"));
+		Assert.True(World.Stored(player).GetBool("ReceivedHangarExploreReward"));
 
 		var language = Build<LanguageChangePopup>();
 		language.name = StringLocalization.Instance.currentLanguage;
@@ -462,8 +462,8 @@ public class HangarShopTests
 		Assert.Equal(LevelUpItemType.NewMech, row.Type);
 		Assert.Equal("icon-legion", row.Preview.spriteName);
 		Assert.True(player.MechsUnread.Single(u => u.Mechid == "legion-mk2").NewMech);
-		Assert.Equal(6u, Stored(player).GetUInt("LastLevelUpPopupLevel"));
-		Assert.True(Stored(player).GetObject("Unread-legion-mk2").GetBool("NewMech"));
+		Assert.Equal(6u, World.Stored(player).GetUInt("LastLevelUpPopupLevel"));
+		Assert.True(World.Stored(player).GetObject("Unread-legion-mk2").GetBool("NewMech"));
 	}
 
 	[Fact]
@@ -486,40 +486,12 @@ public class HangarShopTests
 		Assert.True(unread.NewArmorUpgrade);
 		Assert.Equal(new[] { true, true, true, false, true, true }, unread.WeaponsUpgrades);
 		Assert.Empty(player.UnlockedItems);
-		Assert.False(Stored(player).GetObject("Unread-mech1").GetBool("WeaponUpgrade3"));
-	}
-
-	/// <summary>The player's stored PlayerObjects entry.</summary>
-	private static DatabaseObject Stored(SyncPlayer player)
-	{
-		return BigDB.Tables["PlayerObjects"][player.ConnectUserId];
+		Assert.False(World.Stored(player).GetObject("Unread-mech1").GetBool("WeaponUpgrade3"));
 	}
 
 	private static string BodyTexture(SyncPlayer player)
 	{
 		return player.PlayerRobot.transform.Search("HeadLocator").GetComponentInChildren<MeshRenderer>().material.mainTexture.name;
-	}
-
-	/// <summary>
-	/// The Hangar scene's WindowManager with the robot anchor; the robot is built on it at Start. The blank
-	/// models get the locators and renderer that the mech art carries.
-	/// </summary>
-	private static WindowManager BuildHangar()
-	{
-		foreach (string body in new[] { "old-rusty", "legion-mk2" })
-		{
-			Child(Model("Robots/" + body + "/model-legs.fbx"), "HeadLocator");
-			var head = Model("Robots/" + body + "/model-body.fbx");
-			head.AddComponent<MeshRenderer>();
-			Child(head, "LeftWeaponConnector");
-			Child(head, "RightWeaponConnector");
-		}
-		return Build<WindowManager>();
-	}
-
-	private static GameObject Model(string path)
-	{
-		return AssetBundleManager.LoadAsset<GameObject>(path);
 	}
 
 	private static SkinListView BuildSkinList()
@@ -532,10 +504,10 @@ public class HangarShopTests
 	{
 		return Build<SkinPanelView>(v =>
 		{
-			v.Rows = new[] { Child(v.gameObject, "Row0"), Child(v.gameObject, "Row1") };
-			v.RowSCIcons = new[] { Child(v.Rows[0], "SC"), Child(v.Rows[1], "SC") };
-			v.RowXPs = new[] { Child(v.Rows[0], "XP"), Child(v.Rows[1], "XP") };
-			v.RowTexts = v.Rows.Select(r => Child(r, "Text").AddComponent<UIAnchor>().gameObject.AddComponent<UILabel>()).ToArray();
+			v.Rows = new[] { World.Child(v.gameObject, "Row0"), World.Child(v.gameObject, "Row1") };
+			v.RowSCIcons = new[] { World.Child(v.Rows[0], "SC"), World.Child(v.Rows[1], "SC") };
+			v.RowXPs = new[] { World.Child(v.Rows[0], "XP"), World.Child(v.Rows[1], "XP") };
+			v.RowTexts = v.Rows.Select(r => World.Child(r, "Text").AddComponent<UIAnchor>().gameObject.AddComponent<UILabel>()).ToArray();
 		});
 	}
 
@@ -574,7 +546,7 @@ public class HangarShopTests
 				l.HardCurrencyRewardPrefab = Prefab<LevelUpReward>("HardCurrency");
 			}, false);
 			t.QuickEnergyPopup = Build<QuickEnergyPopup>(null, false).gameObject;
-			t.RateUsPopup = Build<RateUsPopup>(r => r.Stars = Enumerable.Range(0, 5).Select(i => Child(r.gameObject, "Star").AddComponent<UISprite>()).ToList(), false).gameObject;
+			t.RateUsPopup = Build<RateUsPopup>(r => r.Stars = Enumerable.Range(0, 5).Select(i => World.Child(r.gameObject, "Star").AddComponent<UISprite>()).ToList(), false).gameObject;
 			t.ReplenishPopup = Build<ReplenishPopup>(null, false).gameObject;
 			t.PackDetailsPopup = Build<PackDetailsPopup>(p =>
 			{
@@ -620,7 +592,7 @@ public class HangarShopTests
 		{
 			b.gameObject.AddComponent<UISliderNG>();
 			b.EnergyRequest = energy;
-			b.ProgressBar = Enumerable.Range(0, 10).Select(i => Child(b.gameObject, "Segment").AddComponent<UISprite>().gameObject).ToList();
+			b.ProgressBar = Enumerable.Range(0, 10).Select(i => World.Child(b.gameObject, "Segment").AddComponent<UISprite>().gameObject).ToList();
 		});
 	}
 
@@ -647,22 +619,15 @@ public class HangarShopTests
 		foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.GetValue(behaviour) == null))
 		{
 			if (field.FieldType == typeof(GameObject))
-				field.SetValue(behaviour, Child(owner, field.Name).AddComponent<BoxCollider>().gameObject);
+				field.SetValue(behaviour, World.Child(owner, field.Name).AddComponent<BoxCollider>().gameObject);
 			else if (field.FieldType == typeof(Transform))
-				field.SetValue(behaviour, Child(owner, field.Name).transform);
+				field.SetValue(behaviour, World.Child(owner, field.Name).transform);
 			else if (typeof(Component).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly != typeof(T).Assembly)
-				field.SetValue(behaviour, Child(owner, field.Name).AddComponent(field.FieldType));
+				field.SetValue(behaviour, World.Child(owner, field.Name).AddComponent(field.FieldType));
 		}
 		if (setup != null)
 			setup(behaviour);
 		owner.SetActive(active);
 		return behaviour;
-	}
-
-	private static GameObject Child(GameObject parent, string name)
-	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -13,15 +13,15 @@ public class HangarTests
 	[Fact]
 	public void HangarStartShowsThePlayerOnTheTopBarAndBuildsTheRobot()
 	{
-		var player = SignIn();
-		var stored = Stored(player);
+		var player = World.SignIn();
+		var stored = World.Stored(player);
 		stored.Set("Level", 3u);
 		stored.Set("LastLevelUpPopupLevel", 2u);
 		stored.Set("XP", 60u);
 		stored.Set("SoftCurrency", 1234);
 		stored.Set("HardCurrency", 56);
 		stored.Set("Rank", 1500);
-		var shown = Shown("showHangarPopup");
+		var shown = World.Record("showHangarPopup");
 		var soft = Widget<UILabel, SoftCurrencyLabelView>();
 		var hard = Widget<UILabel, HardCurrencyLabelView>();
 		var level = Widget<UILabel, LevelLabelView>();
@@ -29,7 +29,7 @@ public class HangarTests
 		var energy = Widget<UILabel, EnergyLabelView>();
 		var rank = Build<PlayerRank>("Rank");
 		World.Add<RequestEnergy>("Energy");
-		var hangar = BuildHangar();
+		var hangar = World.BuildHangar();
 		World.Frames(20);
 		World.ServiceRoom.Receive(Message.Create("pl_energy_used", 7, 120f, false));
 		World.Frames(2);
@@ -54,8 +54,8 @@ public class HangarTests
 	[InlineData(3u, true, false, 0, false, false)]
 	public void HangarStartShowsTheLevelUpAndReplenishPopupsOnlyWhenDue(uint lastPopupLevel, bool firstFightDone, bool replenished, int restores, bool levelUp, bool replenish)
 	{
-		var player = SignIn();
-		var stored = Stored(player);
+		var player = World.SignIn();
+		var stored = World.Stored(player);
 		stored.Set("Level", 3u);
 		if (lastPopupLevel > 0)
 		{
@@ -64,8 +64,8 @@ public class HangarTests
 		player.FirstFreeFightDone = firstFightDone;
 		player.ReplenishHardCurrencyDone = replenished;
 		player.RestorePressedCount = restores;
-		var shown = Shown("showHangarPopup");
-		BuildHangar();
+		var shown = World.Record("showHangarPopup");
+		World.BuildHangar();
 		World.Frames(2);
 
 		var popups = shown.Select(a => ((PopupEventArgs)a).Popup).ToList();
@@ -76,7 +76,7 @@ public class HangarTests
 	[Fact]
 	public void PanelsSwitchAndTheBackKeyClosesAPopupThenGoesBack()
 	{
-		SignIn();
+		World.SignIn();
 		var panels = BuildPanels();
 		var popups = BuildPopups();
 		BuildBackButtonHandler(popups);
@@ -108,7 +108,7 @@ public class HangarTests
 	[Fact]
 	public void PanelManagerGoesBackThroughItsStack()
 	{
-		SignIn();
+		World.SignIn();
 		var panels = BuildPanels();
 		World.Frames(1);
 		foreach (var name in new[] { "StorePanel", "StorePanel", "UpgradeArmorPanel" })
@@ -132,10 +132,10 @@ public class HangarTests
 	[Fact]
 	public void PopupsShowHideAndConfirm()
 	{
-		SignIn();
+		World.SignIn();
 		var panels = BuildPanels();
 		var popups = BuildPopups();
-		var tabs = Shown("SwitchTabCurrencyPanel");
+		var tabs = World.Record("SwitchTabCurrencyPanel");
 		World.Frames(1);
 
 		EventDispatcher.Instance.Dispatch("showHangarPopup", new PopupEventArgs(HangarPopups.RateUsPopup));
@@ -168,7 +168,7 @@ public class HangarTests
 	[Fact]
 	public void BackKeyGoesToTheTopmostOpenPartFirst()
 	{
-		SignIn();
+		World.SignIn();
 		var popups = BuildPopups();
 		var handler = BuildBackButtonHandler(popups);
 		var tutorial = new GameObject("Tutorial");
@@ -204,9 +204,9 @@ public class HangarTests
 	[Fact]
 	public void MechStoreBuysTheChosenMechWithSoftCurrency()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		Money(player, 1500, 0);
-		BuildHangar();
+		World.BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
 		World.Frames(2);
@@ -219,8 +219,8 @@ public class HangarTests
 
 		Assert.Equal(500, player.SoftCurrency);
 		Assert.Equal("legion-mk1", player.CurrentMechContext.Body.Id);
-		Assert.Equal(500, Stored(player).GetInt("SoftCurrency"));
-		Assert.Equal(2, Stored(player).GetArray("Mechs").Count);
+		Assert.Equal(500, World.Stored(player).GetInt("SoftCurrency"));
+		Assert.Equal(2, World.Stored(player).GetArray("Mechs").Count);
 		Assert.Equal("icon-buyed-item", item.StatusIcon.spriteName);
 		Assert.True(popups.RateUsPopup.activeSelf);
 	}
@@ -231,9 +231,9 @@ public class HangarTests
 	[InlineData("techno-mk1", 0, 10, 0, 10, "Not enough Material X")]
 	public void MechStoreTakesHardCurrencyOrOffersTheCurrencyStore(string mech, int soft, int hard, int softLeft, int hardLeft, string popup)
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		Money(player, soft, hard);
-		BuildHangar();
+		World.BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
 		World.Frames(2);
@@ -242,7 +242,7 @@ public class HangarTests
 		panel.OnBuyClicked();
 
 		Assert.Equal(softLeft, player.SoftCurrency);
-		Assert.Equal(hardLeft, Stored(player).GetInt("HardCurrency", hard));
+		Assert.Equal(hardLeft, World.Stored(player).GetInt("HardCurrency", hard));
 		Assert.Equal(popup == null, player.Mechs.Any(m => m.Body.Id == mech));
 		Assert.Equal(popup != null, popups.ConfirmPopup.gameObject.activeSelf);
 		if (popup != null)
@@ -254,9 +254,9 @@ public class HangarTests
 	[Fact]
 	public void MechStoreUnlocksAMechEarlyWithHardCurrency()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		Money(player, 5000, 10);
-		BuildHangar();
+		World.BuildHangar();
 		var popups = BuildPopups();
 		var panel = BuildMechStore();
 		World.Frames(2);
@@ -274,7 +274,7 @@ public class HangarTests
 		panel.OnUnlockClicked();
 		popups.ConfirmPopup.OnConfirmClicked();
 		Assert.Equal(5, player.HardCurrency);
-		Assert.Equal(new[] { "legion-mk2" }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.Equal(new[] { "legion-mk2" }, World.Stored(player).GetArray("UnlockedItems").Cast<string>());
 		Assert.True(panel.BuyButton.activeSelf);
 		Assert.False(panel.Locked.activeSelf);
 
@@ -286,7 +286,7 @@ public class HangarTests
 	[Fact]
 	public void ArmourUpgradeSpendsCreditsAndALockedLevelUnlocksWithHardCurrency()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		int cost1 = GameEconomics.Instance.MechCost(0, 1), cost2 = GameEconomics.Instance.MechCost(0, 2);
 		player.SoftCurrency = cost1 + cost2;
 		player.HardCurrency = 5;
@@ -300,7 +300,7 @@ public class HangarTests
 		armour.UpdateArmor();
 		Assert.Equal(1u, mech.UpgradeLevel);
 		Assert.Equal(cost2, player.SoftCurrency);
-		Assert.Equal(1u, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetUInt(2));
+		Assert.Equal(1u, ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetUInt(2));
 		Assert.True(armour.Items[0].activeSelf);
 		Assert.True(armour.Lock.activeSelf);
 		Assert.False(armour.UdgradeButton.activeSelf);
@@ -309,7 +309,7 @@ public class HangarTests
 		armour.OnUnlockClicked();
 		popups.ConfirmPopup.OnConfirmClicked();
 		Assert.Equal(3, player.HardCurrency);
-		Assert.Equal(new[] { mech.Name }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.Equal(new[] { mech.Name }, World.Stored(player).GetArray("UnlockedItems").Cast<string>());
 		Assert.False(armour.Lock.activeSelf);
 		Assert.True(armour.UdgradeButton.activeSelf);
 
@@ -322,7 +322,7 @@ public class HangarTests
 	[Fact]
 	public void ArmourRefusesWithoutTheMoneyAndStopsAtLevelFive()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		var popups = BuildPopups();
 		var armour = Build<ArmorPanelVeiw>("UpgradeArmorPanel");
 		var mech = player.CurrentMechContext;
@@ -355,11 +355,11 @@ public class HangarTests
 	[Fact]
 	public void WeaponSwitchInASlotIsSavedThenUpgradedAndUnlocked()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		var mech = player.CurrentMechContext;
 		var cannon = mech.Weapons[1];
 		Money(player, GameEconomics.Instance.WeaponCost((int)cannon.Tier, 1), 5);
-		BuildHangar();
+		World.BuildHangar();
 		var popups = BuildPopups();
 		var panel = Build<WeaponPanelView>("UpgradeWeaponPanel");
 		Build<WeaponListView>("WeaponList", l => l.Prefab = Prefab(typeof(WeaponListItem), typeof(WeaponItemNewIcon)));
@@ -373,13 +373,13 @@ public class HangarTests
 		WeaponItem(cannon).OnWeaponClick();
 		Assert.False(unread.WeaponsUpgrades[2]);
 		Assert.Equal(1, mech.LeftWeaponIndex);
-		Assert.Equal(1, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetInt(3));
+		Assert.Equal(1, ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetInt(3));
 		Assert.Equal(cannon.Name, panel.WeaponName.text);
 		Assert.True(panel.UdgradeButton.activeSelf);
 
 		panel.SendMessage("UpdateWeapon");
 		Assert.Equal(1u, mech.WeaponUpgrades[2]);
-		Assert.Equal(1u, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetUInt(5 + 2));
+		Assert.Equal(1u, ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetUInt(5 + 2));
 		Assert.Equal(0, player.SoftCurrency);
 		Assert.True(panel.Items[0].activeSelf);
 		Assert.True(panel.Lock.activeSelf);
@@ -388,7 +388,7 @@ public class HangarTests
 		panel.SendMessage("OnUnlockClicked");
 		popups.ConfirmPopup.OnConfirmClicked();
 		Assert.Equal(3, player.HardCurrency);
-		Assert.Equal(new[] { mech.Name + "-" + cannon.Name + "-2" }, Stored(player).GetArray("UnlockedItems").Cast<string>());
+		Assert.Equal(new[] { mech.Name + "-" + cannon.Name + "-2" }, World.Stored(player).GetArray("UnlockedItems").Cast<string>());
 		Assert.False(panel.Lock.activeSelf);
 		Assert.True(panel.UdgradeButton.activeSelf);
 	}
@@ -396,9 +396,9 @@ public class HangarTests
 	[Fact]
 	public void WeaponRightSlotAndTheRefusals()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		var mech = player.CurrentMechContext;
-		BuildHangar();
+		World.BuildHangar();
 		var popups = BuildPopups();
 		var panel = Build<WeaponPanelView>("UpgradeWeaponPanel");
 		Build<WeaponListView>("WeaponList", l => l.Prefab = Prefab(typeof(WeaponListItem), typeof(WeaponItemNewIcon)));
@@ -408,7 +408,7 @@ public class HangarTests
 		WeaponItem(mech.Weapons[2]).OnWeaponClick();
 		Assert.Equal(2, mech.RightWeaponIndex);
 		Assert.Equal(0, mech.LeftWeaponIndex);
-		Assert.Equal(2, ((DatabaseArray)Stored(player).GetArray("Mechs")[0]).GetInt(4));
+		Assert.Equal(2, ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetInt(4));
 
 		panel.SendMessage("UpdateWeapon");
 		Assert.Equal(0u, mech.WeaponUpgrades[5]);
@@ -432,7 +432,7 @@ public class HangarTests
 	[Fact]
 	public void PowerUpsAreBoughtEquippedInBothSlotsAndUnequipped()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		var d1 = ItemsConstructor<PowerUpConstructor, PowerUpContext>.Instance.GetContexts()["pu-d1"];
 		player.SoftCurrency = 2 * d1.SoftCurrency;
 		var panel = Build<PowerUpPanelView>("UpgradePowerUpPanel");
@@ -459,8 +459,8 @@ public class HangarTests
 		Assert.Equal(0, player.SoftCurrency);
 		Assert.Equal("02", item.CountLabel.text);
 		Assert.Equal(d1.Icon, panel.SlotBIcon.spriteName);
-		Assert.Equal(new[] { "pu-d1", "pu-d1" }, Stored(player).GetArray("PowerUps").Cast<string>());
-		var counts = (DatabaseArray)Stored(player).GetArray("PowerUpsInventory")[0];
+		Assert.Equal(new[] { "pu-d1", "pu-d1" }, World.Stored(player).GetArray("PowerUps").Cast<string>());
+		var counts = (DatabaseArray)World.Stored(player).GetArray("PowerUpsInventory")[0];
 		Assert.Equal("pu-d1", counts.GetString(0));
 		Assert.Equal(2, counts.GetInt(1));
 
@@ -468,7 +468,7 @@ public class HangarTests
 		panel.SendMessage("OnEquipClicked");
 		Assert.Null(player.ChosenPowerUps[1]);
 		Assert.Equal("icon-pwr-empty", panel.SlotBIcon.spriteName);
-		Assert.Equal(new[] { "pu-d1", "" }, Stored(player).GetArray("PowerUps").Cast<string>());
+		Assert.Equal(new[] { "pu-d1", "" }, World.Stored(player).GetArray("PowerUps").Cast<string>());
 		list.gameObject.SetActive(false);
 		Assert.False(list.ScrollList.GetComponent<UIDraggablePanel>().enabled);
 	}
@@ -476,7 +476,7 @@ public class HangarTests
 	[Fact]
 	public void PowerUpsWantTheMoneyAndAnUnusedOneToEquip()
 	{
-		var player = SignIn();
+		var player = World.SignIn();
 		var powerUps = ItemsConstructor<PowerUpConstructor, PowerUpContext>.Instance.GetContexts();
 		var popups = BuildPopups();
 		var panel = Build<PowerUpPanelView>("UpgradePowerUpPanel");
@@ -495,53 +495,13 @@ public class HangarTests
 
 	// ---- scene builders ----
 
-	private static SyncPlayer SignIn()
-	{
-		var player = World.SignIn();
-		RobotArt();
-		return player;
-	}
-
 	/// <summary>The player's money, as the hangar start loads it from the player object.</summary>
 	private static void Money(SyncPlayer player, int soft, int hard)
 	{
 		player.SoftCurrency = soft;
 		player.HardCurrency = hard;
-		Stored(player).Set("SoftCurrency", soft);
-		Stored(player).Set("HardCurrency", hard);
-	}
-
-	private static DatabaseObject Stored(SyncPlayer player)
-	{
-		return BigDB.Tables["PlayerObjects"][player.ConnectUserId];
-	}
-
-	/// <summary>The blank robot models get the locators and a renderer, as the real art carries them.</summary>
-	private static void RobotArt()
-	{
-		foreach (var mech in ItemsConstructor<MechConstructor, MechContext>.Instance.GetContexts().Values)
-		{
-			var legs = AssetBundleManager.LoadAsset<GameObject>(mech.Body.LegsPath);
-			var body = AssetBundleManager.LoadAsset<GameObject>(mech.Body.MeshPath);
-			if (legs.GetComponent<MeshRenderer>() == null)
-			{
-				legs.AddComponent<MeshRenderer>();
-				new GameObject("HeadLocator").transform.parent = legs.transform;
-			}
-			if (body.transform.Search("LeftWeaponConnector") == null)
-			{
-				new GameObject("LeftWeaponConnector").transform.parent = body.transform;
-				new GameObject("RightWeaponConnector").transform.parent = body.transform;
-			}
-		}
-	}
-
-	/// <summary>Every dispatch of the event, in order.</summary>
-	private static List<EventArgs> Shown(string eventName)
-	{
-		var seen = new List<EventArgs>();
-		EventDispatcher.Instance.AddEventHandler(eventName, seen.Add);
-		return seen;
+		World.Stored(player).Set("SoftCurrency", soft);
+		World.Stored(player).Set("HardCurrency", hard);
 	}
 
 	private static TWidget Widget<TWidget, TView>() where TWidget : Component where TView : Component
@@ -638,11 +598,6 @@ public class HangarTests
 	private static WeaponListItem WeaponItem(WeaponContext weapon)
 	{
 		return UnityEngine.Object.FindObjectsOfType(typeof(WeaponListItem)).Cast<WeaponListItem>().Single(i => i.Weapon == weapon);
-	}
-
-	private static WindowManager BuildHangar()
-	{
-		return Build<WindowManager>("WindowManager");
 	}
 
 	/// <summary>

@@ -64,9 +64,7 @@ public class LobbyTests
 
 	private static T Child<T>(Component parent, string name) where T : Component
 	{
-		var component = World.Add<T>(name);
-		component.transform.parent = parent.transform;
-		return component;
+		return World.Child(parent.gameObject, name).AddComponent<T>();
 	}
 
 	/// <summary>The hangar's lobby part: the panel manager with its panels, the pre-match timer and the popups.</summary>

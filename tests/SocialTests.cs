@@ -257,7 +257,7 @@ public class SocialTests
 		playerProfile.OnEditOk();
 		Assert.False(playerProfile.NameEdit.gameObject.activeSelf);
 		Assert.Equal(("Jolly", "Jolly", "Jolly"), (player.UserName, playerProfile.Name.text, shownName.UserName.text));
-		Assert.Equal("Jolly", BigDB.Tables["PlayerObjects"][player.ConnectUserId].GetString("UserName"));
+		Assert.Equal("Jolly", World.Stored(player).GetString("UserName"));
 	}
 
 	[Fact]
@@ -304,7 +304,7 @@ public class SocialTests
 		invite.Grid = Child<UIGrid>(popupObject, "Grid");
 		invite.Loading = new GameObject("Loading");
 		invite.Loading.SetActive(false);
-		invite.ItemPrefab = Prefab("InviteFriendItem");
+		invite.ItemPrefab = World.Prefab("InviteFriendItem");
 		popupObject.SetActive(true);
 		invite.OnInvite();
 		Assert.False(invite.Loading.activeSelf);
@@ -327,29 +327,15 @@ public class SocialTests
 		win.SendMessage("FacebookShare");
 		Assert.Equal((int)TypeOfAuthentication.FacebookLink, PlayerPrefs.GetInt("authType"));
 		Assert.Equal("FirstScene", Application.loadedLevelName);
-		World.Frames(1);
-		World.BuildSplash();
-		World.Frames(3);
+		World.Restart();
 		Assert.Equal("Disconnected", Application.loadedLevelName);
 	}
 
 	// ---- scene builders ----
 
-	/// <summary>A prefab: active itself but kept under an inactive holder, so it never runs, as an asset.</summary>
-	private static GameObject Prefab(string name)
-	{
-		var shelf = new GameObject("Prefabs");
-		shelf.SetActive(false);
-		var prefab = new GameObject(name);
-		prefab.transform.parent = shelf.transform;
-		return prefab;
-	}
-
 	private static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child.AddComponent<T>();
+		return World.Child(parent, name).AddComponent<T>();
 	}
 
 	private static UILabel Label(Component owner, string name)
@@ -359,7 +345,7 @@ public class SocialTests
 
 	private static GameObject FriendRow(string name)
 	{
-		var row = Prefab(name);
+		var row = World.Prefab(name);
 		var item = row.AddComponent<FriendItem>();
 		item.Caption = Child<UILabel>(row, "Caption");
 		item.CaptionValue = Child<UILabel>(row, "CaptionValue");
@@ -468,7 +454,7 @@ public class SocialTests
 		view.ScrollList = Child<UIPanelNG>(go, "ScrollList");
 		view.Prefab = Enumerable.Range(0, 4).Select(type =>
 		{
-			var row = Prefab("Message" + type);
+			var row = World.Prefab("Message" + type);
 			var item = row.AddComponent<MessagesListItem>();
 			item.Name = Child<UILabel>(row, "Name");
 			item.Text = Child<UILabel>(row, "Text");
@@ -497,7 +483,7 @@ public class SocialTests
 		go.SetActive(false);
 		go.transform.parent = handler.transform;
 		var panel = go.AddComponent<T>();
-		var row = Prefab("Row");
+		var row = World.Prefab("Row");
 		row.AddComponent<UIDragPanelContents>();
 		if (panel is FriendsRankPanel)
 		{

@@ -78,9 +78,7 @@ public class StartTests
 		Assert.Same(deviceRoom, World.ServiceRoom);
 		Assert.Equal("FirstScene", Application.loadedLevelName);
 
-		World.Frames(1);
-		World.BuildSplash();
-		World.Frames(3);
+		World.Restart();
 		Assert.Equal("secret1", PlayerIO.QuickConnect.Users["pilot@mail.com"]);
 		Assert.Equal("3", World.ServiceRoom.JoinData["authType"]);
 		World.ServiceRoom.Receive(Message.Create("pl_ask_version", true));

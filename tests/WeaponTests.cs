@@ -234,7 +234,7 @@ public class WeaponTests
 		var effects = World.Add<PowerUpEffect>("PowerUpEffect");
 		foreach (var field in typeof(PowerUpEffect).GetFields().Where(f => f.FieldType == typeof(GameObject)))
 		{
-			field.SetValue(effects, Prefab(field.Name));
+			field.SetValue(effects, World.Prefab(field.Name));
 		}
 		effects.ControlSabotageLine.AddComponent<LineRenderer>();
 		_player = BattleControlTests.AddPlayer("Player", self.ConnectUserId, p => new DirectControlBehavior(p));
@@ -309,15 +309,5 @@ public class WeaponTests
 	private static List<T> Many<T>(int count) where T : Component
 	{
 		return Enumerable.Range(0, count).Select(i => World.Add<T>(typeof(T).Name + i)).ToList();
-	}
-
-	/// <summary>A prefab: kept out of the scene under an inactive holder, as an asset is.</summary>
-	internal static GameObject Prefab(string name)
-	{
-		var holder = new GameObject("Prefabs");
-		holder.SetActive(false);
-		var prefab = new GameObject(name);
-		prefab.transform.parent = holder.transform;
-		return prefab;
 	}
 }

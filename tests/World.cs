@@ -81,6 +81,79 @@ public static class World
 		return new GameObject(name).AddComponent<T>();
 	}
 
+	/// <summary>A blank child object of the parent.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		var child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	/// <summary>A prefab: kept out of the scene under an inactive holder, as an asset is.</summary>
+	public static GameObject Prefab(string name)
+	{
+		var holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		return Child(holder, name);
+	}
+
+	/// <summary>Every dispatch of the event, in order.</summary>
+	public static List<EventArgs> Record(string eventName)
+	{
+		var seen = new List<EventArgs>();
+		EventDispatcher.Instance.AddEventHandler(eventName, seen.Add);
+		return seen;
+	}
+
+	/// <summary>The player's stored PlayerObjects entry.</summary>
+	public static DatabaseObject Stored(Assets.Scripts.Network.SyncPlayer player)
+	{
+		return BigDB.Tables["PlayerObjects"][player.ConnectUserId];
+	}
+
+	/// <summary>The blank robot models get what the mech art carries: the legs a head locator and an
+	/// animation, the body a renderer and the weapon connectors.</summary>
+	public static void DressRobots()
+	{
+		foreach (var mech in ItemsConstructor<MechConstructor, MechContext>.Instance.GetContexts().Values)
+		{
+			var legs = AssetBundleManager.LoadAsset<GameObject>(mech.Body.LegsPath);
+			var body = AssetBundleManager.LoadAsset<GameObject>(mech.Body.MeshPath);
+			if (legs.GetComponent<Animation>() == null)
+			{
+				legs.AddComponent<Animation>();
+				Child(legs, "HeadLocator");
+			}
+			if (body.GetComponent<MeshRenderer>() == null)
+			{
+				body.AddComponent<MeshRenderer>();
+				Child(body, "LeftWeaponConnector");
+				Child(body, "RightWeaponConnector");
+			}
+		}
+	}
+
+	/// <summary>The Hangar scene's WindowManager with its robot anchor, on which it builds the player's robot at Start.</summary>
+	public static WindowManager BuildHangar()
+	{
+		DressRobots();
+		var go = new GameObject("WindowManager");
+		go.SetActive(false);
+		var hangar = go.AddComponent<WindowManager>();
+		hangar.PlayerRobot = Child(go, "PlayerRobot");
+		hangar.FPSCounter = Child(go, "FPSCounter");
+		go.SetActive(true);
+		return hangar;
+	}
+
+	/// <summary>The next start: the level the game asked for loads, then the splash scene runs.</summary>
+	public static void Restart()
+	{
+		Frames(1);
+		BuildSplash();
+		Frames(3);
+	}
+
 	/// <summary>The splash scene: the SplashScreen with the label, button and logo its fields want.</summary>
 	public static SplashScreen BuildSplash()
 	{
