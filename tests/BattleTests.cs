@@ -139,10 +139,7 @@ public class BattleTests
 	public void WonBattleShowsRewardsAndStreakAndSavesTheAchievement()
 	{
 		var player = World.SignIn();
-		var rule = new DatabaseObject();
-		rule.Set("type", "WinCount");
-		rule.Set("value", "1");
-		new BigDB(null).CreateObject("AchievementRules", "first-win", rule, null);
+		new BigDB(null).CreateObject("AchievementRules", "first-win", new DatabaseObject().Set("type", "WinCount").Set("value", "1"), null);
 		PlayerPrefs.SetInt("WinStreak", 1);
 		Connection room;
 		var field = StartFight(out room);
@@ -172,9 +169,7 @@ public class BattleTests
 	public void LostBattleShowsTheLosePopupAndEndsTheStreak()
 	{
 		var player = World.SignIn();
-		var old = new DatabaseObject();
-		old.Set("WinStreak", 4u);
-		new BigDB(null).CreateObject("PlayerStatistics", player.ConnectUserId, old, null);
+		new BigDB(null).CreateObject("PlayerStatistics", player.ConnectUserId, new DatabaseObject().Set("WinStreak", 4u), null);
 		Connection room;
 		var field = StartFight(out room);
 		var hud = field.GetComponent<HelmetButtonHandler>();

@@ -259,7 +259,6 @@ public class LobbyTests
 		Assert.Null(World.Room("LevelRoom"));
 		Assert.Equal(new[] { ConnectingEventType.ConnectionFailed }, failed);
 
-		Room.SetState("busy");
 		var level = JoinLevelRoom("user-b", 2);
 		Equipment("user-b", "Bee");
 		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");

@@ -191,9 +191,9 @@ public class SocialTests
 		db.CreateObject("Friends", null, new DatabaseObject().Set("FromPlayerID", "ann").Set("ToPlayerID", me).Set("Status", 1), null);
 
 		var handler = World.Add<LeaderboardHandler>("Leaderboard");
-		var leagues = Panel<LeaguesPanel>(handler, p => { p.Name = Label(p, "Name"); p.TypeLeague = Label(p, "Type"); p.Date = Label(p, "Date"); p.TimeLeft = Label(p, "TimeLeft"); });
-		var top = Panel<TopPlayersPanel>(handler, p => { });
-		var friends = Panel<FriendsRankPanel>(handler, p => { });
+		var leagues = Panel<LeaguesPanel>(handler);
+		var top = Panel<TopPlayersPanel>(handler);
+		var friends = Panel<FriendsRankPanel>(handler);
 
 		handler.gameObject.SendMessage("OnLeague");
 		Assert.Equal(new[] { true, false, false }, handler.Panels.Select(p => p.activeSelf));
@@ -219,7 +219,7 @@ public class SocialTests
 	{
 		World.SignIn();
 		var handler = World.Add<LeaderboardHandler>("Leaderboard");
-		var leagues = Panel<LeaguesPanel>(handler, p => { p.Name = Label(p, "Name"); p.TypeLeague = Label(p, "Type"); p.Date = Label(p, "Date"); p.TimeLeft = Label(p, "TimeLeft"); });
+		var leagues = Panel<LeaguesPanel>(handler);
 		handler.gameObject.SendMessage("OnLeague");
 		Assert.Equal(new[] { "-", "-", "-", "-" }, new[] { leagues.Name.text, leagues.TypeLeague.text, leagues.Date.text, leagues.TimeLeft.text });
 		Assert.Equal(0, leagues.ScrollListGrid.childCount);
@@ -476,8 +476,8 @@ public class SocialTests
 			.Set("League", league).Set("LeagueDate", date).Set("LeagueGroup", group), null);
 	}
 
-	/// <summary>A leaderboard tab: the panel with its grid, loading sign and row prefab, off until chosen.</summary>
-	private static T Panel<T>(LeaderboardHandler handler, Action<T> labels) where T : MonoBehaviour
+	/// <summary>A leaderboard tab: the panel with its grid, loading sign, row prefab and (leagues) labels, off until chosen.</summary>
+	private static T Panel<T>(LeaderboardHandler handler) where T : MonoBehaviour
 	{
 		var go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
@@ -512,7 +512,13 @@ public class SocialTests
 		typeof(T).GetField("ScrollListGrid").SetValue(panel, grid);
 		typeof(T).GetField("ItemPrefab").SetValue(panel, row);
 		typeof(T).GetField("Loading").SetValue(panel, loading);
-		labels(panel);
+		if (panel is LeaguesPanel p)
+		{
+			p.Name = Label(p, "Name");
+			p.TypeLeague = Label(p, "Type");
+			p.Date = Label(p, "Date");
+			p.TimeLeft = Label(p, "TimeLeft");
+		}
 		handler.Panels.Add(go);
 		return panel;
 	}

@@ -153,7 +153,6 @@ public class TutorialTests
 		World.Add<TrainHandler>("TrainHandler").SendMessage(button);
 		Assert.Equal("BattleField", Application.loadedLevelName);
 		Scene("BattleField");
-		World.Frames(1);
 		Assert.Equal(expected, Stored());
 	}
 }
