@@ -64,9 +64,7 @@ public class LobbyTests
 
 	private static T Child<T>(Component parent, string name) where T : Component
 	{
-		var component = World.Add<T>(name);
-		component.transform.parent = parent.transform;
-		return component;
+		return World.Child(parent.gameObject, name).AddComponent<T>();
 	}
 
 	/// <summary>The hangar's lobby part: the panel manager with its panels, the pre-match timer and the popups.</summary>
@@ -261,7 +259,6 @@ public class LobbyTests
 		Assert.Null(World.Room("LevelRoom"));
 		Assert.Equal(new[] { ConnectingEventType.ConnectionFailed }, failed);
 
-		Room.SetState("busy");
 		var level = JoinLevelRoom("user-b", 2);
 		Equipment("user-b", "Bee");
 		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");

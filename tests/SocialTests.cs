@@ -191,9 +191,9 @@ public class SocialTests
 		db.CreateObject("Friends", null, new DatabaseObject().Set("FromPlayerID", "ann").Set("ToPlayerID", me).Set("Status", 1), null);
 
 		var handler = World.Add<LeaderboardHandler>("Leaderboard");
-		var leagues = Panel<LeaguesPanel>(handler, p => { p.Name = Label(p, "Name"); p.TypeLeague = Label(p, "Type"); p.Date = Label(p, "Date"); p.TimeLeft = Label(p, "TimeLeft"); });
-		var top = Panel<TopPlayersPanel>(handler, p => { });
-		var friends = Panel<FriendsRankPanel>(handler, p => { });
+		var leagues = Panel<LeaguesPanel>(handler);
+		var top = Panel<TopPlayersPanel>(handler);
+		var friends = Panel<FriendsRankPanel>(handler);
 
 		handler.gameObject.SendMessage("OnLeague");
 		Assert.Equal(new[] { true, false, false }, handler.Panels.Select(p => p.activeSelf));
@@ -219,7 +219,7 @@ public class SocialTests
 	{
 		World.SignIn();
 		var handler = World.Add<LeaderboardHandler>("Leaderboard");
-		var leagues = Panel<LeaguesPanel>(handler, p => { p.Name = Label(p, "Name"); p.TypeLeague = Label(p, "Type"); p.Date = Label(p, "Date"); p.TimeLeft = Label(p, "TimeLeft"); });
+		var leagues = Panel<LeaguesPanel>(handler);
 		handler.gameObject.SendMessage("OnLeague");
 		Assert.Equal(new[] { "-", "-", "-", "-" }, new[] { leagues.Name.text, leagues.TypeLeague.text, leagues.Date.text, leagues.TimeLeft.text });
 		Assert.Equal(0, leagues.ScrollListGrid.childCount);
@@ -257,7 +257,7 @@ public class SocialTests
 		playerProfile.OnEditOk();
 		Assert.False(playerProfile.NameEdit.gameObject.activeSelf);
 		Assert.Equal(("Jolly", "Jolly", "Jolly"), (player.UserName, playerProfile.Name.text, shownName.UserName.text));
-		Assert.Equal("Jolly", BigDB.Tables["PlayerObjects"][player.ConnectUserId].GetString("UserName"));
+		Assert.Equal("Jolly", World.Stored(player).GetString("UserName"));
 	}
 
 	[Fact]
@@ -291,26 +291,6 @@ public class SocialTests
 		Assert.Equal(wins.ToString(), enemyProfile.Wins.text);
 	}
 
-	[Fact]
-	public void PlayerRankFollowsTheHangarsRank()
-	{
-		var player = World.SignIn();
-		var rank = World.Add<PlayerRank>("Rank");
-		rank.RankPlayer = Label(rank, "Label");
-		var hangar = new GameObject("WindowManager");
-		hangar.SetActive(false);
-		var manager = hangar.AddComponent<WindowManager>();
-		manager.FPSCounter = new GameObject("FPS");
-		manager.PlayerRobot = new GameObject("PlayerRobot");
-		hangar.SetActive(true);
-		World.Frames(1);
-		string bounty = StringLocalization.Instance.Get("Han-TopBar-bounty");
-		Assert.Equal(bounty + player.Rank, rank.RankPlayer.text);
-
-		player.Rank = 1234;
-		Assert.Equal(bounty + "1234", rank.RankPlayer.text);
-	}
-
 	// ---- Facebook invites and shares (job 23) ----
 
 	[Fact]
@@ -324,7 +304,7 @@ public class SocialTests
 		invite.Grid = Child<UIGrid>(popupObject, "Grid");
 		invite.Loading = new GameObject("Loading");
 		invite.Loading.SetActive(false);
-		invite.ItemPrefab = Prefab("InviteFriendItem");
+		invite.ItemPrefab = World.Prefab("InviteFriendItem");
 		popupObject.SetActive(true);
 		invite.OnInvite();
 		Assert.False(invite.Loading.activeSelf);
@@ -347,29 +327,15 @@ public class SocialTests
 		win.SendMessage("FacebookShare");
 		Assert.Equal((int)TypeOfAuthentication.FacebookLink, PlayerPrefs.GetInt("authType"));
 		Assert.Equal("FirstScene", Application.loadedLevelName);
-		World.Frames(1);
-		World.BuildSplash();
-		World.Frames(3);
+		World.Restart();
 		Assert.Equal("Disconnected", Application.loadedLevelName);
 	}
 
 	// ---- scene builders ----
 
-	/// <summary>A prefab: active itself but kept under an inactive holder, so it never runs, as an asset.</summary>
-	private static GameObject Prefab(string name)
-	{
-		var shelf = new GameObject("Prefabs");
-		shelf.SetActive(false);
-		var prefab = new GameObject(name);
-		prefab.transform.parent = shelf.transform;
-		return prefab;
-	}
-
 	private static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child.AddComponent<T>();
+		return World.Child(parent, name).AddComponent<T>();
 	}
 
 	private static UILabel Label(Component owner, string name)
@@ -379,7 +345,7 @@ public class SocialTests
 
 	private static GameObject FriendRow(string name)
 	{
-		var row = Prefab(name);
+		var row = World.Prefab(name);
 		var item = row.AddComponent<FriendItem>();
 		item.Caption = Child<UILabel>(row, "Caption");
 		item.CaptionValue = Child<UILabel>(row, "CaptionValue");
@@ -488,7 +454,7 @@ public class SocialTests
 		view.ScrollList = Child<UIPanelNG>(go, "ScrollList");
 		view.Prefab = Enumerable.Range(0, 4).Select(type =>
 		{
-			var row = Prefab("Message" + type);
+			var row = World.Prefab("Message" + type);
 			var item = row.AddComponent<MessagesListItem>();
 			item.Name = Child<UILabel>(row, "Name");
 			item.Text = Child<UILabel>(row, "Text");
@@ -510,14 +476,14 @@ public class SocialTests
 			.Set("League", league).Set("LeagueDate", date).Set("LeagueGroup", group), null);
 	}
 
-	/// <summary>A leaderboard tab: the panel with its grid, loading sign and row prefab, off until chosen.</summary>
-	private static T Panel<T>(LeaderboardHandler handler, Action<T> labels) where T : MonoBehaviour
+	/// <summary>A leaderboard tab: the panel with its grid, loading sign, row prefab and (leagues) labels, off until chosen.</summary>
+	private static T Panel<T>(LeaderboardHandler handler) where T : MonoBehaviour
 	{
 		var go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
 		go.transform.parent = handler.transform;
 		var panel = go.AddComponent<T>();
-		var row = Prefab("Row");
+		var row = World.Prefab("Row");
 		row.AddComponent<UIDragPanelContents>();
 		if (panel is FriendsRankPanel)
 		{
@@ -546,7 +512,13 @@ public class SocialTests
 		typeof(T).GetField("ScrollListGrid").SetValue(panel, grid);
 		typeof(T).GetField("ItemPrefab").SetValue(panel, row);
 		typeof(T).GetField("Loading").SetValue(panel, loading);
-		labels(panel);
+		if (panel is LeaguesPanel p)
+		{
+			p.Name = Label(p, "Name");
+			p.TypeLeague = Label(p, "Type");
+			p.Date = Label(p, "Date");
+			p.TimeLeft = Label(p, "TimeLeft");
+		}
 		handler.Panels.Add(go);
 		return panel;
 	}

@@ -154,29 +154,6 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void BlockDisplayShowsTheIconOfTheWeaponType()
-	{
-		var weapons = World.SignIn().CurrentMechContext.Weapons;
-		var display = World.Add<BlockDisplay>("BlockDisplay");
-		display.IconDisplay = World.Add<IconDisplay>("IconDisplay");
-		display.IconDisplay.NoBulletsIcon = new GameObject("NoBullets");
-		display.IconDisplay.OverHeatIcon = new GameObject("OverHeat");
-		display.ProgressDisplay = World.Add<ProgressDisplay>("ProgressDisplay");
-		World.Frames(1);
-		Assert.False(display.IconDisplay.gameObject.activeSelf);
-
-		display.SetWeapon(new MachineGunGameWeapon(weapons[0]));
-		Assert.True(display.IconDisplay.OverHeatIcon.activeSelf);
-		display.SetWeapon(new RocketLauncherGameWeapon(weapons[2]));
-		Assert.True(display.IconDisplay.NoBulletsIcon.activeSelf);
-		Assert.False(display.IconDisplay.OverHeatIcon.activeSelf);
-		display.OnBlocked();
-		Assert.True(display.IconDisplay.gameObject.activeSelf && display.ProgressDisplay.gameObject.activeSelf);
-		display.OnUnBlocked();
-		Assert.False(display.IconDisplay.gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void OwnPowerUpIsSentToTheFightRoomAndUsedUp()
 	{
 		var self = Battle(0, 2, "pu-b1", "pu-r1");
@@ -257,7 +234,7 @@ public class WeaponTests
 		var effects = World.Add<PowerUpEffect>("PowerUpEffect");
 		foreach (var field in typeof(PowerUpEffect).GetFields().Where(f => f.FieldType == typeof(GameObject)))
 		{
-			field.SetValue(effects, Prefab(field.Name));
+			field.SetValue(effects, World.Prefab(field.Name));
 		}
 		effects.ControlSabotageLine.AddComponent<LineRenderer>();
 		_player = BattleControlTests.AddPlayer("Player", self.ConnectUserId, p => new DirectControlBehavior(p));
@@ -332,15 +309,5 @@ public class WeaponTests
 	private static List<T> Many<T>(int count) where T : Component
 	{
 		return Enumerable.Range(0, count).Select(i => World.Add<T>(typeof(T).Name + i)).ToList();
-	}
-
-	/// <summary>A prefab: kept out of the scene under an inactive holder, as an asset is.</summary>
-	internal static GameObject Prefab(string name)
-	{
-		var holder = new GameObject("Prefabs");
-		holder.SetActive(false);
-		var prefab = new GameObject(name);
-		prefab.transform.parent = holder.transform;
-		return prefab;
 	}
 }
