@@ -137,6 +137,7 @@ public class SocialTests
 
 		rows[0].gameObject.SendMessage("OpenMessage");
 		Assert.False(rows[0].IsOpen.gameObject.activeSelf);
+		World.Frames(2);
 		Assert.Equal(new[] { true, false }, Messages().Select(m => m.GetBool("Opened")));
 
 		rows[1].OnDeleteMessage();
@@ -196,6 +197,7 @@ public class SocialTests
 		var friends = Panel<FriendsRankPanel>(handler);
 
 		handler.gameObject.SendMessage("OnLeague");
+		World.Frames(3);
 		Assert.Equal(new[] { true, false, false }, handler.Panels.Select(p => p.activeSelf));
 		Assert.Equal(new[] { "1 Ann 1500", "2 Me 1200" }, LeaderRows(leagues.ScrollListGrid));
 		Assert.True(leagues.ScrollListGrid.GetChild(1).GetComponent<LeaderboardPlayerItem>().PlayerBackground.activeSelf);
@@ -205,9 +207,11 @@ public class SocialTests
 		Assert.False(leagues.Loading.activeSelf);
 
 		handler.gameObject.SendMessage("OnTopPlayers");
+		World.Frames(3);
 		Assert.Equal(new[] { "1 Bob 1800", "2 Ann 1500", "3 Me 1200" }, LeaderRows(top.ScrollListGrid));
 
 		handler.gameObject.SendMessage("OnFriends");
+		World.Frames(3);
 		Assert.Equal(new[] { false, false, true }, handler.Panels.Select(p => p.activeSelf));
 		var row = friends.ScrollListGrid.GetChild(0).GetComponent<FriendRankItem>();
 		Assert.Equal(1, friends.ScrollListGrid.childCount);
@@ -237,6 +241,7 @@ public class SocialTests
 		World.Frames(1);
 
 		button.SendMessage("OnClick");
+		World.Frames(3);
 		Assert.True(playerProfile.gameObject.activeSelf);
 		Assert.False(enemyProfile.gameObject.activeSelf);
 		Assert.Equal(new[] { "7", "3", "10", player.Rank.ToString() }, new[] { playerProfile.Wins.text, playerProfile.Loses.text, playerProfile.Battles.text, playerProfile.Rating.text });
@@ -275,19 +280,22 @@ public class SocialTests
 		World.Frames(1);
 
 		button.SendMessage("OnClick");
+		World.Frames(3);
 		Assert.True(enemyProfile.gameObject.activeSelf);
-		Assert.Equal(new[] { "Ann", MechConstructor.Instance.GetContext("mech1").Body.Name, "4", "6", "10" },
-			new[] { enemyProfile.Name.text, enemyProfile.Mech.text, enemyProfile.Wins.text, enemyProfile.Loses.text, enemyProfile.Battles.text });
+		Assert.Equal(new[] { "Ann", MechConstructor.Instance.GetContext("mech1").Body.Name, "4", "6", "10", "1500" },
+			new[] { enemyProfile.Name.text, enemyProfile.Mech.text, enemyProfile.Wins.text, enemyProfile.Loses.text, enemyProfile.Battles.text, enemyProfile.Rating.text });
 
 		// A bot has no player object: its name and mech come from the level room, its statistics are made up once and kept.
 		PlayerIONetwork.Instance.LevelRoom.AddPlayer("simplebot1-x");
 		var bot = PlayerIONetwork.Instance.LevelRoom.Players.Single();
 		button.PlayerUserId = bot.ConnectUserId;
 		button.SendMessage("OnClick");
+		World.Frames(3);
 		Assert.Equal((bot.UserName, bot.CurrentMechContext.Body.Name, player.Rank.ToString()), (enemyProfile.Name.text, enemyProfile.Mech.text, enemyProfile.Rating.text));
 		int wins = int.Parse(enemyProfile.Wins.text);
 		Assert.InRange(wins, 150, 999);
 		button.SendMessage("OnClick");
+		World.Frames(3);
 		Assert.Equal(wins.ToString(), enemyProfile.Wins.text);
 	}
 
@@ -437,6 +445,7 @@ public class SocialTests
 	private static void EndGame(bool win)
 	{
 		new EndMessageAction().UpdateAction(Message.Create(MessagesID.Endgame, 90f, 20u, 0.5f, win, 150u, "Eve", 3u, 1000));
+		World.Frames(1);
 	}
 
 	private static DatabaseObject[] Messages()

@@ -1,4 +1,4 @@
-// Stands in for the Player.IO client SDK (and the game server's storage): BigDB tables kept in memory, shared by the process.
+// Stands in for the Player.IO client SDK (and the game server's storage): BigDB tables kept in memory, shared by the process; each call answers on the next frame, as the SDK does.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,7 +41,8 @@ namespace PlayerIOClient
         public void Load(string table, string key, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback = null)
         {
             DatabaseObject stored;
-            successCallback(Table(table).TryGetValue(key, out stored) ? stored.Clone() : null);
+            DatabaseObject found = Table(table).TryGetValue(key, out stored) ? stored.Clone() : null;
+            UnityEngine.EngineLoop.Later(() => successCallback(found));
         }
 
         public void LoadOrCreate(string table, string key, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback = null)
@@ -89,8 +90,9 @@ namespace PlayerIOClient
                 && Enumerable.Range(0, pathLength).All(i => Compare(o.Get(properties[i].TrimStart('-')), indexPath[i]) == 0)
                 && (start == null || order * Compare(o.Get(range), start) >= 0)
                 && (stop == null || order * Compare(o.Get(range), stop) <= 0));
-            successCallback(found.OrderBy(o => o.Get(range), Comparer<object>.Create((a, b) => order * Compare(a, b)))
-                .Take(limit).Select(o => o.Clone()).ToArray());
+            DatabaseObject[] answer = found.OrderBy(o => o.Get(range), Comparer<object>.Create((a, b) => order * Compare(a, b)))
+                .Take(limit).Select(o => o.Clone()).ToArray();
+            UnityEngine.EngineLoop.Later(() => successCallback(answer));
         }
 
         /// <summary>The first object of the index range for the values, or null.</summary>

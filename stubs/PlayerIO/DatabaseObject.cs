@@ -66,7 +66,7 @@ namespace PlayerIOClient
             }
             if (successCallback != null)
             {
-                successCallback();
+                UnityEngine.EngineLoop.Later(() => successCallback());
             }
         }
 

@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
+		internal static readonly List<Action> answers = new List<Action>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		public static void Frame(float deltaTime)
@@ -27,6 +28,13 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			Input.BeginFrame();
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in due)
+			{
+				try { answer(); }
+				catch (Exception e) { Debug.LogError(e); }
+			}
 			foreach (MonoBehaviour m in Live())
 				if (!m.started && Alive(m))
 				{
@@ -67,6 +75,7 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			routines.Clear();
 			invokes.Clear();
+			answers.Clear();
 			Time.time = Time.deltaTime = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
@@ -76,6 +85,9 @@ namespace UnityEngine
 			Resources.files = null;
 			Resources.prefabs.Clear();
 		}
+
+		// Runs the action at the start of the next frame, as an SDK delivers its answers on the main thread.
+		internal static void Later(Action answer) { answers.Add(answer); }
 
 		private static List<MonoBehaviour> Live()
 		{
