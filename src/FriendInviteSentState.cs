@@ -161,5 +161,6 @@ public class FriendInviteSentState : RoomState<LevelRoom>
     {
         UnityEngine.Debug.Log("Receive cancel");
         Room.SetState("list");
+        EventDispatcher.Instance.Dispatch("declineToBattlePopupShow", new DeclineButtonPopupEventArgs(message.UserName));
     }
 }

@@ -7,8 +7,18 @@ internal class NotInRoomState : RoomState<LevelRoom>
     {
     }
     
+    /// <summary>
+    /// A friend's call while out of the level room is offered in a popup.
+    /// </summary>
     public override void ReceiveMessage(BaseMessage message)
     {
+        switch (message.Type)
+        {
+            case "pl_call_to_battle":
+                FriendCallToBattleMessage call = (FriendCallToBattleMessage)message;
+                EventDispatcher.Instance.Dispatch("callToBattlePopupShow", new CallToBattlePopupEventArgs(call.RoomID, call.PlayerConnectID, call.UserName));
+                break;
+        }
     }
     
     public override void OnEnter()

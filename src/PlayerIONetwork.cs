@@ -500,6 +500,34 @@ public class PlayerIONetwork
         EventDispatcher.Instance.Dispatch("connectingEvent", new ConnectingEventArgs(ConnectingEventType.ConnectionFailed));
     }
 
+    public void CreateAndJoinMatchingRoom()
+    {
+        Debug.Log("CreateAndJoinMatchingRoom");
+
+        this.MatchingRoom.SetState(State.ConnectingToMatchingRoom);
+
+        // One fixed matching room id, as for the service room; the join data gives the server the
+        // player's level and fire power.
+        this.Client.Multiplayer.CreateJoinRoom("$matching-room$", RoomsID.MatchingRoom, false, null,
+            new Dictionary<string, string>() {
+                { "Level", this.Player.Level.ToString(CultureInfo.InvariantCulture) },
+                { "FirePower", this.Player.FirePower().ToString(CultureInfo.InvariantCulture) } },
+            OnSuccessMatchingRoomConnection, OnErrorMatchingRoomCallback);
+    }
+
+    private void OnSuccessMatchingRoomConnection(Connection connection)
+    {
+        Debug.Log("Successfully connected to matching room");
+        this.InitializeMatchingRoom(connection);
+        this.MatchingRoom.SetState(State.SearchingForOpponent);
+    }
+
+    private void OnErrorMatchingRoomCallback(PlayerIOError error)
+    {
+        Debug.Log("Error connecting to the Matching room: " + error);
+        EventDispatcher.Instance.Dispatch("connectingEvent", new ConnectingEventArgs(ConnectingEventType.ConnectionFailed));
+    }
+
     /// <summary>
     /// Energy is spent and the level room set to busy as the battle scene starts to load.
     /// </summary>

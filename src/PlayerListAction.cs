@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using PlayerIOClient;
 
 /// <summary>
-/// The level room's players, two values a player: id and status.
+/// The level room's players, two values a player: id and status. The list is then announced as
+/// "levelRoomPlayerList".
 /// </summary>
 public class PlayerListAction : IMessageAction
 {
@@ -29,6 +30,7 @@ public class PlayerListAction : IMessageAction
             playerList[message.GetString(i)] = message.GetInt(i + 1);
         }
         _room.SetPlayerList(playerList);
+        EventDispatcher.Instance.Dispatch("levelRoomPlayerList");
     }
 
     public void InstantAction(Message message)

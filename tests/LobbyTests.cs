@@ -16,18 +16,35 @@ public class LobbyTests
 		get { return PlayerIONetwork.Instance.Player.ConnectUserId; }
 	}
 
-	/// <summary>Signed in, the hangar's battle search joined level room "level-1" and got its player list.</summary>
+	/// <summary>Signed in, in the Hangar, whose battle button joined level room "level-1", which listed the players.</summary>
 	private static Connection JoinLevelRoom(params object[] playerList)
 	{
 		World.SignIn();
-		Room.SetState("busy");
-		Room.SetState("connectingToLevelRoom");
-		World.ServiceRoom.Receive(Message.Create("pl_ask_room_id", "level-1"));
-		World.Frames(1);
+		BuildHangar();
+		_hangar.GoToPlayerList();
+		Server(World.ServiceRoom, "pl_ask_room_id", "level-1");
 		var level = World.Room("LevelRoom");
-		level.Receive(Message.Create("sv_playerlist", playerList));
-		World.Frames(1);
+		Server(level, "sv_playerlist", playerList);
 		return level;
+	}
+
+	private static WindowManager _hangar;
+	private static BattleSearchListView List;
+	private static PopupTrigger _popups;
+
+	private static string[] Rows()
+	{
+		return List.Grid.GetComponentsInChildren<BattleSearchItem>().Select(r => r.Name.text).ToArray();
+	}
+
+	/// <summary>The user centres the row of the player and presses fight.</summary>
+	private static void Fight(string userId)
+	{
+		World.Frames(1);
+		List.Grid.GetComponentsInChildren<BattleSearchItem>().Single(r => r.Player.ConnectUserId == userId).SendMessage("OnClick");
+		World.Frames(1);
+		List.SendMessage("OnFightClicked");
+		World.Frames(1);
 	}
 
 	/// <summary>The service room's answer to an equipment request.</summary>
@@ -67,9 +84,10 @@ public class LobbyTests
 		return World.Child(parent.gameObject, name).AddComponent<T>();
 	}
 
-	/// <summary>The hangar's lobby part: the panel manager with its panels, the pre-match timer and the popups.</summary>
+	/// <summary>The Hangar with its lobby part: the panel manager with its panels, the pre-match timer and the popups.</summary>
 	private static PopupTrigger BuildHangar()
 	{
+		_hangar = World.BuildHangar();
 		var root = new GameObject("Panels");
 		root.SetActive(false);
 		var manager = root.AddComponent<PanelManager>();
@@ -95,6 +113,13 @@ public class LobbyTests
 		waiting.Label = Child<UILabel>(waiting, "Label");
 		var waitingFriend = Panel<WaitingFriendPanel>(manager, "WaitingFriendPanel");
 		waitingFriend.Text = Child<UILabel>(waitingFriend, "Text");
+		List = Panel<BattleSearchListView>(manager, "BattleSearch");
+		var scroll = Child<UIDraggablePanel>(List, "ScrollList");
+		scroll.gameObject.AddComponent<UIPanelNG>();
+		List.Grid = Child<UIGrid>(scroll, "Grid");
+		List.Prefab = World.Prefab("BattleSearchItem");
+		List.Prefab.AddComponent<CenterOnClick>();
+		List.Prefab.AddComponent<BattleSearchItem>().Name = World.Child(List.Prefab, "Name").AddComponent<UILabel>();
 		root.SetActive(true);
 
 		var popups = new GameObject("Popups");
@@ -119,7 +144,7 @@ public class LobbyTests
 		trigger.DailyBonusPopup = Hidden("DailyBonusPopup").AddComponent<DailyBonusPopup>();
 		popups.SetActive(true);
 		World.Frames(1);
-		return trigger;
+		return _popups = trigger;
 	}
 
 	private static GameObject Hidden(string name)
@@ -135,11 +160,12 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void LevelRoomInvitationEndsInBattle()
+	public void APlayerPickedFromTheBattleListIsInvitedAndTheBattleStarts()
 	{
 		var me = World.SignIn();
-		Room.SetState("busy");
-		Room.SetState("connectingToLevelRoom");
+		BuildHangar();
+		_hangar.GoToPlayerList();
+		Assert.Equal("BattleSearch", Shown());
 		var service = World.ServiceRoom;
 		Assert.Equal((uint)me.FirePower(), service.Sent.Last(m => m.Type == "pl_ask_room_id").GetUInt(0));
 
@@ -153,15 +179,15 @@ public class LobbyTests
 		Assert.IsType<ListRoomState>(Room.CurrentState);
 		Assert.Contains(level.Sent, m => m.Type == "sv_playerlist");
 
+		// The list shows the bots and "Best match" at once, another player once its equipment is in.
 		Server(level, "sv_playerlist", "simplebot1-a", 2, "randomUserID", 2, "user-b", 2);
 		Assert.Equal(3, Room.Players.Count);
 		Assert.True(Room.Players[0].EquipmentLoaded);
-		Assert.Equal("Best match", Room.Players[1].UserName);
 		Assert.Equal("user-b", service.Sent.Single(m => m.Type == "pl_user_eq_rq").GetString(0));
 		Equipment("user-b", "Bee");
-		Assert.Equal("Bee", Room.Players[2].UserName);
+		Assert.Equal(new[] { Room.Players[0].UserName, "Best match", "Bee" }, Rows());
 
-		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");
+		Fight("user-b");
 		Assert.Equal("user-b", level.Sent.Last(m => m.Type == "sv_inviteToBattle").GetString(0));
 		Server(level, "invitationReceived", "user-b", me.ConnectUserId);
 		Assert.IsType<InviteSentState>(Room.CurrentState);
@@ -177,21 +203,14 @@ public class LobbyTests
 	[Fact]
 	public void InvitationsAreAnsweredCanceledAndAThirdPlayerRefused()
 	{
-		var level = JoinLevelRoom("user-b", 2, "user-c", 2);
+		var level = JoinLevelRoom("user-b", 2, "user-c", 2, "user-d", 2);
 
-		Server(level, "sv_invitationToBattle", "user-b");
-		Assert.IsType<InviteReceivedState>(Room.CurrentState);
-		Assert.Equal("user-b", Room.Opponent.ConnectUserId);
-		var received = level.Sent.Last(m => m.Type == "invitationReceived");
-		Assert.Equal(new[] { Me, "user-b" }, new[] { received.GetString(0), received.GetString(1) });
-		Server(level, "sv_cancel", "user-c", Me, 0);
-		Assert.IsType<InviteReceivedState>(Room.CurrentState);
-		Server(level, "sv_cancel", "user-b", Me, 0);
+		// A player who left after being picked is not invited.
+		List.Grid.GetComponentsInChildren<BattleSearchItem>().Single(r => r.Player.ConnectUserId == "user-d").SendMessage("OnClick");
+		Server(level, "pl_lft", "user-d");
+		List.SendMessage("OnFightClicked");
 		Assert.IsType<ListRoomState>(Room.CurrentState);
-
-		((ListRoomState)Room.CurrentState).SendInvitePlayer("nobody");
-		Assert.IsType<ListRoomState>(Room.CurrentState);
-		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");
+		Fight("user-b");
 		Assert.IsType<TryingToSendInvitationState>(Room.CurrentState);
 		Server(level, "invitationReceived", "user-c", Me);
 		Assert.IsType<TryingToSendInvitationState>(Room.CurrentState);
@@ -204,8 +223,19 @@ public class LobbyTests
 		Server(level, "sv_cancel", "user-b", Me, 0);
 		Assert.IsType<ListRoomState>(Room.CurrentState);
 
+		Server(level, "sv_invitationToBattle", "user-b");
+		Assert.IsType<InviteReceivedState>(Room.CurrentState);
+		Assert.Equal("user-b", Room.Opponent.ConnectUserId);
+		var received = level.Sent.Last(m => m.Type == "invitationReceived");
+		Assert.Equal(new[] { Me, "user-b" }, new[] { received.GetString(0), received.GetString(1) });
+		Server(level, "sv_cancel", "user-c", Me, 0);
+		Assert.IsType<InviteReceivedState>(Room.CurrentState);
+		Server(level, "sv_cancel", "user-b", Me, 0);
+		Assert.IsType<ListRoomState>(Room.CurrentState);
+
 		// A cancel while the invitation is on its way sends the player back through a new room-id ask.
-		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");
+		level = JoinLevelRoom("user-b", 2);
+		Fight("user-b");
 		Server(level, "sv_cancel", "user-b", Me, 0);
 		Assert.IsType<ConnectingToLevelRoomState>(Room.CurrentState);
 		Assert.Equal(2, World.ServiceRoom.Sent.Count(m => m.Type == "pl_ask_room_id"));
@@ -232,36 +262,38 @@ public class LobbyTests
 		Server(level, "sv_status", "nobody", 1);
 		Assert.Equal(Statuses.Busy, Room.Players[3].Status);
 
-		var added = new List<string>();
-		EventDispatcher.Instance.AddEventHandler("playerRoomPlayerAdded", a => added.Add(((LevelRoomPlayerAddedEventArgs)a).Player.ConnectUserId));
+		// A joining bot is listed at once, a joining player once its equipment is in.
 		Server(level, "pl_jnd_lr", "simplebot1-z");
 		Server(level, "pl_jnd_lr", "user-c");
-		Assert.Equal(new[] { "simplebot1-z" }, added);
+		Assert.Equal(Room.Players[4].UserName, Rows().Last());
 		Equipment("user-c", "Cee");
 		Equipment("stranger", "Who");
-		Assert.Equal(new[] { "simplebot1-z", "user-c" }, added);
+		Assert.Equal(6, Rows().Length);
+		Assert.Equal("Cee", Rows().Last());
 		Assert.Equal(Statuses.Ready, Room.Players.Last().Status);
 
 		Server(level, "pl_lft", "user-b");
 		Assert.DoesNotContain(Room.Players, p => p.ConnectUserId == "user-b");
 		Assert.Equal(5, Room.Players.Count);
+		Assert.Equal(Room.Players.Select(p => p.UserName), Rows());
 	}
 
 	[Fact]
 	public void RefusedRoomsEndTheirStepsWithoutBattle()
 	{
 		World.SignIn();
+		BuildHangar();
 		var failed = new List<ConnectingEventType>();
 		EventDispatcher.Instance.AddEventHandler("connectingEvent", a => failed.Add(((ConnectingEventArgs)a).EventType));
 		Multiplayer.Refused.Add("LevelRoom");
-		Room.SetState("connectingToLevelRoom");
+		_hangar.GoToPlayerList();
 		Server(World.ServiceRoom, "pl_ask_room_id", "level-1");
 		Assert.Null(World.Room("LevelRoom"));
 		Assert.Equal(new[] { ConnectingEventType.ConnectionFailed }, failed);
 
 		var level = JoinLevelRoom("user-b", 2);
 		Equipment("user-b", "Bee");
-		((ListRoomState)Room.CurrentState).SendInvitePlayer("user-b");
+		Fight("user-b");
 		Server(level, "invitationReceived", "user-b", Me);
 		Multiplayer.Refused.Add("FightRoom");
 		Server(level, "sv_agree", "user-b", Me);
@@ -275,25 +307,25 @@ public class LobbyTests
 	{
 		JoinLevelRoom();
 		var service = World.ServiceRoom;
-		Server(service, "pl_call_to_battle", "friend-f", "svc-f");
+		Server(service, "pl_call_to_battle", "friend-f", "svc-f", "Eff");
 		var agree = World.Room(null);
 		Assert.Equal("svc-f", agree.RoomId);
 		Assert.Equal(new[] { "friend-f", "", "true" }, new[] { agree.JoinData["AnswerToFight"], agree.JoinData["RoomID"], agree.JoinData["Answer"] });
 		Assert.Equal("friend-f", Room.Opponent.ConnectUserId);
 		Assert.Equal(Statuses.Busy, PlayerIONetwork.Instance.Player.Status);
 
-		Server(service, "pl_answer_to_friend", true, "fight-9", "friend-f");
+		Server(service, "pl_answer_to_friend", true, "fight-9", "friend-f", "Eff");
 		Assert.Equal("fight-9", PlayerIONetwork.Instance.FightRoomId);
 		Assert.Equal("BattleField", Application.loadedLevelName);
 		Assert.True(service.Sent.Last(m => m.Type == "pl_energy_used").GetBoolean(2));
 	}
 
 	[Fact]
-	public void CallToBattlePopupAcceptsOrDeclinesAfterTenSeconds()
+	public void AFriendsCallInTheMenusPopsUpAndIsDeclinedAfterTenSecondsOrAccepted()
 	{
 		World.SignIn();
 		var popup = BuildHangar().CallToBattlePopup;
-		EventDispatcher.Instance.Dispatch("callToBattlePopupShow", new CallToBattlePopupEventArgs("svc-f", "friend-f", "Eff"));
+		Server(World.ServiceRoom, "pl_call_to_battle", "friend-f", "svc-f", "Eff");
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.Equal("Eff", popup.Name.text);
 		Seconds(9);
@@ -302,7 +334,7 @@ public class LobbyTests
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.Equal("false", World.Room(null).JoinData["Answer"]);
 
-		EventDispatcher.Instance.Dispatch("callToBattlePopupShow", new CallToBattlePopupEventArgs("svc-f", "friend-f", "Eff"));
+		Server(World.ServiceRoom, "pl_call_to_battle", "friend-f", "svc-f", "Eff");
 		popup.OnAcceptClicked();
 		var fight = World.Room("FightRoom");
 		Assert.Equal(Me + "friend-f", fight.RoomId);
@@ -315,34 +347,27 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void FriendInvitedFromTheFriendListAgreesAndTheFightRoomIsPassedOn()
+	public void AFriendCalledFromTheFriendsTabAgreesAndTheFightRoomIsPassedOn()
 	{
-		World.SignIn();
-		BuildHangar();
+		JoinLevelRoom("simplebot1-x", 2);
 		var service = World.ServiceRoom;
-		var friends = new List<FriendRecord>();
-		EventDispatcher.Instance.AddEventHandler("battleFriendList", a => friends = ((SocialHubFriendsListEventArgs)a).Friends);
-		Room.SetState("friendlist");
+		List.SendMessage("OnFriendsClicked");
+		Assert.IsType<FriendListState>(Room.CurrentState);
 		Assert.Contains(service.Sent, m => m.Type == "pl_friend_list");
 		Server(service, "pl_friend_list", "friend-f", 0, "key-1");
-		Assert.Equal("friend-f", friends.Single().ConnectUserId);
+		Assert.Equal("friend-f", service.Sent.Last(m => m.Type == "userNameRequest").GetString(0));
+		Server(service, "userNameResponse", "friend-f", "Eff");
+		Assert.Equal(new[] { "Eff" }, Rows());
 
-		((FriendListState)Room.CurrentState).SendInvitePlayer("friend-f");
+		Fight("friend-f");
 		Assert.Equal("friend-f", service.Sent.Last(m => m.Type == "pl_ask_room").GetString(0));
 		Assert.Equal("WaitingFriendPanel", Shown());
-		Room.SetState("busy");
-		Server(service, "pl_friend_list", "friend-g", 0, "key-2");
-		Assert.Equal("friend-f", friends.Single().ConnectUserId);
-
 		Server(service, "pl_ask_room", "friend-f", 0u, "svc-f");
 		Assert.IsType<FriendInviteSentState>(Room.CurrentState);
-		Server(service, "pl_call_to_battle", "friend-g", "svc-g");
+		Server(service, "pl_call_to_battle", "friend-g", "svc-g", "Gee");
 		Assert.Equal(new[] { "svc-g", "false" }, new[] { World.Room(null).RoomId, World.Room(null).JoinData["Answer"] });
-		Server(service, "pl_answer_to_friend", false, "", "friend-f");
-		Assert.IsType<ListRoomState>(Room.CurrentState);
 
-		Server(service, "pl_ask_room", "friend-f", 0u, "svc-f");
-		Server(service, "pl_answer_to_friend", true, "", "friend-f");
+		Server(service, "pl_answer_to_friend", true, "", "friend-f", "Eff");
 		var fight = World.Room("FightRoom");
 		Assert.Equal(Me + "friend-f", fight.RoomId);
 		var answer = World.Room(null);
@@ -351,29 +376,35 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void FriendWaitingPanelsTimeOutAndDeclinesGoBack()
+	public void FriendWaitingPanelTimesOutAndADeclinePopsUpAndGoesBack()
 	{
-		World.SignIn();
-		var popups = BuildHangar();
-		Room.SetState("friendlist");
-		((FriendListState)Room.CurrentState).SendInvitePlayer("friend-f");
+		JoinLevelRoom("simplebot1-x", 2);
+		var service = World.ServiceRoom;
+		List.SendMessage("OnFriendsClicked");
+		Server(service, "pl_friend_list", "friend-f", 0, "key-1");
+		Fight("friend-f");
 		Seconds(19);
 		Assert.Equal("WaitingFriendPanel", Shown());
 		Seconds(2);
-		Assert.Equal("MainMenuPanel", Shown());
+		Assert.Equal("BattleSearch", Shown());
 
-		((FriendListState)Room.CurrentState).SendInvitePlayer("friend-f");
-		EventDispatcher.Instance.Dispatch("declineToBattlePopupShow", new DeclineButtonPopupEventArgs("Eff"));
-		Assert.Equal("Eff", popups.DeclineBattlePopup.Name.text);
+		Fight("friend-f");
+		Server(service, "pl_ask_room", "friend-f", 0u, "svc-f");
+		Server(service, "pl_answer_to_friend", false, "", "friend-f", "Eff");
+		Assert.IsType<ListRoomState>(Room.CurrentState);
+		Assert.True(_popups.DeclineBattlePopup.gameObject.activeSelf);
+		Assert.Equal("Eff", _popups.DeclineBattlePopup.Name.text);
 		Assert.Null(GameObject.Find("WaitingFriendPanel"));
-		popups.DeclineBattlePopup.OnOkClicked();
-		Assert.False(popups.DeclineBattlePopup.gameObject.activeSelf);
-		Assert.Equal("MainMenuPanel", Shown());
+		_popups.DeclineBattlePopup.OnOkClicked();
+		World.Frames(1);
+		Assert.False(_popups.DeclineBattlePopup.gameObject.activeSelf);
+		Assert.Equal("BattleSearch", Shown());
+		Assert.Equal(new[] { Room.Players.Single().UserName }, Rows());
 
 		var requests = World.Add<CheckFriendRequests>("CheckFriendRequests");
-		int before = World.ServiceRoom.Sent.Count(m => m.Type == "pl_ch_fr_rqs");
+		int before = service.Sent.Count(m => m.Type == "pl_ch_fr_rqs");
 		Seconds(32);
-		Assert.Equal(before + 2, World.ServiceRoom.Sent.Count(m => m.Type == "pl_ch_fr_rqs"));
+		Assert.Equal(before + 2, service.Sent.Count(m => m.Type == "pl_ch_fr_rqs"));
 	}
 
 	[Fact]
@@ -381,28 +412,26 @@ public class LobbyTests
 	{
 		JoinLevelRoom();
 		var service = World.ServiceRoom;
-		Server(service, "pl_call_to_battle", "friend-f", "svc-f");
-		Server(service, "pl_answer_to_friend", true, "", "friend-f");
+		Server(service, "pl_call_to_battle", "friend-f", "svc-f", "Eff");
+		Server(service, "pl_answer_to_friend", true, "", "friend-f", "Eff");
 		Assert.Equal("FriendWaitingState", Room.CurrentState.GetType().Name);
 		Room.ClickOnBackButton();
 		Assert.Equal(new[] { "svc-f", "false" }, new[] { World.Room(null).RoomId, World.Room(null).JoinData["Answer"] });
 		Assert.True(service.Sent.Last(m => m.Type == "pl_energy_used").GetBoolean(2));
 		Assert.IsType<ListRoomState>(Room.CurrentState);
 
-		Server(service, "pl_call_to_battle", "friend-f", "svc-f");
-		Server(service, "pl_answer_to_friend", false, "", "friend-f");
+		Server(service, "pl_call_to_battle", "friend-f", "svc-f", "Eff");
+		Server(service, "pl_answer_to_friend", false, "", "friend-f", "Eff");
 		Assert.IsType<ListRoomState>(Room.CurrentState);
 		Assert.NotEqual("BattleField", Application.loadedLevelName);
 	}
 
-	/// <summary>Signed in with the hangar built, in matching room "match-1" searching for an opponent.</summary>
+	/// <summary>In the Hangar, "Best match" picked from the battle list: the matching room joined, searching for an opponent.</summary>
 	private static Connection Searching()
 	{
-		World.SignIn();
-		BuildHangar();
-		// Nothing in the game joins the matching room yet; the join is played as PlayerIONetwork would.
-		PlayerIONetwork.Instance.Client.Multiplayer.CreateJoinRoom("match-1", RoomsID.MatchingRoom, true, null, null, PlayerIONetwork.Instance.InitializeMatchingRoom, null);
-		PlayerIONetwork.Instance.MatchingRoom.SetState(State.SearchingForOpponent);
+		var level = JoinLevelRoom("randomUserID", 2);
+		Fight("randomUserID");
+		Assert.False(level.Connected);
 		return World.Room(RoomsID.MatchingRoom);
 	}
 
@@ -424,10 +453,11 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void MatchmakingFindsAnOpponentAndThePrematchTimerAgrees()
+	public void BestMatchFindsAnOpponentAndThePrematchTimerAgrees()
 	{
 		var matching = Searching();
 		Assert.Equal("WaitingPanel", Shown());
+		Assert.Equal(PlayerIONetwork.Instance.Player.Level.ToString(), matching.JoinData["Level"]);
 		Server(matching, "matchTime", 3);
 		Seconds(2);
 		Assert.DoesNotContain(matching.Sent, m => m.Type == "matchAskOpponent");
@@ -483,17 +513,16 @@ public class LobbyTests
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void BotFightStartsAfterTheTimerInTheTutorialElseWhenBothAreReady(bool tutorial)
+	public void ABotPickedFromTheListIsFoughtAfterTheTimerInTheTutorialElseWhenBothAreReady(bool tutorial)
 	{
 		JoinLevelRoom("simplebot1-x", 2);
-		BuildHangar();
 		if (tutorial)
 		{
 			PlayerPrefs.SetInt("TutorialStep", (int)TutorialSteps.FightingWithBot);
 		}
 		var bot = Room.Players.Single();
-		Room.Opponent = bot;
-		Room.SetState("preparingToFightWithBot");
+		Fight("simplebot1-x");
+		Assert.Same(bot, Room.Opponent);
 		Assert.Equal("PreMatchingPanel", Shown());
 		Seconds(16);
 		if (!tutorial)
@@ -516,12 +545,12 @@ public class LobbyTests
 		Assert.False(matching.Connected);
 		Assert.Null(PlayerIONetwork.Instance.MatchingRoomMessenger);
 		Assert.IsType<ConnectingToLevelRoomState>(Room.CurrentState);
-		Assert.Single(World.ServiceRoom.Sent, m => m.Type == "pl_ask_room_id");
+		Assert.Equal(2, World.ServiceRoom.Sent.Count(m => m.Type == "pl_ask_room_id"));
 		Seconds(2);
 		Assert.Empty(matching.Sent);
 
 		int energy = World.ServiceRoom.Sent.Count(m => m.Type == "pl_energy_used");
-		Seconds(14);
+		Seconds(19);
 		Assert.Equal("MainMenuPanel", Shown());
 		Assert.True(GameObject.Find("ConnectionFailedPopup").activeSelf);
 		Assert.Equal(energy + 1, World.ServiceRoom.Sent.Count(m => m.Type == "pl_energy_used"));
