@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Network;
@@ -56,11 +57,13 @@ public class HangarShopTests
 	}
 
 	[Fact]
-	public void PackDetailsListTheRowsAndAHardCurrencyPackAppliesEachKind()
+	public void CurrencyPanelListsThePacksAndAHardCurrencyPackAppliesEachKind()
 	{
 		var player = World.SignIn();
 		var popups = BuildPopups();
-		var pack = BuildPack("starter-pack");
+		var packs = OpenPacks(popups);
+		Assert.Equal(new[] { "starter-pack", "credits-pack" }, packs.Keys);
+		var pack = packs["starter-pack"];
 		pack.SendMessage("OnClickDetails");
 
 		var details = popups.PackDetailsPopup.GetComponent<PackDetailsPopup>();
@@ -88,7 +91,7 @@ public class HangarShopTests
 	{
 		var player = World.SignIn();
 		var popups = BuildPopups();
-		var pack = BuildPack("credits-pack");
+		var pack = OpenPacks(popups)["credits-pack"];
 		Assert.Equal("$ 1.99", pack.DollarPrice.text);
 
 		pack.OnBuyClicked();
@@ -102,7 +105,7 @@ public class HangarShopTests
 	{
 		var player = World.SignIn();
 		var popups = BuildPopups();
-		var pack = BuildPack("starter-pack");
+		var pack = OpenPacks(popups)["starter-pack"];
 		player.HardCurrency = 99;
 		pack.OnBuyClicked();
 		popups.ConfirmPopup.OnConfirmClicked();
@@ -516,11 +519,22 @@ public class HangarShopTests
 		return grid.transform.Cast<Transform>().Select(t => t.GetComponents<MonoBehaviour>().Single().GetType().Name.Replace("IncludedItem", "")).ToArray();
 	}
 
-	private static PackItem BuildPack(string id)
+	/// <summary>
+	/// The not-enough-Material-X popup opens the currency panel: the pack list with its row prefab, shown
+	/// by the Hangar's panel manager. Its rows by pack id.
+	/// </summary>
+	private static Dictionary<string, PackItem> OpenPacks(PopupTrigger popups)
 	{
-		var pack = Build<PackItem>();
-		pack.Init(ItemsConstructor<PackConstructor, PackContext>.Instance.GetContext(id));
-		return pack;
+		var list = Build<PackListView>(v => { v.name = "CurrencyPanel"; v.Prefab = Prefab<PackItem>("PackItem").gameObject; }, false);
+		Build<PanelManager>(m =>
+		{
+			m.Panels.AddRange(new[] { m._currentPanel, list.gameObject });
+			m.gameObject.AddComponent<PanelManagerEventListener>();
+		});
+		EventDispatcher.Instance.Dispatch("notEnoughMaterialX", new GoToStoreEventArgs(null));
+		popups.ConfirmPopup.OnConfirmClicked();
+		World.Frames(1);
+		return list.Grid.GetComponentsInChildren<PackItem>().ToDictionary(p => p.name);
 	}
 
 	/// <summary>The Hangar's PopupTrigger with its popups, built inactive as the scene holds them.</summary>
@@ -601,9 +615,10 @@ public class HangarShopTests
 	{
 		var holder = new GameObject("Prefabs");
 		holder.SetActive(false);
-		var prefab = Build<T>(setup);
+		var prefab = Build<T>(setup, false);
 		prefab.name = name;
 		prefab.transform.parent = holder.transform;
+		prefab.gameObject.SetActive(true);
 		return prefab;
 	}
 
