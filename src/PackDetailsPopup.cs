@@ -62,7 +62,7 @@ public class PackDetailsPopup : MonoBehaviour, IEventListener
         _packItem = packItem;
         _context = packItem.Context;
 
-        // Unlike PackItem's row, this gives the hard currency price precedence, which matches the
+        // Like PackItem's row, this gives the hard currency price precedence, which matches the
         // purchase path chosen in OnBuyClicked.
         if (!string.IsNullOrEmpty(_context.HardCurrencyPrice))
         {

@@ -59,8 +59,8 @@ public class PackItem : MonoBehaviour, IEventListener
 
         Picture.MakePixelPerfect();
         IncludeText.text = sl.Get(context.Description);
-        // A dollar price takes precedence over the hard currency price in this row's display.
-        if (!string.IsNullOrEmpty(context.DollarPrice))
+        // The hard currency price, which OnBuyClicked charges first, takes precedence in this row.
+        if (string.IsNullOrEmpty(context.HardCurrencyPrice))
         {
             DollarPrice.text = "$ " + context.DollarPrice;
             DollarPrice.gameObject.SetActive(true);
@@ -95,7 +95,7 @@ public class PackItem : MonoBehaviour, IEventListener
     public void OnBuyClicked()
     {
         // Once bought, a non-reusable pack ignores further clicks. OnPackBought never sets this
-        // flag for reusable packs, but a hard-currency purchase here always does.
+        // flag for reusable packs.
         if (_bought)
         {
             return;
@@ -103,9 +103,7 @@ public class PackItem : MonoBehaviour, IEventListener
 
         ConfirmPopup.OnConfirmDelegate handler;
 
-        // The purchase path is chosen by the hard currency price. This is the reverse of the
-        // display order in Init, so a pack that has both prices shows dollars but charges hard
-        // currency.
+        // The purchase path is chosen by the hard currency price, the price Init shows first.
         if (!string.IsNullOrEmpty(Context.HardCurrencyPrice))
         {
             handler = BuyPackForHC;
@@ -129,13 +127,11 @@ public class PackItem : MonoBehaviour, IEventListener
         if (PlayerIONetwork.Instance.Player.HardCurrency >= hcPrice)
         {
             // Currency is deducted before the items are applied. ApplyPack then raises
-            // "packBought", which reaches OnPackBought on this row too.
+            // "packBought", which reaches OnPackBought on this row too and marks it
+            // bought unless it is reusable.
             PlayerIONetwork.Instance.Player.HardCurrency -= hcPrice;
 
             ApplyPack();
-
-            BuyButtonText.text = StringLocalization.Instance.Get("pack-bought");
-            _bought = true;
         }
         else
         {

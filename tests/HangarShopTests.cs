@@ -62,7 +62,7 @@ public class HangarShopTests
 		var player = World.SignIn();
 		var popups = BuildPopups();
 		var packs = OpenPacks(popups);
-		Assert.Equal(new[] { "starter-pack", "credits-pack" }, packs.Keys);
+		Assert.Equal(new[] { "starter-pack", "credits-pack", "supply-pack" }, packs.Keys);
 		var pack = packs["starter-pack"];
 		pack.SendMessage("OnClickDetails");
 
@@ -120,6 +120,27 @@ public class HangarShopTests
 		pack.OnBuyClicked();
 		Assert.False(popups.ConfirmPopup.gameObject.activeSelf);
 		Assert.Equal(110, player.HardCurrency);
+	}
+
+	[Fact]
+	public void AReusablePackShowsTheHardCurrencyItChargesAndIsSoldAgain()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		var pack = OpenPacks(popups)["supply-pack"];
+		Assert.Equal("20", pack.HardPrice.text);
+		Assert.False(pack.DollarPrice.gameObject.activeSelf);
+
+		player.HardCurrency = 40;
+		for (int i = 0; i < 2; i++)
+		{
+			pack.OnBuyClicked();
+			Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+			popups.ConfirmPopup.OnConfirmClicked();
+		}
+		Assert.Equal(0, player.HardCurrency);
+		Assert.Equal(1000, World.Stored(player).GetInt("SoftCurrency"));
+		Assert.Equal(StringLocalization.Instance.Get("pack-buy"), pack.BuyButtonText.text);
 	}
 
 	[Fact]
