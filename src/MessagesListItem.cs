@@ -20,8 +20,8 @@ public class MessagesListItem : MonoBehaviour
     private Filter _filter; // Filter
 
     /// <summary>
-    /// Position in the stored Messages array when the list was loaded; deleting another message
-    /// moves the rest down, making these values out of date.
+    /// Position in the stored Messages array; the list view moves it down when an earlier message
+    /// is deleted.
     /// </summary>
     private int _indexMessage; // Index in database
 
@@ -41,6 +41,10 @@ public class MessagesListItem : MonoBehaviour
         get
         {
             return _indexMessage;
+        }
+        set
+        {
+            _indexMessage = value;
         }
     }
 

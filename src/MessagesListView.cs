@@ -204,17 +204,27 @@ public class MessagesListView : MonoBehaviour, IEventListener
             // lowest.
             DeleteUserMessagesDB delMessages = new DeleteUserMessagesDB(indexes);
             delMessages.DeleteMessage();
+            FollowDeletedIndexes(indexes);
         }
         else
         {
             MessagesListItem eItem = (args as UserMessagesEventArgs).Item;
             StartCoroutine(DeleteItem(eItem.gameObject));
 
-            // Deletes by the stored index; the other rows keep their old indexes even though later
-            // entries move down in the database.
+            // Deletes by the stored index; the later rows then move down as the database entries do.
             DeleteUserMessagesDB delMessages = new DeleteUserMessagesDB(eItem.IndexMessage);
             Debug.Log(eItem.IndexMessage);
             delMessages.DeleteMessage();
+            FollowDeletedIndexes(new List<int> { eItem.IndexMessage });
+        }
+    }
+
+    // Each row's index moves down by the deleted messages stored before it
+    private void FollowDeletedIndexes(List<int> deleted)
+    {
+        foreach (MessagesListItem m in Grid.GetComponentsInChildren<MessagesListItem>(true))
+        {
+            m.IndexMessage -= deleted.FindAll(i => i < m.IndexMessage).Count;
         }
     }
 

@@ -135,15 +135,14 @@ public class SocialTests
 		Assert.Equal(new[] { "You win", "You lose" }, rows.Select(r => r.Name.text));
 		Assert.All(rows, r => Assert.True(r.IsOpen.gameObject.activeSelf));
 
-		rows[0].gameObject.SendMessage("OpenMessage");
-		Assert.False(rows[0].IsOpen.gameObject.activeSelf);
+		// After a delete the later row follows its message down the stored list.
+		rows[0].OnDeleteMessage();
 		World.Frames(2);
-		Assert.Equal(new[] { true, false }, Messages().Select(m => m.GetBool("Opened")));
-
-		rows[1].OnDeleteMessage();
+		rows[1].gameObject.SendMessage("OpenMessage");
+		Assert.False(rows[1].IsOpen.gameObject.activeSelf);
 		World.Frames(2);
-		Assert.Equal(new[] { "You win" }, Messages().Select(m => m.GetString("Name")));
-		Assert.Equal(new[] { "You win" }, InboxRows(view).Select(r => r.Name.text));
+		Assert.Equal(new[] { ("You lose", true) }, Messages().Select(m => (m.GetString("Name"), m.GetBool("Opened"))));
+		Assert.Equal(new[] { "You lose" }, InboxRows(view).Select(r => r.Name.text));
 	}
 
 	[Fact]
@@ -172,6 +171,9 @@ public class SocialTests
 		view.gameObject.SendMessage("DeleteAllMessages");
 		World.Frames(2);
 		Assert.Equal(new[] { "Level up" }, Messages().Select(m => m.GetString("Name")));
+		rows[2].OnDeleteMessage();
+		World.Frames(2);
+		Assert.Empty(Messages());
 	}
 
 	// ---- leaderboards and profiles (job 22) ----
