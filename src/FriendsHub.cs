@@ -156,14 +156,15 @@ public class FriendsHub : MonoBehaviour, IEventListener
     }
 
     /// <summary>
-    /// Adds the groups in the order Request, Online, Invites, so they appear in that order in the
-    /// grid.
+    /// Adds the groups in the order Request, Online, Invites, then the rows without a tab, so they
+    /// appear in that order in the grid.
     /// </summary>
     private void AddAllItems(List<FriendRecord> friends)
     {
         AddItemsWithFilter(friends, (int)Filter.Request);
         AddItemsWithFilter(friends, (int)Filter.Online);
         AddItemsWithFilter(friends, (int)Filter.Invites);
+        AddItemsWithFilter(friends, (int)Filter.All);
     }
 
     // Add items (Filter)
@@ -172,7 +173,7 @@ public class FriendsHub : MonoBehaviour, IEventListener
         foreach (FriendRecord friend in friends)
         {
             // Status maps to a message type and then to a filter; Confirmation maps to Filter.All,
-            // so All never adds these records.
+            // so only All adds these records.
             Filter itemFilter = FilterForMessageType.GetFilterFromFriendStatus(friend.Status);
             if ((int)itemFilter == filter)
             {

@@ -45,10 +45,10 @@ public class SocialTests
 		World.Frames(1);
 		var list = FriendList(("ann", FriendStatus.Online), ("bob", FriendStatus.Offline), ("cid", FriendStatus.InviteFrom), ("dan", FriendStatus.Confirmation));
 
-		// All: online and offline friends, then invites; rows waiting for confirmation have no tab.
+		// All: online and offline friends, invites, then the rows waiting for confirmation, which have no other tab.
 		room.Receive(list);
 		World.Frames(2);
-		Assert.Equal(new[] { "ann", "bob", "cid" }, Items(hub).Select(i => i.ConnectUserId));
+		Assert.Equal(new[] { "ann Online(Clone)", "bob Offline(Clone)", "cid Invitation(Clone)", "dan Confirmation(Clone)" }, Rows(hub));
 
 		var expected = new Dictionary<Filter, string[]>
 		{
