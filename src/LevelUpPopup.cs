@@ -210,7 +210,7 @@ public class LevelUpPopup : MonoBehaviour
 		}
 		else
 		{
-			EventDispatcher.Instance.Dispatch("facebookLogin", null);
+			base.gameObject.GetComponent<FacebookLoggingIn>().OnLoginClicked();
 		}
 	}
 

@@ -306,8 +306,7 @@ public class SocialTests
 	[Fact]
 	public void FacebookInvitesAndSharesFallBackToTheRefusedSignIn()
 	{
-		var player = World.SignIn();
-		int soft = player.SoftCurrency;
+		World.SignIn();
 		var popupObject = new GameObject("InviteFriendsPopup");
 		popupObject.SetActive(false);
 		var invite = popupObject.AddComponent<InviteFriendsPopup>();
@@ -320,16 +319,7 @@ public class SocialTests
 		Assert.False(invite.Loading.activeSelf);
 		Assert.Equal(0, invite.Grid.transform.childCount);
 
-		// The level-up share asks for a login that nobody grants: no post, no reward.
-		var levelUp = new GameObject("LevelUpPopup");
-		levelUp.SetActive(false);
-		var levelUpPopup = levelUp.AddComponent<LevelUpPopup>();
-		levelUpPopup.FacebookButton = new GameObject("FacebookButton");
-		levelUp.SendMessage("OnPostToFacebook");
-		Assert.True(levelUpPopup.FacebookButton.activeSelf);
-		Assert.Equal(soft, player.SoftCurrency);
-
-		// The win share goes to the Facebook sign-in, which the next start tries and is refused.
+		// The win and level-up shares go to the Facebook sign-in, which the next start tries and is refused.
 		var win = new GameObject("WinPopup");
 		win.SetActive(false);
 		win.AddComponent<WinPopup>();
@@ -339,6 +329,12 @@ public class SocialTests
 		Assert.Equal("FirstScene", Application.loadedLevelName);
 		World.Restart();
 		Assert.Equal("Disconnected", Application.loadedLevelName);
+		var levelUp = new GameObject("LevelUpPopup");
+		levelUp.SetActive(false);
+		levelUp.AddComponent<LevelUpPopup>();
+		levelUp.AddComponent<FacebookLoggingIn>();
+		levelUp.SendMessage("OnPostToFacebook");
+		Assert.Equal("FirstScene", Application.loadedLevelName);
 	}
 
 	// ---- scene builders ----
