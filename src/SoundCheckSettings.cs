@@ -10,17 +10,20 @@ public class SoundCheckSettings : MonoBehaviour, IEventListener
 	// Use this for initialization
 	void Start () 
 	{
+		AddEventHandlers();
+
         if(audio != null)
         {
     		var sound = PlayerPrefs.GetInt("sound", 1) == 1;
     		audio.volume = sound ? 1 : 0;
         }
 	}
+
+	void OnDestroy()
+	{
+		RemoveEventHandlers();
+	}
       
-    /// <summary>
-    /// Start never registers these handlers, so this component reacts to "switchSound" only once
-    /// some other code calls AddEventHandlers.
-    /// </summary>
     public void AddEventHandlers()
     {
         EventDispatcher.Instance.AddEventHandler("switchSound", OnSoundSwitch);

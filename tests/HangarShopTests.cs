@@ -410,13 +410,14 @@ public class HangarShopTests
 	public void OptionTabsStoreTheirValuesAndReadThemBack()
 	{
 		World.SignIn();
-		bool? sound = null;
-		EventDispatcher.Instance.AddEventHandler("switchSound", a => sound = ((BoolEventArgs)a).Value);
+		var sfx = World.Add<AudioSource>("Sfx");
+		sfx.gameObject.AddComponent<SoundCheckSettings>();
 		var soundTab = Build<SoundTabOptions>();
+		World.Frames(1);
 		Assert.True(soundTab.SoundCheckbox.isChecked);
 		soundTab.SendMessage("OnSoundCheckbox", false);
 		soundTab.SendMessage("OnMusicCheckbox", false);
-		Assert.False(sound);
+		Assert.Equal(0f, sfx.volume);
 
 		var notifications = Build<NotificationsTabOptions>();
 		notifications.OnEnergyCheckbox(false);
