@@ -10,7 +10,7 @@ public class NGUISoundCheckSettings : MonoBehaviour, IEventListener
 		
 		// A missing "sound" key counts as on, so a fresh install starts with UI sound enabled.
 		var sound = PlayerPrefs.GetInt("sound", 1) == 1;
-		NGUITools.soundVolume = sound ? 1 : 0;
+		NGUITools.soundVolume = sound ? PlayerPrefs.GetFloat("soundVolume", 1) : 0;
 	}
 
 	void OnDestroy()
@@ -37,6 +37,6 @@ public class NGUISoundCheckSettings : MonoBehaviour, IEventListener
 		var boolEvent = args as BoolEventArgs; 
 		var enabled = boolEvent.Value;
 		
-		NGUITools.soundVolume = enabled ? 1 : 0;
+		NGUITools.soundVolume = enabled ? PlayerPrefs.GetFloat("soundVolume", 1) : 0;
 	}
 }

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Mutes or unmutes this object's audio source from the "sound" preference; a missing audio source
-/// is skipped.
+/// Mutes or unmutes this object's audio source from the "sound" preference, at the stored
+/// "soundVolume"; a missing audio source is skipped.
 /// </summary>
 public class SoundCheckSettings : MonoBehaviour, IEventListener
 {
@@ -15,7 +15,7 @@ public class SoundCheckSettings : MonoBehaviour, IEventListener
         if(audio != null)
         {
     		var sound = PlayerPrefs.GetInt("sound", 1) == 1;
-    		audio.volume = sound ? 1 : 0;
+    		audio.volume = sound ? PlayerPrefs.GetFloat("soundVolume", 1) : 0;
         }
 	}
 
@@ -41,7 +41,7 @@ public class SoundCheckSettings : MonoBehaviour, IEventListener
 
         if (audio != null)
         {
-            audio.volume = enabled ? 1 : 0;
+            audio.volume = enabled ? PlayerPrefs.GetFloat("soundVolume", 1) : 0;
         }
     }
 }

@@ -410,14 +410,25 @@ public class HangarShopTests
 	public void OptionTabsStoreTheirValuesAndReadThemBack()
 	{
 		World.SignIn();
+		// The volume sliders' first call sets their initial value; the sources start at the stored volumes.
+		var options = Build<OptionsPanel>();
+		foreach (var volume in new[] { 1f, 0.5f })
+		{
+			options.SendMessage("OnSoundSliderChange", volume);
+			options.SendMessage("OnMusicSliderChange", volume / 2);
+		}
 		var sfx = World.Add<AudioSource>("Sfx");
 		sfx.gameObject.AddComponent<SoundCheckSettings>();
+		World.Add<NGUISoundCheckSettings>("UISound");
+		var music = World.Add<AudioSource>("Music");
+		music.gameObject.AddComponent<StopBackgroundMusic>();
 		var soundTab = Build<SoundTabOptions>();
 		World.Frames(1);
+		Assert.Equal((0.5f, 0.5f, 0.25f), (sfx.volume, NGUITools.soundVolume, music.volume));
 		Assert.True(soundTab.SoundCheckbox.isChecked);
 		soundTab.SendMessage("OnSoundCheckbox", false);
 		soundTab.SendMessage("OnMusicCheckbox", false);
-		Assert.Equal(0f, sfx.volume);
+		Assert.Equal((0f, 0f, 0f), (sfx.volume, NGUITools.soundVolume, music.volume));
 
 		var notifications = Build<NotificationsTabOptions>();
 		notifications.OnEnergyCheckbox(false);
