@@ -10,7 +10,7 @@ public class HittingBack : MonoBehaviour, IEventListener
 	const float kFadeOutVelocity = 2f;
 	public UIPanelNG Panel;
 	float _value;
-	float _health = 1f;
+	float _health = 10f;
 
 	void Start()
 	{
@@ -54,8 +54,8 @@ public class HittingBack : MonoBehaviour, IEventListener
     {
 		HealthChangedEventArgs _eventArgs = args as HealthChangedEventArgs;
 		
-		// Health is kept at ten times NewHealth, and _health starts at 1, which is not ten times
-		// full health, so the first event may not flash as other hits do.
+		// Health is kept at ten times NewHealth and starts at full health, 10, so the first hit
+		// flashes as other hits do.
 		float _delta = _health - _eventArgs.NewHealth*10;
 		_health = _eventArgs.NewHealth*10;
 		

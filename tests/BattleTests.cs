@@ -53,6 +53,7 @@ public class BattleTests
 		World.Frames(1);
 
 		Assert.Equal(0.75f, Find<PlayerHealthProgressBar>().ProgressBar.sliderValue);
+		Assert.True(Find<HittingBack>().Panel.alpha > 0);
 		Assert.Equal(0.5f, Find<EnemyHealthProgressBar>().ProgressBar.sliderValue);
 		Assert.Equal(new[] { "first", "second" }, Find<TextMessanger>().Labels.Select(l => l.text));
 		Assert.Contains(sounds, s => ((SoundEventArgs)s).SoundEnum == (int)SoundType.EnemyMachineGunShoot);
@@ -275,6 +276,7 @@ public class BattleTests
 	{
 		Hud<ShootingRange>();
 		Hud<HealthArrow>();
+		Hud<HittingBack>();
 		Hud<PlayerHealthProgressBar>();
 		Hud<EnemyHealthProgressBar>();
 		var text = Hud<TextMessanger>();
