@@ -27,8 +27,6 @@ public class ReloadingBullets : MonoBehaviour
         if (sinseLastFrame > (Delay / Frames.Count))
         {
             sinseLastFrame = 0;
-            // currentFrame is never advanced, so this test depends only on how many frames there
-            // are.
             if (currentFrame < Frames.Count - 1)
             {
                 NextFrame();
@@ -40,7 +38,7 @@ public class ReloadingBullets : MonoBehaviour
         }
     }
 
-    void Enable()
+    void OnEnable()
     {
         SetFrame(0);
     }
@@ -54,6 +52,7 @@ public class ReloadingBullets : MonoBehaviour
 
 		// Hides every frame first so exactly one is visible afterwards.
 		Frames[index].SetActive(true);
+		currentFrame = index;
     }
 
     void NextFrame()

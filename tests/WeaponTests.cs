@@ -125,6 +125,23 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void ReloadAnimationPlaysItsFramesOnceFromTheFirstOnEachEnable()
+	{
+		World.Reset();
+		var go = new GameObject("ReloadingBullets");
+		go.SetActive(false);
+		var frames = go.AddComponent<ReloadingBullets>().Frames;
+		frames.AddRange(Enumerable.Range(0, 3).Select(i => World.Child(go, "Frame" + i)));
+		go.SetActive(true);
+		World.Frames(4, 0.1f);
+		Assert.Equal(new[] { false, true, false }, frames.Select(f => f.activeSelf));
+		World.Frames(8, 0.1f);
+		Assert.False(go.activeSelf);
+		go.SetActive(true);
+		Assert.Equal(new[] { true, false, false }, frames.Select(f => f.activeSelf));
+	}
+
+	[Fact]
 	public void BlockedWeaponsStopAndResumeWhereTheirStateSays()
 	{
 		Battle(0, 1);
