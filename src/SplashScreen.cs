@@ -349,9 +349,9 @@ public class SplashScreen : MonoBehaviour,IEventListener
 	{
 		new WaitForEndOfFrame();
 
-		// With the int overload of Random.Range the upper bound is excluded, so the last message
-		// is never picked.
-		int index = UnityEngine.Random.Range(0, _loadingString.Length - 1);
+		// With the int overload of Random.Range the upper bound is excluded, so the count lets
+		// every message be picked.
+		int index = UnityEngine.Random.Range(0, _loadingString.Length);
 		
 		// Messages are localization keys with an "FS-" prefix, not display text.
 		var result = StringLocalization.Instance.Get("FS-" + _loadingString[index]);

@@ -23,6 +23,13 @@ public class StartTests
 		var ask = room.Sent.Single(m => m.Type == "pl_ask_version");
 		Assert.Equal(MessagesID.ProtocolVersion, ask.GetUInt(0));
 		Assert.NotEqual("", screen.StatusText.text);
+		// Each sign-in step shows a random tip; the last one is among them.
+		var tips = Enumerable.Range(0, 100).Select(i =>
+		{
+			EventDispatcher.Instance.Dispatch("connectingEvent", new ConnectingEventArgs(ConnectingEventType.LoadingPlayerInfo));
+			return screen.StatusText.text;
+		});
+		Assert.Contains("Updating assassination contracts", tips);
 
 		room.Receive(Message.Create("pl_ask_version", true));
 		World.Frames(2);
