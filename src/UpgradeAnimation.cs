@@ -65,9 +65,8 @@ public class UpgradeAnimation : MonoBehaviour
             else
             {
                 TopSpriteTransform.transform.localPosition = new Vector3(_topSpritePosition.x, (float)(_topSpritePosition.y - _deltaTime * _distance / TimeAnimation), _topSpritePosition.z);
-                // The bottom sprite's y starts at zero and rises by the same distance, rather than
-                // starting from its own captured y.
-                BottomSpriteTransform.transform.localPosition = new Vector3(_bottomSpritePosition.x, (float)(_deltaTime * _distance / TimeAnimation), _bottomSpritePosition.z);
+                // The bottom sprite rises from its own captured y by the same distance.
+                BottomSpriteTransform.transform.localPosition = new Vector3(_bottomSpritePosition.x, (float)(_bottomSpritePosition.y + _deltaTime * _distance / TimeAnimation), _bottomSpritePosition.z);
             }
         }
         else

@@ -292,6 +292,9 @@ public class HangarTests
 		player.HardCurrency = 5;
 		var popups = BuildPopups();
 		var armour = Build<ArmorPanelVeiw>("UpgradeArmorPanel");
+		var bottom = new GameObject("BottomSprite");
+		bottom.transform.localPosition = new Vector3(0, -100, 0);
+		var line = Build<UpgradeAnimation>("PreviewLine", u => u.BottomSpriteTransform = bottom);
 		var mech = player.CurrentMechContext;
 		EventDispatcher.Instance.Dispatch("armorPanelInfo", new ArmorPanelInfoEventArgs(mech.Body, 0));
 		Assert.True(armour.UdgradeButton.activeSelf);
@@ -301,6 +304,9 @@ public class HangarTests
 		Assert.Equal(1u, mech.UpgradeLevel);
 		Assert.Equal(cost2, player.SoftCurrency);
 		Assert.Equal(1u, ((DatabaseArray)World.Stored(player).GetArray("Mechs")[0]).GetUInt(2));
+		// Halfway through, the preview line's sprites meet, each moved from its own start.
+		World.Frames(1, 0.5f);
+		Assert.Equal((-50f, -50f), (line.TopSpriteTransform.transform.localPosition.y, bottom.transform.localPosition.y));
 		Assert.True(armour.Items[0].activeSelf);
 		Assert.True(armour.Lock.activeSelf);
 		Assert.False(armour.UdgradeButton.activeSelf);
