@@ -171,26 +171,36 @@ public class HangarTests
 		World.SignIn();
 		var popups = BuildPopups();
 		var handler = BuildBackButtonHandler(popups);
-		var tutorial = new GameObject("Tutorial");
+		// The info hub's buttons hear their back event; each other part's HardwareBack calls its target's close method.
+		var hub = World.Add<InfoHubButtonHundler>("InfoHubButtons");
+		hub.Messages = handler.MessageHub;
+		hub.Friends = handler.FriendsHub;
+		var close = World.Child(handler.Leaderboard, "CloseButton").AddComponent<ActiveObject>();
+		close.ActivePopup = handler.Leaderboard;
+		Back(handler.Leaderboard, GroupId.Leaderboard, close, "OnClick");
+		var steps = handler.Smuggler.AddComponent<CloseAllStep>();
+		steps.Steps = new[] { World.Child(handler.Smuggler, "Step") };
+		steps.GroupStep = handler.Smuggler;
+		Back(handler.Smuggler, GroupId.Smuggler, steps, "CloseStepAll");
+		handler.Profile.gameObject.SetActive(true);
+		var profile = handler.Profile.EnemyProfile;
+		Back(profile, GroupId.Profile, profile.AddComponent<EnemyProfile>(), "Close");
+		var tutorial = new GameObject("SmugglerTutorial");
+		tutorial.SetActive(false);
 		handler.Tutorials.Add(tutorial);
-		var open = new Dictionary<string, Action>
-		{
-			{ "backPopups", null }, { "backLeaderboard", () => handler.Leaderboard.SetActive(false) },
-			{ "backInfoHub", () => handler.FriendsHub.SetActive(false) }, { "backSmuggler", () => handler.Smuggler.SetActive(false) },
-			{ "backProfile", () => handler.Profile.PlayerProfile.SetActive(false) },
-			{ "backTutorial", () => tutorial.SetActive(false) }, { "backPanelManager", () => { } }
-		};
+		var cancel = World.Child(tutorial, "CancelButton").AddComponent<CancelButton>();
+		cancel.CurrentStep = tutorial;
+		cancel.ActiveSetStep = steps.Steps[0];
+		Back(tutorial, GroupId.Tutorial, cancel, "CancelStep");
 		var heard = new List<string>();
-		foreach (var pair in open)
+		foreach (var name in new[] { "backPopups", "backLeaderboard", "backInfoHub", "backSmuggler", "backProfile", "backTutorial", "backPanelManager" })
 		{
-			EventDispatcher.Instance.AddEventHandler(pair.Key, a => { heard.Add(pair.Key); if (pair.Value != null) pair.Value(); });
+			EventDispatcher.Instance.AddEventHandler(name, a => heard.Add(name));
 		}
-		handler.Leaderboard.SetActive(true);
-		handler.FriendsHub.SetActive(true);
-		handler.Smuggler.SetActive(true);
-		handler.Profile.PlayerProfile.SetActive(true);
-		popups.QuickEnergyPopup.SetActive(true);
-		popups.RateUsPopup.SetActive(true);
+		foreach (var part in new[] { handler.Leaderboard, handler.FriendsHub, handler.Smuggler, profile, tutorial, popups.QuickEnergyPopup, popups.RateUsPopup })
+		{
+			part.SetActive(true);
+		}
 		World.Frames(1);
 
 		for (int i = 0; i < 8; i++)
@@ -562,6 +572,15 @@ public class HangarTests
 		}
 		go.SetActive(true);
 		return handler;
+	}
+
+	/// <summary>A part's HardwareBack, added while the part is closed: once it opens, the group's back event calls the target's method.</summary>
+	private static void Back(GameObject part, GroupId group, Component target, string function)
+	{
+		var back = part.AddComponent<HardwareBack>();
+		back.Group = group;
+		back.Target = target.gameObject;
+		back.FunctionName = function;
 	}
 
 	/// <summary>The mech store: the info panel, then the list with its grid and item prefab.</summary>
