@@ -45,10 +45,10 @@ public class SocialTests
 		World.Frames(1);
 		var list = FriendList(("ann", FriendStatus.Online), ("bob", FriendStatus.Offline), ("cid", FriendStatus.InviteFrom), ("dan", FriendStatus.Confirmation));
 
-		// All: online and offline friends, then invites; rows waiting for confirmation have no tab.
+		// All: online and offline friends, invites, then the rows waiting for confirmation, which have no other tab.
 		room.Receive(list);
 		World.Frames(2);
-		Assert.Equal(new[] { "ann", "bob", "cid" }, Items(hub).Select(i => i.ConnectUserId));
+		Assert.Equal(new[] { "ann Online(Clone)", "bob Offline(Clone)", "cid Invitation(Clone)", "dan Confirmation(Clone)" }, Rows(hub));
 
 		var expected = new Dictionary<Filter, string[]>
 		{
@@ -135,15 +135,14 @@ public class SocialTests
 		Assert.Equal(new[] { "You win", "You lose" }, rows.Select(r => r.Name.text));
 		Assert.All(rows, r => Assert.True(r.IsOpen.gameObject.activeSelf));
 
-		rows[0].gameObject.SendMessage("OpenMessage");
-		Assert.False(rows[0].IsOpen.gameObject.activeSelf);
+		// After a delete the later row follows its message down the stored list.
+		rows[0].OnDeleteMessage();
 		World.Frames(2);
-		Assert.Equal(new[] { true, false }, Messages().Select(m => m.GetBool("Opened")));
-
-		rows[1].OnDeleteMessage();
+		rows[1].gameObject.SendMessage("OpenMessage");
+		Assert.False(rows[1].IsOpen.gameObject.activeSelf);
 		World.Frames(2);
-		Assert.Equal(new[] { "You win" }, Messages().Select(m => m.GetString("Name")));
-		Assert.Equal(new[] { "You win" }, InboxRows(view).Select(r => r.Name.text));
+		Assert.Equal(new[] { ("You lose", true) }, Messages().Select(m => (m.GetString("Name"), m.GetBool("Opened"))));
+		Assert.Equal(new[] { "You lose" }, InboxRows(view).Select(r => r.Name.text));
 	}
 
 	[Fact]
@@ -172,6 +171,9 @@ public class SocialTests
 		view.gameObject.SendMessage("DeleteAllMessages");
 		World.Frames(2);
 		Assert.Equal(new[] { "Level up" }, Messages().Select(m => m.GetString("Name")));
+		rows[2].OnDeleteMessage();
+		World.Frames(2);
+		Assert.Empty(Messages());
 	}
 
 	// ---- leaderboards and profiles (job 22) ----
@@ -304,8 +306,7 @@ public class SocialTests
 	[Fact]
 	public void FacebookInvitesAndSharesFallBackToTheRefusedSignIn()
 	{
-		var player = World.SignIn();
-		int soft = player.SoftCurrency;
+		World.SignIn();
 		var popupObject = new GameObject("InviteFriendsPopup");
 		popupObject.SetActive(false);
 		var invite = popupObject.AddComponent<InviteFriendsPopup>();
@@ -318,16 +319,7 @@ public class SocialTests
 		Assert.False(invite.Loading.activeSelf);
 		Assert.Equal(0, invite.Grid.transform.childCount);
 
-		// The level-up share asks for a login that nobody grants: no post, no reward.
-		var levelUp = new GameObject("LevelUpPopup");
-		levelUp.SetActive(false);
-		var levelUpPopup = levelUp.AddComponent<LevelUpPopup>();
-		levelUpPopup.FacebookButton = new GameObject("FacebookButton");
-		levelUp.SendMessage("OnPostToFacebook");
-		Assert.True(levelUpPopup.FacebookButton.activeSelf);
-		Assert.Equal(soft, player.SoftCurrency);
-
-		// The win share goes to the Facebook sign-in, which the next start tries and is refused.
+		// The win and level-up shares go to the Facebook sign-in, which the next start tries and is refused.
 		var win = new GameObject("WinPopup");
 		win.SetActive(false);
 		win.AddComponent<WinPopup>();
@@ -337,6 +329,12 @@ public class SocialTests
 		Assert.Equal("FirstScene", Application.loadedLevelName);
 		World.Restart();
 		Assert.Equal("Disconnected", Application.loadedLevelName);
+		var levelUp = new GameObject("LevelUpPopup");
+		levelUp.SetActive(false);
+		levelUp.AddComponent<LevelUpPopup>();
+		levelUp.AddComponent<FacebookLoggingIn>();
+		levelUp.SendMessage("OnPostToFacebook");
+		Assert.Equal("FirstScene", Application.loadedLevelName);
 	}
 
 	// ---- scene builders ----
