@@ -141,6 +141,7 @@ public class BattleTests
 	{
 		var player = World.SignIn();
 		new BigDB(null).CreateObject("AchievementRules", "first-win", new DatabaseObject().Set("type", "WinCount").Set("value", "1"), null);
+		new BigDB(null).CreateObject("AchievementRules", "first-streak", new DatabaseObject().Set("type", "WinStreak").Set("value", "1"), null);
 		PlayerPrefs.SetInt("WinStreak", 1);
 		Connection room;
 		var field = StartFight(out room);
@@ -164,6 +165,7 @@ public class BattleTests
 		Assert.Equal(1u, stats.GetUInt("Wins"));
 		Assert.Equal(1u, stats.GetUInt("WinStreak"));
 		Assert.True(BigDB.Tables["Achievements"][player.ConnectUserId].GetBool("first-win"));
+		Assert.True(BigDB.Tables["Achievements"][player.ConnectUserId].GetBool("first-streak"));
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ namespace PlayerIOClient
 {
     public class BigDB
     {
-        /// <summary>Table name to key to stored object. Loads hand out copies; Save writes a copy back.</summary>
+        /// <summary>Table name to key to stored object. Loads hand out copies; Save writes back what changed on its copy.</summary>
         public static readonly Dictionary<string, Dictionary<string, DatabaseObject>> Tables = new Dictionary<string, Dictionary<string, DatabaseObject>>();
 
         // Index properties by "table/index" where they differ from the index name; "-" marks a descending property.
@@ -41,16 +41,13 @@ namespace PlayerIOClient
         public void Load(string table, string key, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback = null)
         {
             DatabaseObject stored;
-            DatabaseObject found = Table(table).TryGetValue(key, out stored) ? stored.Clone() : null;
+            DatabaseObject found = Table(table).TryGetValue(key, out stored) ? stored.Hand() : null;
             UnityEngine.EngineLoop.Later(() => successCallback(found));
         }
 
         public void LoadOrCreate(string table, string key, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback = null)
         {
-            if (!Table(table).ContainsKey(key))
-            {
-                Store(new DatabaseObject { Table = table, Key = key });
-            }
+            Stored(table, key);
             Load(table, key, successCallback, errorCallback);
         }
 
@@ -91,7 +88,7 @@ namespace PlayerIOClient
                 && (start == null || order * Compare(o.Get(range), start) >= 0)
                 && (stop == null || order * Compare(o.Get(range), stop) <= 0));
             DatabaseObject[] answer = found.OrderBy(o => o.Get(range), Comparer<object>.Create((a, b) => order * Compare(a, b)))
-                .Take(limit).Select(o => o.Clone()).ToArray();
+                .Take(limit).Select(o => o.Hand()).ToArray();
             UnityEngine.EngineLoop.Later(() => successCallback(answer));
         }
 
@@ -104,6 +101,17 @@ namespace PlayerIOClient
         internal static void Store(DatabaseObject obj)
         {
             Table(obj.Table)[obj.Key] = obj.Clone();
+        }
+
+        /// <summary>The stored object under the key, made empty if it is not there.</summary>
+        internal static DatabaseObject Stored(string table, string key)
+        {
+            DatabaseObject stored;
+            if (!Table(table).TryGetValue(key, out stored))
+            {
+                Table(table)[key] = stored = new DatabaseObject { Table = table, Key = key };
+            }
+            return stored;
         }
 
         private static Dictionary<string, DatabaseObject> Table(string table)

@@ -2,12 +2,16 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace PlayerIOClient
 {
     public class DatabaseObject
     {
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+
+        // The values this copy was handed by a load, or last saved: Save writes only what differs from them.
+        private Dictionary<string, object> _handed = new Dictionary<string, object>();
 
         internal string Table;
 
@@ -57,12 +61,24 @@ namespace PlayerIOClient
 
         public DatabaseArray GetArray(string name) { return Get(name) as DatabaseArray; }
 
-        /// <summary>Writes a copy of this object into its table (objects not loaded from a table are not stored).</summary>
+        /// <summary>
+        /// Writes into the stored object the properties changed or removed since this copy was handed out;
+        /// the others stay as stored (objects not loaded from a table are not stored).
+        /// </summary>
         public void Save(Callback successCallback = null, Callback<PlayerIOError> errorCallback = null)
         {
             if (Table != null)
             {
-                BigDB.Store(this);
+                DatabaseObject stored = BigDB.Stored(Table, Key);
+                foreach (string name in _handed.Keys.Where(name => !Contains(name)))
+                {
+                    stored._properties.Remove(name);
+                }
+                foreach (var pair in _properties.Where(pair => !_handed.ContainsKey(pair.Key) || !Same(pair.Value, _handed[pair.Key])))
+                {
+                    stored._properties[pair.Key] = CloneValue(pair.Value);
+                }
+                _handed = Clone()._properties;
             }
             if (successCallback != null)
             {
@@ -85,6 +101,34 @@ namespace PlayerIOClient
                 copy._properties[pair.Key] = CloneValue(pair.Value);
             }
             return copy;
+        }
+
+        /// <summary>A copy to hand out, which remembers the values it was handed.</summary>
+        internal DatabaseObject Hand()
+        {
+            var copy = Clone();
+            copy._handed = Clone()._properties;
+            return copy;
+        }
+
+        /// <summary>Equal values; nested objects and arrays are compared by their contents.</summary>
+        private static bool Same(object a, object b)
+        {
+            var objectA = a as DatabaseObject;
+            var objectB = b as DatabaseObject;
+            if (objectA != null || objectB != null)
+            {
+                return objectA != null && objectB != null && objectA.Count == objectB.Count
+                    && objectA._properties.All(pair => objectB.Contains(pair.Key) && Same(pair.Value, objectB.Get(pair.Key)));
+            }
+            var arrayA = a as DatabaseArray;
+            var arrayB = b as DatabaseArray;
+            if (arrayA != null || arrayB != null)
+            {
+                return arrayA != null && arrayB != null && arrayA.Count == arrayB.Count
+                    && Enumerable.Range(0, arrayA.Count).All(i => Same(arrayA[i], arrayB[i]));
+            }
+            return Equals(a, b);
         }
 
         internal static object CloneValue(object value)
