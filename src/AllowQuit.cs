@@ -8,8 +8,8 @@ public class AllowQuit : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true every frame the key is held, so this can fire repeatedly.
-		if(Input.GetKey(KeyCode.Escape)) {
+		// GetKeyDown is true only on the frame the key is pressed, so this fires once per press.
+		if(Input.GetKeyDown(KeyCode.Escape)) {
 			PlayerIONetwork.Instance.LevelRoom.CurrentState.ClickOnBackButton();
 		}
 	}

@@ -11,9 +11,8 @@ public class BattleFieldEscape : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	 
-		// GetKey holds true for every frame the key is down, so this can run more than once before
-		// the scene changes.
-		if (Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key is pressed, so this runs once per press.
+		if (Input.GetKeyDown(KeyCode.Escape))
 			Retreat();
 	}
 	

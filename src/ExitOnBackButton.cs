@@ -10,8 +10,8 @@ public class ExitOnBackButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Fires on every frame the key is held, not once per press.
-		if (Input.GetKey(KeyCode.Escape))
+		// Fires once per press, not on every frame the key is held.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		    AssetBundleManager.LoadScenes("Hangar"); 
 	}
 }
