@@ -21,6 +21,11 @@ public class ArrowAnimation : MonoBehaviour {
 		_position = transform.localPosition;
 	}
 
+	void OnDisable()
+	{
+		transform.localPosition = _position;
+	}
+
 	void Update ()
 	{
 		_timer -= Time.deltaTime;
