@@ -189,7 +189,7 @@ public static class AssetBundleManager
 
             foreach (XmlNode node in list)
             {
-                string url = UpdateServerUrl + "Content/" + node.Attributes["File"].Value;
+                string url = (_contentUrl ?? UpdateServerUrl + "Content/") + node.Attributes["File"].Value;
                 Debug.Log(url + " " + node.Attributes["Version"].Value);
                 AssetBundleRef abRef = new AssetBundleRef(url, Int32.Parse(node.Attributes["Version"].Value));
                 foreach (XmlNode child in node.ChildNodes)
