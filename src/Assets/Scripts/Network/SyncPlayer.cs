@@ -518,7 +518,7 @@ namespace Assets.Scripts.Network
             FirstFreeFightDone = dbObject.GetBool("FirstFreeFightDone", false);
             ReplenishHardCurrencyDone = dbObject.GetBool("ReplenishHardCurrencyDone", false);
 
-            EventDispatcher.Instance.Dispatch("robotChosenToEquip", new RobotChosenForEquipEventArgs(Mechs[0]));
+            EventDispatcher.Instance.Dispatch("robotChosenToEquip", new RobotChosenForEquipEventArgs(Mechs[CurrentMechIndex]));
         }
 
         public int FirePower()
@@ -653,7 +653,7 @@ namespace Assets.Scripts.Network
                 {
                     ChosenPowerUps[slot] = null;
                 }
-                else if (left == 1 && ChosenPowerUps[slot] != null && ChosenPowerUps[1 - slot] != null && ChosenPowerUps[slot].Id != ChosenPowerUps[1 - slot].Id)
+                else if (left == 1 && ChosenPowerUps[slot] != null && ChosenPowerUps[1 - slot] != null && ChosenPowerUps[slot].Id != ChosenPowerUps[1 - slot].Id && GetCountFor(ChosenPowerUps[1 - slot].Id) <= 0)
                 {
                     ChosenPowerUps[1 - slot] = null;
                 }
