@@ -13,8 +13,8 @@ public class DailyBonusPopup : MonoBehaviour
         var dbObject = PlayerIONetwork.Instance.Player.DbObject;
         var consecutivePaymentDays = dbObject.GetInt("daysInRow", 0); 
 
-        // Removes every child except index 0, which therefore survives each rebuild.
-        for (int i = Days.transform.childCount - 1; i > 0; --i)
+        // Removes every child, so nothing survives a rebuild.
+        for (int i = Days.transform.childCount - 1; i >= 0; --i)
         {
             DestroyImmediate(Days.transform.GetChild(i).gameObject);
         }
