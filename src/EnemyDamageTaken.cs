@@ -31,7 +31,7 @@ public class EnemyDamageTaken : MonoBehaviour
 
         // After AfterShieldTime seconds without a shield a new one is spawned; the timer is reset
         // only when it is destroyed.
-        if (_fromLastShiledHide > AfterShieldTime)
+        if (_shield == null && _fromLastShiledHide > AfterShieldTime)
         {
             _fromStartShake = 0;
             _shield = Instantiate(ShieldPrefab) as GameObject;
@@ -42,10 +42,11 @@ public class EnemyDamageTaken : MonoBehaviour
         {
             _fromStartShake += Time.deltaTime;
         }
-        else
+        else if (_shield != null)
         {
-            // Runs every frame once ShieldTime has passed.
+            // Runs once ShieldTime has passed while a shield is shown.
             Destroy(_shield);
+            _shield = null;
             _fromLastShiledHide = 0;
         }
         _fromLastShiledHide += Time.deltaTime;
