@@ -25,6 +25,7 @@ public class EnemyProfile : MonoBehaviour
 		Mech.text = "-";
 
 		Assets.Scripts.Network.SyncPlayer player = null;
+		bool statsLoaded = false;
 		PlayerIONetwork.Instance.Client.BigDB.Load("PlayerObjects", userId, delegate(DatabaseObject dbObject)
 		{
 			if (dbObject == null)
@@ -42,6 +43,10 @@ public class EnemyProfile : MonoBehaviour
 				{
 					Name.text = player.UserName;
 					Mech.text = player.CurrentMechContext.Body.Name;
+					if (statsLoaded)
+					{
+						ApplyAIStats(userId);
+					}
 				}
 
 				_crazyAnimation2 = false;
@@ -99,23 +104,10 @@ public class EnemyProfile : MonoBehaviour
 			Battles.text = (stats.GetUInt("Wins", 0) + stats.GetUInt("LoseCount", 0)).ToString();
 			Awards.text = "0";
 
+			statsLoaded = true;
 			if (player != null)
 			{
-				// Esta AI tiene las estadísticas random calculadas entre 150 y 1000, para que todos tengan valores distintos y sean persistentes
-				int randomWins = PlayerPrefs.GetInt("Wins-" + userId, UnityEngine.Random.Range(150, 1000));
-				int randomLoses = PlayerPrefs.GetInt("Loses-" + userId, UnityEngine.Random.Range(150, 1000));
-				int randomBattles = PlayerPrefs.GetInt("Battles-" + userId, randomWins + randomLoses);
-				int randomAwards = 0;
-
-				PlayerPrefs.SetInt("Wins-" + userId, randomWins);
-				PlayerPrefs.SetInt("Loses-" + userId, randomLoses);
-				PlayerPrefs.SetInt("Battles-" + userId, randomBattles);
-
-				Wins.text = randomWins.ToString();
-				Loses.text = randomLoses.ToString();
-				Battles.text = randomBattles.ToString();
-				Awards.text = randomAwards.ToString();
-				Rating.text = PlayerIONetwork.Instance.Player.Rank.ToString();
+				ApplyAIStats(userId);
 			}
 
 			
@@ -133,6 +125,25 @@ public class EnemyProfile : MonoBehaviour
 			Debug.LogWarning("could not load playerstatistics for " + userId + " : " + value.Message);
 			return;
 		});
+	}
+
+	private void ApplyAIStats(string userId)
+	{
+		// Esta AI tiene las estadísticas random calculadas entre 150 y 1000, para que todos tengan valores distintos y sean persistentes
+		int randomWins = PlayerPrefs.GetInt("Wins-" + userId, UnityEngine.Random.Range(150, 1000));
+		int randomLoses = PlayerPrefs.GetInt("Loses-" + userId, UnityEngine.Random.Range(150, 1000));
+		int randomBattles = PlayerPrefs.GetInt("Battles-" + userId, randomWins + randomLoses);
+		int randomAwards = 0;
+
+		PlayerPrefs.SetInt("Wins-" + userId, randomWins);
+		PlayerPrefs.SetInt("Loses-" + userId, randomLoses);
+		PlayerPrefs.SetInt("Battles-" + userId, randomBattles);
+
+		Wins.text = randomWins.ToString();
+		Loses.text = randomLoses.ToString();
+		Battles.text = randomBattles.ToString();
+		Awards.text = randomAwards.ToString();
+		Rating.text = PlayerIONetwork.Instance.Player.Rank.ToString();
 	}
 
 	private void Update()
