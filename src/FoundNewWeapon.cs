@@ -114,12 +114,18 @@ public class FoundNewWeapon : MonoBehaviour, IEventListener
 		SyncPlayer player = PlayerIONetwork.Instance.Player;
 		List<MechContext> mechs = player.Mechs;
 		
+		_selectedMech = null;
 		foreach ( MechContext mech in mechs )
 		{
 			if ( mech.Name == mechName ) {
 				_selectedMech = mech;
 				break;
 			}
+		}
+		
+		if ( _selectedMech == null )
+		{
+			return null;
 		}
 		
 		List<WeaponContext> weapons = _selectedMech.Weapons;
