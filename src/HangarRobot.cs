@@ -183,7 +183,8 @@ public class HangarRobot : MonoBehaviour
             if (_weaponContexts[i] == null)
                 continue;
             SkinContext skin = _weaponContexts[i].Skins.Find(x => x.Id == context.Id);
-            PaintPartDefault(_weaponRenderers[i], skin.WeaponPath);
+            if (skin != null)
+                PaintPartDefault(_weaponRenderers[i], skin.WeaponPath);
 
         }
 
@@ -201,8 +202,9 @@ public class HangarRobot : MonoBehaviour
             if (_weaponContexts[i] == null)
                 continue;
             SkinContext skin = _weaponContexts[i].Skins.Find(x => x.Id == context.Id);
-            PaintPartWithReflection(_weaponRenderers[i], skin, skin.WeaponPath, skin.ReflectionWeaponPath,
-                                    cubeMapPath);
+            if (skin != null)
+                PaintPartWithReflection(_weaponRenderers[i], skin, skin.WeaponPath, skin.ReflectionWeaponPath,
+                                        cubeMapPath);
 
         }
     }
@@ -217,7 +219,8 @@ public class HangarRobot : MonoBehaviour
             if (_weaponContexts[i] == null)
                 continue;
             SkinContext skin = _weaponContexts[i].Skins.Find(x => x.Id == context.Id);
-            PaintLockedPart(_weaponRenderers[i], skin, skin.WeaponPath);
+            if (skin != null)
+                PaintLockedPart(_weaponRenderers[i], skin, skin.WeaponPath);
 
         }
     }

@@ -18,6 +18,8 @@ public class RobotConstructor
     public static void PaintWeapon(string skinId, WeaponContext context, Transform transform)
     {
         var skinContext = context.Skins.Find(x => x.Id == skinId);
+        if (skinContext == null)
+            return;
         var weaponPath = skinContext.WeaponPath;
 
 		var weaponTexture = AssetBundleManager.LoadAsset<Texture>(weaponPath);
