@@ -169,6 +169,7 @@ public class InitBattleState : IBattleFieldState
     private void OnHangarButtonClick(EventArgs obj)
     {
         PlayerIONetwork.Instance.FightRoomConnection.OnDisconnect -= this.BattleField.OnFightRoomDisconect;
+        PlayerIONetwork.Instance.FightRoomConnection.OnDisconnect -= this.OnDisconnect;
         PlayerIONetwork.Instance.FightRoomConnection.Disconnect();
 		AssetBundleManager.LoadScenes("Hangar");
 		UnityEngine.Resources.UnloadUnusedAssets();
