@@ -415,6 +415,13 @@ public class LevelRoom
 	
     public void ErrorCreatingFriendFightRoom(PlayerIOError error)
     {
+        _friendFightRoom = string.Empty;
+        _friend = null;
+        PlayerIONetwork.Instance.FightRoomId = null;
+        PlayerIONetwork.Instance.FightRoomConnection = null;
+
+        ClickOnBackButton();
+
         Debug.Log("error creating friend fight room");
     }
 
