@@ -61,7 +61,8 @@ public class MechAnimation : MonoBehaviour {
 	    // Turn clips follow the walk clip time so feet stay in step when blended.
 	    leftState.time = walkState.time;
 	    rightState.time = walkState.time;
-	    leftState.weight = Mathf.Clamp01(AngularVelocity);
+	    leftState.weight = direction < 0 ? Mathf.Clamp01(AngularVelocity) : 0;
+	    rightState.weight = direction > 0 ? Mathf.Clamp01(AngularVelocity) : 0;
 	    walkState.weight = Mathf.Clamp01(walkingSpeed);
 
 
