@@ -52,6 +52,7 @@ public class MechIncludedItem : MonoBehaviour, IEventListener, IDetailItem
                 { MechCorporation.Legion,     "icon-legion" },
                 { MechCorporation.Technocrat, "icon-techno" },
                 { MechCorporation.Cult,       "icon-cult" },
+                { MechCorporation.OldRusty,   "icon-old-rusty" },
                 { MechCorporation.OldRustyXmas, "icon-xmas-old-rusty" }
             };
         }
