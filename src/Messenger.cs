@@ -86,20 +86,31 @@ public class Messenger
     {
         // Queued before InstantAction so the message is replayed in the next FixedUpdate even if
         // the instant handler throws.
-        this._arrivedMessages.Add(e);
+        lock (this._arrivedMessages)
+        {
+            this._arrivedMessages.Add(e);
+        }
         this._parser.InstantAction(e);
     }
 
     public void FixedUpdate()
     {
-        foreach (Message message in this._arrivedMessages)
+        List<Message> messages;
+        lock (this._arrivedMessages)
+        {
+            messages = new List<Message>(this._arrivedMessages);
+        }
+        foreach (Message message in messages)
         {
             this._parser.UpdateAction(message);
 
         }
-        // Cleared after the loop, not inside it, because removing items during foreach would
-        // throw.
-        this._arrivedMessages.Clear();
+        // Processed messages are removed after the loop, not inside it, because removing items
+        // during foreach would throw.
+        lock (this._arrivedMessages)
+        {
+            this._arrivedMessages.RemoveRange(0, messages.Count);
+        }
     }
 
     public void Disconnect()
