@@ -124,6 +124,10 @@ public class PackParser
         // Each child element becomes one included item, in document order.
         foreach (XmlNode childNode in node.ChildNodes)
         {
+            if (childNode.NodeType != XmlNodeType.Element)
+            {
+                continue;
+            }
             IncludedInPackContext context2 = new IncludedInPackContext(childNode.Attributes, childNode.Name);
             includedItems.Add(context2);
         }
