@@ -135,10 +135,14 @@ public class PowerUpExecutor : MonoBehaviour
         PowerUpsContext.Clear();
         var context = (PowerUpContext)items.CreateItemContext("pu-d1");
         PowerUpButtons[0].SetActive(true);
+        PowerUpSprite[0].spriteName = context.Icon;
+        PowerUpSprite[0].MakePixelPerfect();
         PowerUps.Add(CreatePowerUp(context));
         PowerUpsContext.Add(context);
         context = (PowerUpContext)items.CreateItemContext("pu-r1");
         PowerUpButtons[1].SetActive(true);
+        PowerUpSprite[1].spriteName = context.Icon;
+        PowerUpSprite[1].MakePixelPerfect();
         PowerUps.Add(CreatePowerUp(context));
         PowerUpsContext.Add(context);
     }
