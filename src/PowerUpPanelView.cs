@@ -394,6 +394,7 @@ public class PowerUpPanelView : MonoBehaviour , IEventListener {
 		else
 		{
 			Debug.Log ("dont choosen ") ; 
+			InfoPowerUp.SetActive (false) ; 
 		}
 
 		_selectedPowerUp = powerUpInfoArgs.Context;
