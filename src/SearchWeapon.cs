@@ -46,7 +46,7 @@ public class SearchWeapon : NextButton
 	private void SearchWeaponStart()
 	{
 		// A mech has to be picked from the list before a search can be started.
-		if ( PlayerPrefs.GetString("SmagglerMech", string.Empty ) == string.Empty )
+		if ( PlayerPrefs.GetString("SmagglerMech", string.Empty ) == string.Empty || _curentMechItem == null )
 		{
 			return;
 		}
