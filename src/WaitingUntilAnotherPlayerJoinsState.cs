@@ -47,7 +47,7 @@ public class WaitingUntilAnotherPlayerJoinsState : RoomState<LevelRoom>, IEventL
         Room.Opponent = re.Player;
         // Both clients run this same ordinal comparison on the two ConnectUserIds, so exactly one
         // side becomes the inviter and the other the invitee; equal ids also fall to InviteSent.
-        if (string.Compare(PlayerIONetwork.Instance.Player.ConnectUserId, Room.Opponent.ConnectUserId) >= 0)
+        if (string.CompareOrdinal(PlayerIONetwork.Instance.Player.ConnectUserId, Room.Opponent.ConnectUserId) >= 0)
         {
             Room.SetState(State.InviteSent);
         }
