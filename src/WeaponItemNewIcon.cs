@@ -14,6 +14,6 @@ public class WeaponItemNewIcon : MonoBehaviour
         var player = PlayerIONetwork.Instance.Player;
         int index = GetComponent<WeaponListItem>().GetWeaponIndex();
         var unreadContext = player.MechsUnread.FirstOrDefault(o => o.Mechid == player.CurrentMechContext.Name);
-        Icon.SetActive(unreadContext != null && unreadContext.WeaponsUpgrades.Count > index && unreadContext.WeaponsUpgrades[index]);
+        Icon.SetActive(unreadContext != null && index >= 0 && unreadContext.WeaponsUpgrades.Count > index && unreadContext.WeaponsUpgrades[index]);
     }
 }

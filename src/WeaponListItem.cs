@@ -84,10 +84,13 @@ public class WeaponListItem : MonoBehaviour, IEventListener
 
         var mechContext = player.CurrentMechContext;
         int index = GetWeaponIndex();
+        if (index < 0)
+        {
+            return;
+        }
 
-        // The "unread" upgrade flag for this weapon is cleared once it has been viewed; the Count
-        // check also skips an index of -1 from GetWeaponIndex by failing the bounds test only when
-        // index is too large, so -1 still reaches the indexer.
+        // The "unread" upgrade flag for this weapon is cleared once it has been viewed; an index
+        // of -1 from GetWeaponIndex returns above, so only valid indexes reach the indexer.
         var unreadContext = player.MechsUnread.FirstOrDefault(o => o.Mechid == player.CurrentMechContext.Name);
         if (unreadContext != null && unreadContext.WeaponsUpgrades.Count > index)
         {
@@ -130,7 +133,7 @@ public class WeaponListItem : MonoBehaviour, IEventListener
             var index = GetWeaponIndex();
 
             var unreadContext = player.MechsUnread.FirstOrDefault(o => o.Mechid == player.CurrentMechContext.Name);
-            if (unreadContext != null && unreadContext.WeaponsUpgrades.Count > index)
+            if (unreadContext != null && index >= 0 && unreadContext.WeaponsUpgrades.Count > index)
             {
                 unreadContext.WeaponsUpgrades[index] = false;
             }
