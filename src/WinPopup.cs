@@ -446,7 +446,7 @@ public abstract class AnimatedAdder : RewardAnimatedAdder
         _winPopup = winPopup;
         // Example: 300 over 0.8 s would be one unit per 0.0027 s, so the step is capped at 1/30 s,
         // giving 24 steps of 12 units each.
-        oncePer = seconds / toAdd;
+        oncePer = toAdd > 0 ? seconds / toAdd : seconds;
         addPer = 1;
         _toAdd = toAdd;
         if (oncePer < 0.0333333333f)
