@@ -29,7 +29,7 @@ public class WinStreakAwards
             _earnedAwards.Add(new ExperienceMultiplyWinStreakAward(this, 0.1f * (winstreak - 1), baseExperienceAward));
         }
 
-        if (winstreak % 5 == 0)
+        if (winstreak > 0 && winstreak % 5 == 0)
         {
             var powerUps = ItemsConstructor<PowerUpConstructor, PowerUpContext>.Instance.GetContexts();
             var powerUpsCount = powerUps.Count;
@@ -43,7 +43,7 @@ public class WinStreakAwards
             _earnedAwards.Add(new PowerUpAward(keys[awardPowerupIndex]));
         }
 
-        if (winstreak % 10 == 0)
+        if (winstreak > 0 && winstreak % 10 == 0)
         {
             GoogleAnalytics.IncMetric(6, "3");
             _earnedAwards.Add(new HardCurrencyWinStreakAward(this, 3));
