@@ -85,6 +85,20 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void RetreatWhileTheBattleIsSettingUpGoesBackWithoutAConnectionFailure()
+	{
+		World.SignIn();
+		EnterBattle(() => { PlayerIONetwork.Instance.FightRoomId = "fight-1"; PlayerIONetwork.Instance.GoToBattle(); });
+		var popups = World.Record("showHangarPopup");
+		EventDispatcher.Instance.Dispatch("retreatButtonClicked", new EventArgs());
+		World.Frames(1);
+
+		Assert.Equal("Hangar", Application.loadedLevelName);
+		Assert.False(World.Room("FightRoom").Connected);
+		Assert.Empty(popups);
+	}
+
+	[Fact]
 	public void BotFightAnswersTheServerWithTheBotsEquipment()
 	{
 		var player = World.SignIn();

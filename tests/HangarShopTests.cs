@@ -168,6 +168,11 @@ public class HangarShopTests
 		Assert.Equal(105, player.SoftCurrency);
 		Assert.Equal(105, World.Stored(player).GetInt("SoftCurrency"));
 		Assert.False(popup.gameObject.activeSelf);
+
+		// The next day's popup is built anew, with no day left over from the last one.
+		player.DbObject.Set("visitDate", DateTime.UtcNow.Date.AddDays(-1));
+		new DailyBonus().Check();
+		Assert.Equal(7, popup.Days.GetComponentsInChildren<DayItem>().Length);
 	}
 
 	[Theory]
@@ -272,6 +277,10 @@ public class HangarShopTests
 		smuggler.SendMessage("OnClickButton");
 		World.Frames(1);
 		var search = smuggler.Default.GetComponentInChildren<SearchWeapon>();
+		// A mech remembered from an earlier session is not picked in this one: nothing is charged.
+		PlayerPrefs.SetString("SmagglerMech", cult.Name);
+		search.SendMessage("SearchWeaponStart");
+		Assert.Equal(50, player.HardCurrency);
 
 		item.OnClick();
 		Assert.True(search.SearchGroup.activeSelf);

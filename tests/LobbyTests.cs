@@ -300,6 +300,20 @@ public class LobbyTests
 		Assert.Null(PlayerIONetwork.Instance.FightRoomConnection);
 		Assert.DoesNotContain(level.Sent, m => m.Type == "pl_create_room");
 		Assert.NotEqual("BattleField", Application.loadedLevelName);
+
+		// A friend who agreed is told that the fight is off, and the list comes back.
+		JoinLevelRoom("simplebot1-x", 2);
+		var service = World.ServiceRoom;
+		List.SendMessage("OnFriendsClicked");
+		Server(service, "pl_friend_list", "friend-f", 0, "key-1");
+		Fight("friend-f");
+		Server(service, "pl_ask_room", "friend-f", 0u, "svc-f");
+		Multiplayer.Held.Add("FightRoom");
+		Server(service, "pl_answer_to_friend", true, "", "friend-f", "Eff");
+		Multiplayer.Refused.Add("FightRoom");
+		Multiplayer.Answer();
+		Assert.Equal(new[] { "svc-f", "false" }, new[] { World.Room(null).RoomId, World.Room(null).JoinData["Answer"] });
+		Assert.IsType<ListRoomState>(Room.CurrentState);
 	}
 
 	[Fact]

@@ -181,6 +181,7 @@ public class WeaponTests
 		Assert.Equal("pu-b1", Sent(MessagesID.PowerUp).Single().GetString(0));
 		Assert.False(_executor.PowerUpButtons[0].activeSelf);
 		Assert.Equal(1, self.PowerUpsCounts["pu-b1"]);
+		Assert.Equal("pu-r1", self.ChosenPowerUps[1].Id);
 		Assert.True(_blind.Projectors.activeSelf);
 		Assert.Equal(_enemy.Robot.transform.position, GameObject.Find("BlindEffect(Clone)").transform.position);
 	}

@@ -8,7 +8,7 @@ namespace PlayerIOClient
         /// <summary>Room ids or room types whose next join fails with an error (each entry refuses once); set by whoever plays the server.</summary>
         public static readonly HashSet<string> Refused = new HashSet<string>();
 
-        /// <summary>Room ids or room types whose next join is answered only by Answer() (a server answering later, as the real one does).</summary>
+        /// <summary>Room ids or room types whose next join is answered (or refused) only by Answer() (a server answering later, as the real one does).</summary>
         public static readonly HashSet<string> Held = new HashSet<string>();
 
         internal static readonly List<System.Action> Waiting = new List<System.Action>();
@@ -35,6 +35,12 @@ namespace PlayerIOClient
 
         private static void Join(string roomId, string roomType, Dictionary<string, string> roomData, Dictionary<string, string> joinData, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
         {
+            // A held join is answered, or refused, only when Answer() is called.
+            if (Take(Held, roomId, roomType))
+            {
+                Waiting.Add(() => Join(roomId, roomType, roomData, joinData, successCallback, errorCallback));
+                return;
+            }
             if (Take(Refused, roomId, roomType))
             {
                 if (errorCallback != null)
@@ -43,13 +49,7 @@ namespace PlayerIOClient
                 }
                 return;
             }
-            System.Action join = () => successCallback(new Connection(roomId, roomType, roomData, joinData));
-            if (Take(Held, roomId, roomType))
-            {
-                Waiting.Add(join);
-                return;
-            }
-            join();
+            successCallback(new Connection(roomId, roomType, roomData, joinData));
         }
 
         // Takes the room id, or else the room type, out of the set; true when one was there.
