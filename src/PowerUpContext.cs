@@ -1,37 +1,97 @@
-/// <summary>
-/// String identifiers for power-up types; they must match the keys used in power-up parameters.
-/// </summary>
-public class PowerUpType
-{
-	public const string Blind = "blind";
-
-	public const string Repair = "repair";
-
-	public const string Damage = "damage";
-
-	public const string TemporaryShield = "shield";
-
-	public const string InvertControl = "inversion";
-
-	public const string ShutdownWeapon = "weaponBlock";
-}
+using System.Xml.Serialization;
 
 /// <summary>
-/// Parameter keys; note that "damage" serves both as a type value and as a parameter key.
+/// This class is for getting power up data from xml.
 /// </summary>
-public class PowerUpParameters
+public class PowerUpContext : ItemContext
 {
-	public const string RepairAmount = "repairCoefficent";
+    /// <summary>
+    /// XmlSerializer needs this public parameterless constructor.
+    /// </summary>
+    public PowerUpContext()
+    {
+    }
 
-	public const string Type = "type";
+    /// <summary>
+    /// PowerUpCreator uses this copy so each power-up is separate from the parsed template.
+    /// </summary>
+    public PowerUpContext(PowerUpContext context) : base(context)
+    {
+        Type = context.Type;
+        Icon = context.Icon;
+        Absorption = context.Absorption;
+        Time = context.Time;
+        Repair = context.Repair;
+        Damage = context.Damage;
+        CostStep = context.CostStep;
+        ModType = context.ModType;
+        LongDescription = context.LongDescription;
+    }
 
-	public const string Damage = "damage";
+    /// <summary>
+    /// Attribute names must match the data exactly; a missing int stays 0 and a missing string
+    /// stays null.
+    /// </summary>
+    [XmlAttribute("Type")]
+    public string Type
+    {
+        get;
+        set;
+    }
 
-	public const string Duration = "duration";
+    [XmlAttribute("Icon")]
+    public string Icon
+    {
+        get;
+        set;
+    }
 
-	public const string DefenseCoefficent = "defenseCoefficent";
+    [XmlAttribute("Absorption")]
+    public int Absorption
+    {
+        get;
+        set;
+    }
 
-	public const string Name = "powerupname";
+    [XmlAttribute("Time")]
+    public int Time
+    {
+        get;
+        set;
+    }
 
-	public const string NumberOfWeaponsToInvert = "numberOfWeaponsToInvert";
+    [XmlAttribute("Repair")]
+    public int Repair
+    {
+        get;
+        set;
+    }
+
+    [XmlAttribute("Damage")]
+    public int Damage
+    {
+        get;
+        set;
+    }
+
+    [XmlAttribute("CostStep")]
+    public int CostStep
+    {
+        get;
+        set;
+    }
+
+    [XmlAttribute("ModType")]
+    public string ModType
+    {
+        get;
+        set;
+    }
+
+    [XmlAttribute("LongDescription")]
+    public string LongDescription
+    {
+        get;
+        set;
+    }
 }
