@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 31: waypoints and movement, aiming from the input filter, the hangar camera.</summary>
+/// <summary>Waypoints and movement, aiming from the input filter, the hangar camera.</summary>
 public class BattleControlTests
 {
 	[Fact]

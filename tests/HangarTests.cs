@@ -7,7 +7,7 @@ using PlayerIOClient;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 to 12: hangar start, panels and popups, mech store, armour, weapons, power-ups.</summary>
+/// <summary>Hangar start, panels and popups, mech store, armour, weapons, power-ups.</summary>
 public class HangarTests
 {
 	[Fact]

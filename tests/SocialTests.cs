@@ -7,7 +7,7 @@ using Xunit;
 
 public class SocialTests
 {
-	// ---- friends (job 20) ----
+	// ---- friends ----
 
 	[Fact]
 	public void FriendsHubShowsTheServersListAndAnswersInvites()
@@ -115,7 +115,7 @@ public class SocialTests
 		Assert.True(hud.InviteButtonWinDeactivate.activeSelf);
 	}
 
-	// ---- inbox (job 21) ----
+	// ---- inbox ----
 
 	[Fact]
 	public void BattleResultsReachTheInboxWhereTheyAreOpenedAndDeleted()
@@ -176,7 +176,7 @@ public class SocialTests
 		Assert.Empty(Messages());
 	}
 
-	// ---- leaderboards and profiles (job 22) ----
+	// ---- leaderboards and profiles ----
 
 	[Fact]
 	public void LeaderboardPanelsListLeagueTopPlayersAndFriends()
@@ -301,7 +301,7 @@ public class SocialTests
 		Assert.Equal(wins.ToString(), enemyProfile.Wins.text);
 	}
 
-	// ---- Facebook invites and shares (job 23) ----
+	// ---- Facebook invites and shares ----
 
 	[Fact]
 	public void FacebookInvitesAndSharesFallBackToTheRefusedSignIn()

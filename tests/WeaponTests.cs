@@ -6,7 +6,7 @@ using PlayerIOClient;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 29 (weapons) and 30 (battle power-ups), in a battle scene built as the scene would.</summary>
+/// <summary>Weapons and battle power-ups, in a battle scene built as the scene would.</summary>
 public class WeaponTests
 {
 	private Connection _room;
