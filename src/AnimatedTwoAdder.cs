@@ -45,18 +45,18 @@ public abstract class AnimatedTwoAdder : RewardAnimatedAdder
         if (this.oncePerExp < (1f / 30f))
         {
             this.oncePerExp = 1f / 30f;
-            float num = seconds / this.oncePerExp;
+            float iterationsExp = seconds / this.oncePerExp;
             // Truncation can make the step 0 when toAddExp is below the tick count, and the step
             // can leave a remainder that the overshoot clamp below trims off the final tick.
-            this.addPerExp = (int) (((float) toAddExp) / num);
+            this.addPerExp = (int) (toAddExp / iterationsExp);
         }
-        this.oncePerSC = seconds / ((float) toAddSC);
+        this.oncePerSC = seconds / toAddSC;
         this.addPerSC = 1;
         if (this.oncePerSC < (1f / 30f))
         {
             this.oncePerSC = 1f / 30f;
-            float num2 = seconds / this.oncePerSC;
-            this.addPerSC = (int) (((float) toAddSC) / num2);
+            float iterationsSC = seconds / this.oncePerSC;
+            this.addPerSC = (int) (toAddSC / iterationsSC);
         }
     }
 
@@ -79,8 +79,8 @@ public abstract class AnimatedTwoAdder : RewardAnimatedAdder
         }
         else
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool tickedExp = false;
+            bool tickedSC = false;
             if(_enabledExp)
             {
                 // Both counters share one timer, so the faster one resets it and can hold back the
@@ -88,7 +88,7 @@ public abstract class AnimatedTwoAdder : RewardAnimatedAdder
                 if (this._sinceLastAdding >= this.oncePerExp && (this.addedExp < this._toAddExp))
                 {
                     int valueToAdd;
-                    flag = true;
+                    tickedExp = true;
                     this.addedExp += this.addPerExp;
                     valueToAdd = addPerExp;
                     if (this.addedExp > this._toAddExp)
@@ -111,7 +111,7 @@ public abstract class AnimatedTwoAdder : RewardAnimatedAdder
                 if (this._sinceLastAdding >= this.oncePerSC && (this.addedSC < this._toAddSC))
                 {
                     int valueToAdd;
-                    flag2 = true;
+                    tickedSC = true;
                     this.addedSC += this.addPerSC;
                     valueToAdd = this.addPerSC;
                     if (this.addedSC > this._toAddSC)
@@ -127,7 +127,7 @@ public abstract class AnimatedTwoAdder : RewardAnimatedAdder
                     _enabledSC = false;
                 }
             }
-            if (flag || flag2)
+            if (tickedExp || tickedSC)
             {
                 this._sinceLastAdding = 0f;
             }

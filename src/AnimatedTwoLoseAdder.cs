@@ -25,9 +25,9 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
     private bool _started;
     private int _channel;
 
-    public AnimatedTwoLoseAdder(LosePopup winPopup, int toAddExp, int toAddSC, float seconds)
+    public AnimatedTwoLoseAdder(LosePopup losePopup, int toAddExp, int toAddSC, float seconds)
     {
-        this._losePopup = winPopup;
+        this._losePopup = losePopup;
         // Infinite when toAddExp is 0; that counter is disabled below and never times a tick.
         this.oncePerExp = seconds / toAddExp;
         this.addPerExp = 1;
@@ -46,16 +46,16 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
         if (this.oncePerExp < (1f / 30f))
         {
             this.oncePerExp = 1f / 30f;
-            float num = seconds / this.oncePerExp;
-            this.addPerExp = (int)(((float)toAddExp) / num);
+            float iterationsExp = seconds / this.oncePerExp;
+            this.addPerExp = (int)(toAddExp / iterationsExp);
         }
-        this.oncePerSC = seconds / ((float) toAddSC);
+        this.oncePerSC = seconds / toAddSC;
         this.addPerSC = 1;
         if (this.oncePerSC < (1f / 30f))
         {
             this.oncePerSC = 1f / 30f;
-            float num2 = seconds / this.oncePerSC;
-            this.addPerSC = (int)(((float)toAddSC) / num2);
+            float iterationsSC = seconds / this.oncePerSC;
+            this.addPerSC = (int)(toAddSC / iterationsSC);
         }
     }
 
@@ -77,8 +77,8 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
         }
         else
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool tickedExp = false;
+            bool tickedSC = false;
             if (_enabledExp)
             {
                 // One timer serves both counters and is reset whenever either adds, so the two do
@@ -86,7 +86,7 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
                 if (this._sinceLastAdding >= this.oncePerExp && (this.addedExp < this._toAddExp))
                 {
                     int valueToAdd;
-                    flag = true;
+                    tickedExp = true;
                     this.addedExp += this.addPerExp;
                     valueToAdd = addPerExp;
                     if (this.addedExp > this._toAddExp)
@@ -109,7 +109,7 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
                 if (this._sinceLastAdding >= this.oncePerSC && (this.addedSC < this._toAddSC))
                 {
                     int valueToAdd;
-                    flag2 = true;
+                    tickedSC = true;
                     this.addedSC += this.addPerSC;
                     valueToAdd = this.addPerSC;
                     if (this.addedSC > this._toAddSC)
@@ -127,7 +127,7 @@ public abstract class AnimatedTwoLoseAdder : RewardAnimatedAdder
             }
             // Resetting only after an addition lets leftover time build up until the next interval
             // is reached.
-            if (flag || flag2)
+            if (tickedExp || tickedSC)
             {
                 this._sinceLastAdding = 0f;
             }
