@@ -46,10 +46,9 @@ public class FriendsRankPanel : MonoBehaviour
 		{
 			this.Loading.SetActive(false);
 		}
-		DatabaseObject[] array = result;
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < result.Length; j++)
 		{
-			DatabaseObject databaseObject = array[j];
+			DatabaseObject databaseObject = result[j];
 			PlayerIONetwork.Instance.Client.BigDB.LoadSingle("Leaderboard", "UserId", new object[]
 			{
 				databaseObject.GetString("FromPlayerID")
@@ -79,13 +78,11 @@ public class FriendsRankPanel : MonoBehaviour
 		GameObject gameObject = UnityEngine.Object.Instantiate(this.ItemPrefab) as GameObject;
 		FriendRankItem component = gameObject.GetComponent<FriendRankItem>();
 		component.Init(score);
-		UIDraggablePanel component2 = base.GetComponent<UIDraggablePanel>();
-		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = component2;
+		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = base.GetComponent<UIDraggablePanel>();
 		gameObject.transform.parent = this.ScrollListGrid;
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localRotation = Quaternion.identity;
-		UIGrid component3 = this.ScrollListGrid.GetComponent<UIGrid>();
-		component3.repositionNow = true;
+		this.ScrollListGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 }

@@ -87,20 +87,19 @@ public class LeaguesPanel : MonoBehaviour
 			Transform child = this.ScrollListGrid.transform.GetChild(i);
 			UnityEngine.Object.Destroy(child.gameObject);
 		}
-		int num = 0;
+		int index = 0;
 		this.Loading.SetActive(false);
-		DatabaseObject[] array = result;
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < result.Length; j++)
 		{
-			DatabaseObject databaseObject = array[j];
+			DatabaseObject databaseObject = result[j];
 			PlayerScore playerScore = new PlayerScore();
 			playerScore.UserId = databaseObject.GetString("UserID");
 			playerScore.UserName = databaseObject.GetString("UserName");
 			playerScore.Rank = databaseObject.GetInt("Rank");
 			playerScore.Level = databaseObject.GetUInt("Level");
 			this.Scores.Add(playerScore);
-			this.AddScoreToScrollList(playerScore, num);
-			num++;
+			this.AddScoreToScrollList(playerScore, index);
+			index++;
 		}
 	}
 
@@ -111,14 +110,14 @@ public class LeaguesPanel : MonoBehaviour
 			return;
 		}
 		string leagueName = result.GetString("Name");
-		string[] array = leagueName.Split(new char[]
+		string[] words = leagueName.Split(new char[]
 		{
 			' '
 		});
-		string text = array[array.Length - 1];
-		this.Name.text = StringLocalization.Instance.Get("Han-LeaderBoard-CurrentLeague") + leagueName.Replace(" " + text, string.Empty);
-		this.TypeLeague.text = text;
-		this.TypeLeague.color = this._colorTypeLeague[text.ToLower()];
+		string leagueType = words[words.Length - 1];
+		this.Name.text = StringLocalization.Instance.Get("Han-LeaderBoard-CurrentLeague") + leagueName.Replace(" " + leagueType, string.Empty);
+		this.TypeLeague.text = leagueType;
+		this.TypeLeague.color = this._colorTypeLeague[leagueType.ToLower()];
 	}
 
 	private void AddScoreToScrollList(PlayerScore score, int index)
@@ -126,13 +125,11 @@ public class LeaguesPanel : MonoBehaviour
 		GameObject gameObject = UnityEngine.Object.Instantiate(this.ItemPrefab) as GameObject;
 		LeaderboardPlayerItem component = gameObject.GetComponent<LeaderboardPlayerItem>();
 		component.Init(index, score, index % 2 == 0, PlayerIONetwork.Instance.Player.ConnectUserId == score.UserId);
-		UIDraggablePanel component2 = base.GetComponent<UIDraggablePanel>();
-		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = component2;
+		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = base.GetComponent<UIDraggablePanel>();
 		gameObject.transform.parent = this.ScrollListGrid;
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localRotation = Quaternion.identity;
-		UIGrid component3 = this.ScrollListGrid.GetComponent<UIGrid>();
-		component3.repositionNow = true;
+		this.ScrollListGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 }

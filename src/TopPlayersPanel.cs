@@ -37,20 +37,19 @@ public class TopPlayersPanel : MonoBehaviour
 			Transform child = this.ScrollListGrid.transform.GetChild(i);
 			UnityEngine.Object.Destroy(child.gameObject);
 		}
-		int num = 0;
+		int index = 0;
 		this.Loading.SetActive(false);
-		DatabaseObject[] array = result;
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < result.Length; j++)
 		{
-			DatabaseObject databaseObject = array[j];
+			DatabaseObject databaseObject = result[j];
 			PlayerScore playerScore = new PlayerScore();
 			playerScore.UserId = databaseObject.GetString("UserID", string.Empty);
 			playerScore.UserName = databaseObject.GetString("UserName", string.Empty);
 			playerScore.Rank = databaseObject.GetInt("Rank", 1000);
 			playerScore.Level = databaseObject.GetUInt("Level", 1u);
 			this.Scores.Add(playerScore);
-			this.AddScoreToScrollList(playerScore, num);
-			num++;
+			this.AddScoreToScrollList(playerScore, index);
+			index++;
 		}
 	}
 
@@ -59,13 +58,11 @@ public class TopPlayersPanel : MonoBehaviour
 		GameObject gameObject = UnityEngine.Object.Instantiate(this.ItemPrefab) as GameObject;
 		LeaderboardPlayerItem component = gameObject.GetComponent<LeaderboardPlayerItem>();
 		component.Init(index, score, index % 2 == 0, PlayerIONetwork.Instance.Player.ConnectUserId == score.UserId);
-		UIDraggablePanel component2 = base.GetComponent<UIDraggablePanel>();
-		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = component2;
+		gameObject.GetComponent<UIDragPanelContents>().draggablePanel = base.GetComponent<UIDraggablePanel>();
 		gameObject.transform.parent = this.ScrollListGrid;
 		gameObject.transform.localScale = Vector3.one;
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localRotation = Quaternion.identity;
-		UIGrid component3 = this.ScrollListGrid.GetComponent<UIGrid>();
-		component3.repositionNow = true;
+		this.ScrollListGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 }
