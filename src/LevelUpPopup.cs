@@ -30,21 +30,21 @@ public class LevelUpPopup : MonoBehaviour
 	{
 		this._level = level;
 		this.LevelLabel.text = string.Format("{0} {1}", level, StringLocalization.Instance.Get("Han-Popups-levelAchieved"));
-		GameObject gameObject = NGUITools.AddChild(this.RewardList, this.HardCurrencyRewardPrefab.gameObject);
-		int num = 1;
+		GameObject hardCurrencyRow = NGUITools.AddChild(this.RewardList, this.HardCurrencyRewardPrefab.gameObject);
+		int hardCurrencyReward = 1;
 		if (level == 2)
 		{
-			num = 20;
+			hardCurrencyReward = 20;
 		}
-		gameObject.GetComponent<LevelUpReward>().Value.text = num.ToString();
-		PlayerIONetwork.Instance.Player.HardCurrency += num;
-		int num2 = (int)GameEconomics.Instance.LevelReward(level);
-		if (num2 > 0)
+		hardCurrencyRow.GetComponent<LevelUpReward>().Value.text = hardCurrencyReward.ToString();
+		PlayerIONetwork.Instance.Player.HardCurrency += hardCurrencyReward;
+		int softCurrencyReward = (int)GameEconomics.Instance.LevelReward(level);
+		if (softCurrencyReward > 0)
 		{
-			GameObject gameObject2 = NGUITools.AddChild(this.RewardList, this.SoftCurrencyRewardPrefab.gameObject);
-			gameObject2.GetComponent<LevelUpReward>().Value.text = num2.ToString();
+			GameObject softCurrencyRow = NGUITools.AddChild(this.RewardList, this.SoftCurrencyRewardPrefab.gameObject);
+			softCurrencyRow.GetComponent<LevelUpReward>().Value.text = softCurrencyReward.ToString();
 			this.RewardList.transform.localPosition = new Vector3(this.RewardList.transform.localPosition.x - 160f, this.RewardList.transform.localPosition.y, this.RewardList.transform.localPosition.z);
-			PlayerIONetwork.Instance.Player.SoftCurrency += num2;
+			PlayerIONetwork.Instance.Player.SoftCurrency += softCurrencyReward;
 		}
 		MechConstructor mechConstructor = ItemsConstructor<MechConstructor, MechContext>.Instance;
 		{
@@ -55,11 +55,11 @@ public class LevelUpPopup : MonoBehaviour
 				{
 					if (PlayerIONetwork.Instance.Player.Mechs.FirstOrDefault((MechContext o) => o.Body.Name == mech.Value.Body.Name) == null)
 					{
-						NewItemLevelUpPrefab component = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
-						component.Init(mech.Value, LevelUpItemType.NewMech);
-						component.Preview.atlas = component.MechPreviewAtlas;
-						component.Preview.spriteName = mech.Value.Body.Icon;
-						component.Description.text = "New Item";
+						NewItemLevelUpPrefab newMechItem = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
+						newMechItem.Init(mech.Value, LevelUpItemType.NewMech);
+						newMechItem.Preview.atlas = newMechItem.MechPreviewAtlas;
+						newMechItem.Preview.spriteName = mech.Value.Body.Icon;
+						newMechItem.Description.text = "New Item";
 						MechUnread mechUnread = PlayerIONetwork.Instance.Player.MechsUnread.FirstOrDefault((MechUnread o) => o.Mechid == mech.Value.Name);
 						if (mechUnread != null)
 						{
@@ -76,13 +76,13 @@ public class LevelUpPopup : MonoBehaviour
 			{
 				if (mech.UpgradeLevel + mech.Body.UnlockLevel <= level)
 				{
-					NewItemLevelUpPrefab component2 = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
-					component2.Init(mech, LevelUpItemType.MechUpgrade);
-					component2.Preview.atlas = component2.MechPreviewAtlas;
-					component2.Preview.spriteName = mech.Body.Icon;
-					component2.Description.text = "Upgrade " + (level - mech.Body.UnlockLevel + 1);
-					MechUnread mechUnread2 = PlayerIONetwork.Instance.Player.MechsUnread.FirstOrDefault((MechUnread o) => o.Mechid == mech.Name);
-					if (mechUnread2 != null)
+					NewItemLevelUpPrefab mechUpgradeItem = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
+					mechUpgradeItem.Init(mech, LevelUpItemType.MechUpgrade);
+					mechUpgradeItem.Preview.atlas = mechUpgradeItem.MechPreviewAtlas;
+					mechUpgradeItem.Preview.spriteName = mech.Body.Icon;
+					mechUpgradeItem.Description.text = "Upgrade " + (level - mech.Body.UnlockLevel + 1);
+					MechUnread mechUnread = PlayerIONetwork.Instance.Player.MechsUnread.FirstOrDefault((MechUnread o) => o.Mechid == mech.Name);
+					if (mechUnread != null)
 					{
 						if (this.IsThingUnlocked(mech.Name))
 						{
@@ -90,7 +90,7 @@ public class LevelUpPopup : MonoBehaviour
 						}
 						else
 						{
-							mechUnread2.NewArmorUpgrade = true;
+							mechUnread.NewArmorUpgrade = true;
 						}
 					}
 				}
@@ -112,13 +112,13 @@ public class LevelUpPopup : MonoBehaviour
 				}
 				if (mech.Body.UnlockLevel <= level && mech.Body.UnlockLevel + 5 >= level)
 				{
-					MechUnread mechUnread3 = PlayerIONetwork.Instance.Player.MechsUnread.FirstOrDefault((MechUnread o) => o.Mechid == topMech.Name);
-					if (mechUnread3 != null)
+					MechUnread mechUnread = PlayerIONetwork.Instance.Player.MechsUnread.FirstOrDefault((MechUnread o) => o.Mechid == topMech.Name);
+					if (mechUnread != null)
 					{
 						for (int i = 0; i < topMech.Weapons.Count; i++)
 						{
 							WeaponContext weaponContext = topMech.Weapons[i];
-							if (weaponContext.UnlockLevel < level && weaponContext.UnlockLevel + 5u > level && mechUnread3.WeaponsUpgrades.Count > i)
+							if (weaponContext.UnlockLevel < level && weaponContext.UnlockLevel + 5u > level && mechUnread.WeaponsUpgrades.Count > i)
 							{
 								string firstUpgradeKey = mech.Name + "-" + weaponContext.Name + "-" + i * 2;
 								string secondUpgradeKey = mech.Name + "-" + weaponContext.Name + "-" + (i * 2 + 1);
@@ -130,7 +130,7 @@ public class LevelUpPopup : MonoBehaviour
 									}
 									else
 									{
-										mechUnread3.WeaponsUpgrades[i * 2] = true;
+										mechUnread.WeaponsUpgrades[i * 2] = true;
 									}
 								}
 								if (weaponContext.UnlockLevel + topMech.WeaponUpgrades[i * 2 + 1] <= level)
@@ -141,7 +141,7 @@ public class LevelUpPopup : MonoBehaviour
 									}
 									else
 									{
-										mechUnread3.WeaponsUpgrades[i * 2 + 1] = true;
+										mechUnread.WeaponsUpgrades[i * 2 + 1] = true;
 									}
 								}
 							}
@@ -151,40 +151,40 @@ public class LevelUpPopup : MonoBehaviour
 			}
 			for (int j = 0; j < topMech.Weapons.Count; j++)
 			{
-				WeaponContext weaponContext2 = topMech.Weapons[j];
-				if (weaponContext2.UnlockLevel < level && weaponContext2.UnlockLevel + 5u > level)
+				WeaponContext weaponContext = topMech.Weapons[j];
+				if (weaponContext.UnlockLevel < level && weaponContext.UnlockLevel + 5u > level)
 				{
-					NewItemLevelUpPrefab component3 = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
-					component3.Init(topMech, weaponContext2);
-					component3.Preview.atlas = component3.WeaponPreviewAtlas[weaponContext2.Type];
-					component3.Description.text = string.Format("Upgrade {0}", level - weaponContext2.UnlockLevel + 1L);
-					string text = topMech.SkinId;
-					if (text == string.Empty)
+					NewItemLevelUpPrefab weaponUpgradeItem = NGUITools.AddChild(this.NewItemsList, this.NewItemPrefab).GetComponent<NewItemLevelUpPrefab>();
+					weaponUpgradeItem.Init(topMech, weaponContext);
+					weaponUpgradeItem.Preview.atlas = weaponUpgradeItem.WeaponPreviewAtlas[weaponContext.Type];
+					weaponUpgradeItem.Description.text = string.Format("Upgrade {0}", level - weaponContext.UnlockLevel + 1L);
+					string skinId = topMech.SkinId;
+					if (skinId == string.Empty)
 					{
-						text = "OldRusty";
+						skinId = "OldRusty";
 					}
-					SkinContext skinContext = weaponContext2.Skins.FirstOrDefault((SkinContext o) => o.Id == text);
+					SkinContext skinContext = weaponContext.Skins.FirstOrDefault((SkinContext o) => o.Id == skinId);
 					if (skinContext == null)
 					{
-						component3.Preview.spriteName = "mg-oldrustymg";
+						weaponUpgradeItem.Preview.spriteName = "mg-oldrustymg";
 					}
 					else
 					{
-						component3.Preview.spriteName = skinContext.PreviewIcon;
+						weaponUpgradeItem.Preview.spriteName = skinContext.PreviewIcon;
 					}
 				}
 			}
 		}
 		SyncPlayer player = PlayerIONetwork.Instance.Player;
-		player.LastLevelUpPopupLevel = (uint)player.Level;
+		player.LastLevelUpPopupLevel = player.Level;
 		player.SaveToDb();
 		GoogleAnalytics.SendEvent("Player", "Level Up", string.Empty, 0L);
 	}
 
 	private bool IsThingUnlocked(string name)
 	{
-		string text = PlayerIONetwork.Instance.Player.UnlockedItems.FirstOrDefault((string o) => o == name);
-		return text != null;
+		string unlockedItem = PlayerIONetwork.Instance.Player.UnlockedItems.FirstOrDefault((string o) => o == name);
+		return unlockedItem != null;
 	}
 
 	private void SetThingUnlocked(string name, bool value)
