@@ -36,20 +36,20 @@ public class LeaderboardPlayerItem : MonoBehaviour
 		else if (isHighlight)
 		{
 			this.sprite.SetActive(isHighlight);
-			Color color = new Color(0.7372549f, 0.99607843f, 0.99215686f);
-			this.NumberLabel.color = color;
-			this.NameLabel.color = color;
-			this.RankLabel.color = color;
-			this.Lvl.color = color;
+			Color highlightColor = new Color(0.7372549f, 0.99607843f, 0.99215686f);
+			this.NumberLabel.color = highlightColor;
+			this.NameLabel.color = highlightColor;
+			this.RankLabel.color = highlightColor;
+			this.Lvl.color = highlightColor;
 		}
 		else
 		{
 			this.sprite.SetActive(isHighlight);
-			Color color2 = new Color(0.59607846f, 0.99215686f, 0.9882353f);
-			this.NumberLabel.color = color2;
-			this.NameLabel.color = color2;
-			this.RankLabel.color = color2;
-			this.Lvl.color = color2;
+			Color rowColor = new Color(0.59607846f, 0.99215686f, 0.9882353f);
+			this.NumberLabel.color = rowColor;
+			this.NameLabel.color = rowColor;
+			this.RankLabel.color = rowColor;
+			this.Lvl.color = rowColor;
 		}
 	}
 }

@@ -30,11 +30,10 @@ public class LocalControlBehavior : IBehavior, IEventListener
 	public void OnHit(EventArgs args)
 	{
 		PlayerMachineGunHitEventArgs playerMachineGunHitEventArgs = args as PlayerMachineGunHitEventArgs;
-		float num = GameEconomics.Instance.DamagePerShot(WeaponType.MachineGun, 0);
 		EnemyHittedEventArgs enemyHittedEventArgs = new EnemyHittedEventArgs();
 		enemyHittedEventArgs.TargerId = this.Player.PlayerID;
 		enemyHittedEventArgs.WeaponSlot = playerMachineGunHitEventArgs.Projectile.Weapon.Slot;
-		enemyHittedEventArgs.Damage = num;
+		enemyHittedEventArgs.Damage = GameEconomics.Instance.DamagePerShot(WeaponType.MachineGun, 0);
 		EventDispatcher.Instance.Dispatch("enemyHitted", enemyHittedEventArgs);
 	}
 

@@ -49,12 +49,12 @@ public class ObjectCache
 		// Every pooled object is active, so the pool grows by one instead of failing.
 		if (gameObject.activeSelf)
 		{
-			GameObject gameObject2 = Object.Instantiate(_prefab) as GameObject;
-			gameObject2.SetActive(false);
-			_objects.Add(gameObject2);
+			GameObject newObject = Object.Instantiate(_prefab) as GameObject;
+			newObject.SetActive(false);
+			_objects.Add(newObject);
 			// Named by the new count, so the first grown object of a size-1 pool gets suffix 2.
-			gameObject2.name = _prefab.name + _objects.Count;
-			gameObject = gameObject2;
+			newObject.name = _prefab.name + _objects.Count;
+			gameObject = newObject;
 			_cacheSize++;
 		}
 		return gameObject;

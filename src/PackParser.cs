@@ -128,8 +128,8 @@ public class PackParser
             {
                 continue;
             }
-            IncludedInPackContext context2 = new IncludedInPackContext(childNode.Attributes, childNode.Name);
-            includedItems.Add(context2);
+            IncludedInPackContext includedItem = new IncludedInPackContext(childNode.Attributes, childNode.Name);
+            includedItems.Add(includedItem);
         }
 
         context.IncludedItems = includedItems;

@@ -33,14 +33,13 @@ public class ZoomingBack : MonoBehaviour, IEventListener
 
 	private void Update()
 	{
-		float num = Time.deltaTime;
 		if (_zoomingCount > 0)
 		{
 			// Alpha climbs at 2 per second (0 to 1 in about 0.5 s) and may overshoot 1 by one
 			// frame's step.
 			if (_value < 1f)
 			{
-				_value += num * 2f;
+				_value += Time.deltaTime * 2f;
 				Panel.alpha = _value;
 			}
 		}
@@ -48,7 +47,7 @@ public class ZoomingBack : MonoBehaviour, IEventListener
 		{
 			// Fading out at 4 per second takes about 0.25 s; the last step can leave the value
 			// slightly below 0.
-			_value -= num * 4f;
+			_value -= Time.deltaTime * 4f;
 			Panel.alpha = _value;
 		}
 	}
