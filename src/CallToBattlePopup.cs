@@ -161,7 +161,7 @@ public class CallToBattlePopup : MonoBehaviour
                         {"BonusCorporationMoney", corporationBonusMoney.ToString(CultureInfo.InvariantCulture)},
                         {"BonusPaintExperience", skinBonusExperience.ToString(CultureInfo.InvariantCulture)},
                         {"BonusPaintMoney", skinBonusMoney.ToString(CultureInfo.InvariantCulture)},
-			            {"Version", 25u.ToString(CultureInfo.InvariantCulture)},
+			            {"Version", MessagesID.ProtocolVersion.ToString(CultureInfo.InvariantCulture)},
 			}, onSuccess, onError);
     }
 

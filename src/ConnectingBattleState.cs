@@ -172,7 +172,7 @@ class ConnectingBattleState : IBattleFieldState
                     {"BonusCorporationMoney", bonusCorpGold.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintExperience", bonusPaintExp.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintMoney", bonusPaintGold.ToString(CultureInfo.InvariantCulture)},
-                    {"Version", 25u.ToString(CultureInfo.InvariantCulture)}
+                    {"Version", MessagesID.ProtocolVersion.ToString(CultureInfo.InvariantCulture)}
                 },
                 OnSuccessConnection,
                 OnErrorCallback

@@ -358,7 +358,7 @@ public class LevelRoom
                     {"BonusCorporationMoney", corporationSoftCurrency.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintExperience", paintExperience.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintMoney", paintSoftCurrency.ToString(CultureInfo.InvariantCulture)},
-                    {"Version", 25u.ToString(CultureInfo.InvariantCulture)}
+                    {"Version", MessagesID.ProtocolVersion.ToString(CultureInfo.InvariantCulture)}
                 },
                 onSuccess,
                 onError
