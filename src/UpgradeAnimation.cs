@@ -58,8 +58,8 @@ public class UpgradeAnimation : MonoBehaviour
             // positions are exact even if the frame overshoots.
             if (_deltaTime >= TimeAnimation)
             {
-                TopSpriteTransform.transform.localPosition = new Vector3(_topSpritePosition.x, (float)_bottomSpritePosition.y, _topSpritePosition.z);
-                BottomSpriteTransform.transform.localPosition = new Vector3(_bottomSpritePosition.x, (float)_topSpritePosition.y, _bottomSpritePosition.z);
+                TopSpriteTransform.transform.localPosition = new Vector3(_topSpritePosition.x, _bottomSpritePosition.y, _topSpritePosition.z);
+                BottomSpriteTransform.transform.localPosition = new Vector3(_bottomSpritePosition.x, _topSpritePosition.y, _bottomSpritePosition.z);
                 _isAnimation = false;
             }
             else

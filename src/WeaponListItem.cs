@@ -79,7 +79,7 @@ public class WeaponListItem : MonoBehaviour, IEventListener
 
         // Deselecting every item first and then selecting this one keeps exactly one item
         // highlighted.
-        DispatchSwitchWeaponMessage((WeaponType)(int)Weapon.Type, _slot);
+        DispatchSwitchWeaponMessage((WeaponType)Weapon.Type, _slot);
         Selection.SetActive(true);
 
         var mechContext = player.CurrentMechContext;
