@@ -358,7 +358,7 @@ public class LevelRoom
                     {"BonusCorporationMoney", corporationSoftCurrency.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintExperience", paintExperience.ToString(CultureInfo.InvariantCulture)},
                     {"BonusPaintMoney", paintSoftCurrency.ToString(CultureInfo.InvariantCulture)},
-                    {"Version", 25u.ToString(CultureInfo.InvariantCulture)}
+                    {"Version", MessagesID.ProtocolVersion.ToString(CultureInfo.InvariantCulture)}
                 },
                 onSuccess,
                 onError
@@ -415,6 +415,13 @@ public class LevelRoom
 	
     public void ErrorCreatingFriendFightRoom(PlayerIOError error)
     {
+        _friendFightRoom = string.Empty;
+        _friend = null;
+        PlayerIONetwork.Instance.FightRoomId = null;
+        PlayerIONetwork.Instance.FightRoomConnection = null;
+
+        ClickOnBackButton();
+
         Debug.Log("error creating friend fight room");
     }
 

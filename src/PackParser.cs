@@ -124,8 +124,12 @@ public class PackParser
         // Each child element becomes one included item, in document order.
         foreach (XmlNode childNode in node.ChildNodes)
         {
-            IncludedInPackContext context2 = new IncludedInPackContext(childNode.Attributes, childNode.Name);
-            includedItems.Add(context2);
+            if (childNode.NodeType != XmlNodeType.Element)
+            {
+                continue;
+            }
+            IncludedInPackContext includedItem = new IncludedInPackContext(childNode.Attributes, childNode.Name);
+            includedItems.Add(includedItem);
         }
 
         context.IncludedItems = includedItems;
