@@ -63,7 +63,7 @@ namespace PlayerIOClient
             var created = obj.Clone();
             created.Table = table;
             created.Key = key ?? "key" + (++_nextKey).ToString(CultureInfo.InvariantCulture);
-            Store(created);
+            Table(table)[created.Key] = created;
             if (successCallback != null)
             {
                 Load(table, created.Key, successCallback);
@@ -96,11 +96,6 @@ namespace PlayerIOClient
         public void LoadSingle(string table, string index, object[] indexValue, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback = null)
         {
             LoadRange(table, index, indexValue, null, null, 1, found => successCallback(found.Length > 0 ? found[0] : null), errorCallback);
-        }
-
-        internal static void Store(DatabaseObject obj)
-        {
-            Table(obj.Table)[obj.Key] = obj.Clone();
         }
 
         /// <summary>The stored object under the key, made empty if it is not there.</summary>
