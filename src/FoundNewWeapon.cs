@@ -216,7 +216,7 @@ public class FoundNewWeapon : MonoBehaviour, IEventListener
 			}
 			else
 			{
-				if ( mech.Body.HardCurrency > player.HardCurrency )
+				if ( price > player.HardCurrency )
 				{
 					EventDispatcher.Instance.Dispatch( "notEnoughMaterialX",
 						new GoToStoreEventArgs(() =>

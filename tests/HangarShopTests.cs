@@ -303,6 +303,25 @@ public class HangarShopTests
 	}
 
 	[Fact]
+	public void SmugglerWeaponDearerThanTheMaterialXHeldOffersTheStore()
+	{
+		var player = World.SignIn();
+		var popups = BuildPopups();
+		PlayerPrefs.SetInt("smugglerTutorial", 1);
+		// Old Rusty's body costs nothing; the weapon it is offered costs more than the player holds.
+		PlayerPrefs.SetString("SmagglerMech", player.CurrentMechContext.Name);
+		player.SmugglerStepId = "openedWeapon";
+		player.DateBuySmuggler = DateTime.Now;
+		player.HardCurrency = 10;
+		var smuggler = BuildSmuggler();
+		smuggler.SendMessage("OnClickButton");
+
+		smuggler.StepWeaponFound.SendMessage("OnBuyClicked");
+		Assert.Equal(10, player.HardCurrency);
+		Assert.True(popups.ConfirmPopup.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void EnergyComesFromTheServerRegeneratesAndIsBoughtQuickly()
 	{
 		var player = World.SignIn();
