@@ -31,6 +31,7 @@ public class ProfileSocialGroup : MonoBehaviour
 	    PlayerPrefs.SetInt("authType", 0);
 	    PlayerPrefs.DeleteKey("email");
 	    PlayerPrefs.DeleteKey("email-password");
+	    PlayerPrefs.DeleteKey("fb-accesstoken");
 	    
 	    if (FB.IsLoggedIn)
 	    {

@@ -144,6 +144,7 @@ public class StartTests
 		PlayerPrefs.SetInt("authType", (int)TypeOfAuthentication.Email);
 		PlayerPrefs.SetString("email", "pilot@mail.com");
 		PlayerPrefs.SetString("email-password", "secret1");
+		PlayerPrefs.SetString("fb-accesstoken", "token-1");
 		var social = SocialGroup();
 		World.Frames(1);
 		social.LogOut();
@@ -151,6 +152,7 @@ public class StartTests
 		Assert.Equal((int)TypeOfAuthentication.DeviceId, PlayerPrefs.GetInt("authType", -1));
 		Assert.False(PlayerPrefs.HasKey("email"));
 		Assert.False(PlayerPrefs.HasKey("email-password"));
+		Assert.False(PlayerPrefs.HasKey("fb-accesstoken"));
 		Assert.Equal("Hangar", Application.loadedLevelName);
 	}
 
