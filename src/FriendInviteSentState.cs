@@ -66,8 +66,12 @@ public class FriendInviteSentState : RoomState<LevelRoom>
                 AnswerToFightWithFriendMessage answerToFightMessage = (AnswerToFightWithFriendMessage )message;
                 if(answerToFightMessage.Answer)
                 {
-                    // agree
-                    ReceiveAgreeMessage(answerToFightMessage);  
+                    // agree: a friend who accepted from the call popup has already created the
+                    // fight room and sends its id, which is joined; without one it is created here
+                    if (answerToFightMessage.RoomID != string.Empty)
+                        ((FriendWaitingState)Room.StateByName("friendagreeandwaiting")).ReceiveCreateFightRoomMessage(answerToFightMessage);
+                    else
+                        ReceiveAgreeMessage(answerToFightMessage);
                 }
                 else
                 {

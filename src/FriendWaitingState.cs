@@ -56,7 +56,7 @@ internal class FriendWaitingState : RoomState<LevelRoom>
                 break;
         }
     }
-    private void ReceiveCreateFightRoomMessage(AnswerToFightWithFriendMessage answerMessage)
+    public void ReceiveCreateFightRoomMessage(AnswerToFightWithFriendMessage answerMessage)
     {
         UnityEngine.Debug.Log("receive create fight room message: " + answerMessage.PlayerConnectID);
         

@@ -390,7 +390,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void FriendWaitingPanelTimesOutAndADeclinePopsUpAndGoesBack()
+	public void FriendWaitingPanelTimesOutADeclinePopsUpAndAnAcceptFromTheMenusJoinsTheFriendsRoom()
 	{
 		JoinLevelRoom("simplebot1-x", 2);
 		var service = World.ServiceRoom;
@@ -419,6 +419,16 @@ public class LobbyTests
 		int before = service.Sent.Count(m => m.Type == "pl_ch_fr_rqs");
 		Seconds(32);
 		Assert.Equal(before + 2, service.Sent.Count(m => m.Type == "pl_ch_fr_rqs"));
+
+		// A friend who accepts from the call popup in the menus has made the fight room: it is joined, not made again.
+		List.SendMessage("OnFriendsClicked");
+		Server(service, "pl_friend_list", "friend-f", 0, "key-1");
+		Fight("friend-f");
+		Server(service, "pl_ask_room", "friend-f", 0u, "svc-f");
+		Server(service, "pl_answer_to_friend", true, "friend-f" + Me, "friend-f", "Eff");
+		Assert.Null(World.Room("FightRoom"));
+		Assert.Equal("friend-f" + Me, PlayerIONetwork.Instance.FightRoomId);
+		Assert.Equal("BattleField", Application.loadedLevelName);
 	}
 
 	[Fact]
