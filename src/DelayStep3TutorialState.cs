@@ -19,6 +19,9 @@ public class DelayStep3TutorialState : TutorialState
 
     void OnEndGame(EventArgs obj)
     {
+        // Later hits on the dead bot raise "botHealthLess0" again; the game ends only once.
+        if (_isStartTimer)
+            return;
         // The result values are fixed and do not come from the fight.
         var args = new EndGameEventArgs();
         args.BattleTime = TimeSpan.FromSeconds(30);

@@ -79,7 +79,11 @@ public class TutorialTests
 		Next(FightStep5, DelayStep3);
 		var clearedBars = new List<WeaponSlot>();
 		EventDispatcher.Instance.AddEventHandler("reloadingBarChanged", a => clearedBars.Add(((ReloadingBarChangedEventArgs)a).GetSlot()));
+		var ends = World.Record("endGame");
+		Send("botHealthLess0", DelayStep3);
+		// A later bullet on the dead bot does not end the fight again.
 		Send("botHealthLess0", FightStep10, 160);
+		Assert.Single(ends);
 		Assert.Equal(new[] { WeaponSlot.Left, WeaponSlot.Right }, clearedBars);
 		Next(FightStep11);
 		Send("retreatButtonClicked", Step5);
