@@ -281,9 +281,9 @@ public class FriendsHub : MonoBehaviour, IEventListener
 
             if (item != null && item.ConnectUserId.Equals(friendItem.ConnectUserId))
             {
-                // Destroy finishes at the end of the frame, so the row still counts as a child
-                // while repositionNow is handled.
-                Destroy(item.gameObject);
+                // NGUITools.Destroy takes the row out of the grid at once, so repositionNow
+                // closes the gap it leaves.
+                NGUITools.Destroy(item.gameObject);
                 break;
             }
         }

@@ -84,17 +84,20 @@ public class SocialTests
 		room.Receive(FriendList(("ann", FriendStatus.Online), ("cid", FriendStatus.InviteFrom), ("dan", FriendStatus.InviteFrom)));
 		World.Frames(2);
 
-		Items(hub).Single(i => i.ConnectUserId == "dan").OnRejectClicked();
+		// The rejected row goes, and the rows after it close up.
+		Items(hub).Single(i => i.ConnectUserId == "cid").OnRejectClicked();
 		var reject = room.Sent.Last();
-		Assert.Equal(("pl_change_relation_answer", "r-dan", false), (reject.Type, reject.GetString(0), reject.GetBoolean(1)));
+		Assert.Equal(("pl_change_relation_answer", "r-cid", false), (reject.Type, reject.GetString(0), reject.GetBoolean(1)));
+		World.Frames(1);
+		Assert.Equal(new[] { 0f, hub.Grid.cellWidth }, Items(hub).Select(i => i.transform.localPosition.x));
 
 		// Opening an invite row offers Accept, which answers yes.
-		Items(hub).Single(i => i.ConnectUserId == "cid").gameObject.SendMessage("OpenMessage");
+		Items(hub).Single(i => i.ConnectUserId == "dan").gameObject.SendMessage("OpenMessage");
 		Assert.True(popup.Popup.activeSelf);
 		Assert.Equal(("Invite", "Accept", "icon-invite"), (popup.Title.text, popup.ActionButton.text, popup.Preview.spriteName));
 		popup.gameObject.SendMessage("OnActionButtonClick");
 		var accept = room.Sent.Last();
-		Assert.Equal(("pl_change_relation_answer", "r-cid", true), (accept.Type, accept.GetString(0), accept.GetBoolean(1)));
+		Assert.Equal(("pl_change_relation_answer", "r-dan", true), (accept.Type, accept.GetString(0), accept.GetBoolean(1)));
 		Assert.False(popup.Popup.activeSelf);
 
 		// Opening a friend and deleting removes the friend (action 1).
