@@ -35,7 +35,10 @@ public class CannonGameWeapon : GameWeapon
 
     public override void Stop()
     {
-        // Stopping always returns to idle, whatever state the weapon is in, including blocked.
+        // Stopping always returns to idle, whatever state the weapon is in, including blocked;
+        // a zooming cannon ends its zoom first, as it does when blocked.
+        if (GetCurrenState() == GetState(3))
+            EventDispatcher.Instance.Dispatch("stopZoom", new System.EventArgs());
         SetCurrentState(GetState(0));
   
     }

@@ -43,7 +43,7 @@ public class MachineGunBlockedState : IWeaponState
     {
         float weaponReloadBar = 0.0f;
         EventDispatcher.Instance.Dispatch("reloadingBarChanged", new ReloadingBarChangedEventArgs((WeaponSlot)_weapon.Slot, weaponReloadBar));
-        // Idle blocks without setting ReturnState, so null falls back to Idle.
+        // Every state sets ReturnState when it blocks; null falls back to Idle.
         if (ReturnState == null)
         {
             ReturnState = _weapon.GetState((int)MachineGunStateType.Idle);

@@ -60,6 +60,7 @@ public class MachineGunFiringState : IWeaponState
     {
         MachineGunGameWeapon machineGunWeapon = _weapon as MachineGunGameWeapon;
         machineGunWeapon.Heat = 0.0f;
+		EventDispatcher.Instance.Dispatch("hideRestoreButton", new RestoreButtonEventArgs(_weapon.Slot));
 
 		// Buying cooldown here keeps firing, with heat starting again from zero.
 		float weaponReloadBar = machineGunWeapon.Heat / 100.0f;

@@ -34,11 +34,13 @@ public class MachineGunIdleState : IWeaponState
     }
 
     /// <summary>
-    /// No ReturnState is set here, which leaves it to the blocked state's Idle fallback.
+    /// ReturnState is set to this state, so unblocking comes back to Idle.
     /// </summary>
     public void OnBlock()
     {
-        _weapon.SetCurrentState(_weapon.GetState((int)MachineGunStateType.Blocked));  
+        IWeaponState blockedState = _weapon.GetState((int)MachineGunStateType.Blocked);
+        (blockedState as MachineGunBlockedState).ReturnState = this;
+        _weapon.SetCurrentState(blockedState);  
     }
 
     public void OnUnBlock()

@@ -62,6 +62,20 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void RestoreBoughtWhileFiringHidesTheRestoreButton()
+	{
+		var self = Battle(0, 2);
+		_buttons.SendMessage("LeftWeaponPressed");
+		World.Frames(41, 0.1f);
+		Assert.True(_buttons.RestoreButtons[0].activeSelf);
+
+		self.HardCurrency = 1;
+		_buttons.SendMessage("OnRestoreLeft");
+		Assert.IsType<MachineGunFiringState>(Weapon(0).GetCurrenState());
+		Assert.False(_buttons.RestoreButtons[0].activeSelf);
+	}
+
+	[Fact]
 	public void CannonZoomsFiresOnReleaseAndReloadsItsMagazine()
 	{
 		Battle(1, 2);
@@ -98,6 +112,13 @@ public class WeaponTests
 		Assert.IsType<CannonIdleState>(cannon.GetCurrenState());
 		Assert.All(_bar.LeftSpriteCannon, s => Assert.True(s.gameObject.activeSelf));
 		Assert.False(_sounds.LeftWeaponJammed.isPlaying);
+
+		// The battle ends while the cannon aims: the zoom ends with it.
+		_buttons.SendMessage("LeftWeaponPressed");
+		World.Frames(11, 0.1f);
+		Assert.True(aiming.Zoom);
+		EventDispatcher.Instance.Dispatch("stopAllWeapons", null);
+		Assert.False(aiming.Zoom);
 	}
 
 	[Fact]
@@ -167,6 +188,11 @@ public class WeaponTests
 		EventDispatcher.Instance.Dispatch("weaponShoot", new WeaponShootEventArgs(0, _enemy.PlayerID));
 		Assert.Single(Sent(MessagesID.PlayerShooting));
 		EventDispatcher.Instance.Dispatch("stopAllWeapons", null);
+		Assert.IsType<MachineGunIdleState>(gun.GetCurrenState());
+
+		// Blocked while idle, the gun comes back idle, not to where the earlier block left it.
+		EventDispatcher.Instance.Dispatch("blockWeapon", new BlockWeaponEventArgs(0));
+		EventDispatcher.Instance.Dispatch("unblockWeapon", new BlockWeaponEventArgs(0));
 		Assert.IsType<MachineGunIdleState>(gun.GetCurrenState());
 	}
 
