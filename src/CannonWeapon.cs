@@ -25,13 +25,13 @@ public class CannonWeapon : Weapon
 
 
     /// <summary>
-    /// Every cannon instance receives this event. Only the instance whose slot matches spawns
-    /// sparks and plays the sound.
+    /// Every cannon instance receives this event. Only the instance whose owner and slot match
+    /// spawns sparks and plays the sound.
     /// </summary>
     private void OnPlayerCannonHit(EventArgs args)
     {
         PlayerCannonHitEventArgs e = args as PlayerCannonHitEventArgs;
-        if (e.Weapon.Slot == Slot)
+        if (e.Weapon.Owner.PlayerID == Owner.PlayerID && e.Weapon.Slot == Slot)
         {
 
             Debug.Log("PlayerCannonHit slot=" + e.Weapon.Slot);

@@ -69,11 +69,15 @@ class ConnectingBattleState : IBattleFieldState
 	}
 
 	/// <summary>
-	/// Join failures are only logged; the state stays here with no retry.
+	/// A refused join goes back to the Hangar with the connection failure flagged, as a dropped
+	/// fight room does; there is no retry.
 	/// </summary>
 	private void OnErrorCallback(PlayerIOError error)
 	{
 		Debug.Log("Error Joining Fighting Room: " + error);
+		PlayerIONetwork.Instance.FightRoomId = null;
+		PlayerIONetwork.Instance.IsConnectionFailed = true;
+		AssetBundleManager.LoadScenes("Hangar");
 	}
 
 	/// <summary>

@@ -61,8 +61,9 @@ public class MechAnimation : MonoBehaviour {
 	    // Turn clips follow the walk clip time so feet stay in step when blended.
 	    leftState.time = walkState.time;
 	    rightState.time = walkState.time;
-	    leftState.weight = direction < 0 ? Mathf.Clamp01(AngularVelocity) : 0;
-	    rightState.weight = direction > 0 ? Mathf.Clamp01(AngularVelocity) : 0;
+	    // The other direction is cleared first, so a clip shared by both turns keeps the weight.
+	    (direction < 0 ? rightState : leftState).weight = 0;
+	    (direction < 0 ? leftState : rightState).weight = Mathf.Clamp01(AngularVelocity);
 	    walkState.weight = Mathf.Clamp01(walkingSpeed);
 
 

@@ -18,11 +18,13 @@ public class RocketLauncherWeapon : Weapon
     }	
 
     /// <summary>
-    /// Reacts to every player rocket hit event without checking which launcher fired it.
+    /// Reacts only to the hits of rockets that this launcher fired.
     /// </summary>
     public override void OnHit(EventArgs eventArgs)
     {
         ProjectileHitEventArgs args = eventArgs as ProjectileHitEventArgs;
+        if (args.Projectile.Weapon != this)
+            return;
         ObjectPoolSpawner.Spawn(Explosion, args.RaycastHit.point, args.RaycastHit.transform.rotation);
         PlayHitSound();
     }

@@ -41,12 +41,17 @@ public class XmasRocketLauncherWeapon : Weapon
     }
 
     /// <summary>
-    /// Reacts to every "playerRocketsHit" dispatch; args must be ProjectileHitEventArgs or the cast
-    /// yields null and the RaycastHit access throws.
+    /// Reacts to the "playerRocketsHit" dispatches of rockets that this launcher fired; args must be
+    /// ProjectileHitEventArgs or the cast yields null and the Projectile access throws.
     /// </summary>
     public override void OnHit(EventArgs eventArgs)
     {
         ProjectileHitEventArgs args = eventArgs as ProjectileHitEventArgs;
+
+        if (args.Projectile.Weapon != this)
+        {
+            return;
+        }
 
         ObjectPoolSpawner.Spawn(
             Explosion,

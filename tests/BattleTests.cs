@@ -99,6 +99,53 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARefusedFightRoomJoinGoesBackToTheHangarWithTheConnectionFailure()
+	{
+		World.SignIn();
+		Multiplayer.Refused.Add("FightRoom");
+		EnterBattle(() => { PlayerIONetwork.Instance.FightRoomId = "fight-1"; PlayerIONetwork.Instance.GoToBattle(); });
+		World.Frames(1);
+
+		Assert.Equal("Hangar", Application.loadedLevelName);
+		Assert.True(PlayerIONetwork.Instance.IsConnectionFailed);
+		Assert.Null(PlayerIONetwork.Instance.FightRoomId);
+	}
+
+	[Fact]
+	public void EachWeaponOnTheFieldAnswersOnlyItsOwnHits()
+	{
+		World.SignIn();
+		Connection room;
+		var field = StartFight(out room, null, 1, 2);
+		var sounds = World.Record("playSound");
+
+		// The player's cannon hit sparks once, not again on the enemy's cannon in the same slot.
+		var cannon = ((DirectControlBehavior)field.Player.Behavior).WeaponManager.GetWeaponInSlot(0);
+		EventDispatcher.Instance.Dispatch("playerCannonHit", new PlayerCannonHitEventArgs { Weapon = (CannonGameWeapon)cannon });
+		Assert.Single(sounds, s => ((SoundEventArgs)s).SoundEnum == 3);
+
+		// The enemy's launcher leaves the player's rocket to the launcher that fired it.
+		var rocket = World.Add<MissleProjectile>("Rocket");
+		rocket.Weapon = field.Player.RightWeaponTransform.GetComponent<RocketLauncherWeapon>();
+		field.Enemy.RightWeaponTransform.GetComponent<RocketLauncherWeapon>().OnHit(new PlayerRocketHitEventArgs { Projectile = rocket });
+		Assert.DoesNotContain(sounds, s => ((SoundEventArgs)s).SoundEnum == (int)SoundType.RocketHit);
+	}
+
+	[Fact]
+	public void ARobotTurningEitherWayBlendsInItsTurnClip()
+	{
+		World.SignIn();
+		Connection room;
+		var legs = StartFight(out room).Enemy.Robot.GetComponentInChildren<MechAnimation>();
+		foreach (var yaw in new[] { -1f, 1f })
+		{
+			legs.Rigid.angularVelocity = new Vector3(0, yaw, 0);
+			World.Frames(1);
+			Assert.InRange(legs.animation["turn"].weight, 0.5f, 1f);
+		}
+	}
+
+	[Fact]
 	public void BotFightAnswersTheServerWithTheBotsEquipment()
 	{
 		var player = World.SignIn();
@@ -235,9 +282,9 @@ public class BattleTests
 		return typeof(BattleField).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field);
 	}
 
-	private static Message Equipment(string userId)
+	private static Message Equipment(string userId, int left = 0, int right = 0)
 	{
-		return Message.Create("pl_user_eq_rp", userId, "name", "mech1", "oldrusty", 0u, 1u, 0, 0, 0u, 0u, 0u, 0u, 0u, 0u);
+		return Message.Create("pl_user_eq_rp", userId, "name", "mech1", "oldrusty", 0u, 1u, left, right, 0u, 0u, 0u, 0u, 0u, 0u);
 	}
 
 	private static Message End(bool isWin)
@@ -256,20 +303,20 @@ public class BattleTests
 		return field;
 	}
 
-	/// <summary>An online battle to the fight: the server answers both equipment requests and brings the enemy.</summary>
-	private static BattleField StartFight(out Connection room, BattleField field = null)
+	/// <summary>An online battle to the fight: the server answers both equipment requests, both robots armed alike, and brings the enemy.</summary>
+	private static BattleField StartFight(out Connection room, BattleField field = null, int left = 0, int right = 0)
 	{
 		field = field ?? EnterBattle(() => { PlayerIONetwork.Instance.FightRoomId = "fight-1"; PlayerIONetwork.Instance.GoToBattle(); });
 		room = World.Room("FightRoom");
-		room.Receive(Equipment(PlayerIONetwork.Instance.Player.ConnectUserId));
+		room.Receive(Equipment(PlayerIONetwork.Instance.Player.ConnectUserId, left, right));
 		room.Receive(Message.Create("pl_jnd", "enemy-1"));
 		World.Frames(1);
-		room.Receive(Equipment("enemy-1"));
+		room.Receive(Equipment("enemy-1", left, right));
 		World.Frames(1);
 		return field;
 	}
 
-	// The art the battle loads by path: what the blank placeholder models and the machine-gun prefab would carry.
+	// The art the battle loads by path: what the blank placeholder models and the weapon prefabs would carry.
 	private static void DressArt()
 	{
 		World.DressRobots();
@@ -285,6 +332,17 @@ public class BattleTests
 		weapon.Bullet.SetActive(false);
 		World.Child(gun, "LeftHandConnector");
 		World.Child(gun, "RightHandConnector");
+		foreach (var prefab in new[] { "Weapons/cannon", "Weapons/rocket-launcher" })
+		{
+			var art = (GameObject)Resources.Load(prefab, typeof(GameObject));
+			if (prefab.EndsWith("cannon"))
+				art.AddComponent<CannonWeapon>().Sparks = World.Child(art, "Sparks");
+			else
+				art.AddComponent<RocketLauncherWeapon>().Explosion = World.Child(art, "Explosion");
+			art.AddComponent<AudioSource>();
+			World.Child(art, "LeftHandConnector");
+			World.Child(art, "RightHandConnector");
+		}
 	}
 
 	/// <summary>The BattleField scene: the field with its player prefab, camera and HUD, the near area and the enemy shield.</summary>
