@@ -192,7 +192,6 @@ public class FoundNewWeapon : MonoBehaviour, IEventListener
 	private void OnBuyClicked()
 	{
 		if ( _selectedMech != null ) {		
-			MechContext mech = _selectedMech;
 			var playerIoInstance = PlayerIONetwork.Instance;
 			SyncPlayer player = playerIoInstance.Player;
 			int index = PlayerPrefs.GetInt("SmagglerWeapon",-1);
