@@ -320,9 +320,8 @@ public class BattleTests
 	private static void DressArt()
 	{
 		World.DressRobots();
-		var gun = (GameObject)Resources.Load("Weapons/machine-gun", typeof(GameObject));
-		var weapon = gun.AddComponent<MachineGunWeapon>();
-		gun.AddComponent<AudioSource>();
+		var weapon = WeaponArt<MachineGunWeapon>("Weapons/machine-gun");
+		var gun = weapon.gameObject;
 		weapon.Muzzle = World.Child(gun, "Muzzle");
 		weapon.Muzzle.AddComponent<Light>();
 		weapon.Muzzle.AddComponent<animateMuzzleFlash>();
@@ -330,19 +329,21 @@ public class BattleTests
 		weapon.Bullet = World.Child(gun, "Bullet");
 		weapon.Bullet.AddComponent<MachineGunBullet>();
 		weapon.Bullet.SetActive(false);
-		World.Child(gun, "LeftHandConnector");
-		World.Child(gun, "RightHandConnector");
-		foreach (var prefab in new[] { "Weapons/cannon", "Weapons/rocket-launcher" })
-		{
-			var art = (GameObject)Resources.Load(prefab, typeof(GameObject));
-			if (prefab.EndsWith("cannon"))
-				art.AddComponent<CannonWeapon>().Sparks = World.Child(art, "Sparks");
-			else
-				art.AddComponent<RocketLauncherWeapon>().Explosion = World.Child(art, "Explosion");
-			art.AddComponent<AudioSource>();
-			World.Child(art, "LeftHandConnector");
-			World.Child(art, "RightHandConnector");
-		}
+		var cannon = WeaponArt<CannonWeapon>("Weapons/cannon");
+		cannon.Sparks = World.Child(cannon.gameObject, "Sparks");
+		var launcher = WeaponArt<RocketLauncherWeapon>("Weapons/rocket-launcher");
+		launcher.Explosion = World.Child(launcher.gameObject, "Explosion");
+	}
+
+	// A weapon prefab with its scene-side weapon, its sound source and the hand connectors it is mounted by.
+	private static T WeaponArt<T>(string path) where T : Weapon
+	{
+		var art = (GameObject)Resources.Load(path, typeof(GameObject));
+		var weapon = art.AddComponent<T>();
+		art.AddComponent<AudioSource>();
+		World.Child(art, "LeftHandConnector");
+		World.Child(art, "RightHandConnector");
+		return weapon;
 	}
 
 	/// <summary>The BattleField scene: the field with its player prefab, camera and HUD, the near area and the enemy shield.</summary>
