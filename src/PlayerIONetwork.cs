@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
@@ -391,10 +392,18 @@ public class PlayerIONetwork
         Debug.Log("Error connecting to the service room: " + error);
         EventDispatcher.Instance.Dispatch("connectingEvent", new ConnectingEventArgs(ConnectingEventType.ConnectionFailed));
 
+        // The next join waits the shared back-off, so an unreachable server is not asked again at
+        // once.
         if (this.ServiceRoomMessenger != null)
         {
-            this.ReconnectToServiceRoom();
+            this.NetworkObject.StartCoroutine(this.ReconnectToServiceRoomAfter(this.BackOff.NextBackOffMillis() / 1000f));
         }
+    }
+
+    private IEnumerator ReconnectToServiceRoomAfter(float seconds)
+    {
+        yield return new WaitForSeconds(seconds);
+        this.ReconnectToServiceRoom();
     }
 
     private void InitializeLevelRoom(Connection connection)

@@ -40,10 +40,13 @@ public class RocketLauncherGameWeapon : GameWeapon
     }
 	
 	/// <summary>
-	/// Forces Idle without refilling the magazine.
+	/// Forces Idle, keeping a part-used magazine; an empty one is refilled, as Idle fires only with
+	/// a round left.
 	/// </summary>
 	public override void Stop()
 	{
+		if (Magazine == 0)
+			Magazine = MagazineCapacity;
 		SetCurrentState(GetState((int)RocketLauncherStateType.Idle));		
 	}
 }

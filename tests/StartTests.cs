@@ -193,6 +193,25 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ARefusedRejoinOfTheDroppedServiceRoomWaitsTheBackOff()
+	{
+		World.SignIn();
+		UnityEngine.Random.seed = 1;
+		var room = World.ServiceRoom;
+		var failed = Record(ConnectingEventType.ConnectionFailed);
+		Multiplayer.Refused.Add("$service-room$");
+		room.Disconnect();
+		Assert.Single(failed);
+		World.Frames(30, 0.1f);
+		Assert.Same(room, World.ServiceRoom);
+
+		World.Frames(40, 0.1f);
+		Assert.NotSame(room, World.ServiceRoom);
+		Assert.True(World.ServiceRoom.Connected);
+		Assert.Single(failed);
+	}
+
+	[Fact]
 	public void DisconnectedPopupCountsDownTheBackOffAndReloadsFirstScene()
 	{
 		World.SignIn();

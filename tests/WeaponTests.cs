@@ -143,6 +143,14 @@ public class WeaponTests
 		Assert.Equal(2u, launcher.Magazine);
 		Assert.IsType<RocketLauncherIdleState>(launcher.GetCurrenState());
 		Assert.False(_sounds.RightWeaponJammed.isPlaying);
+
+		// Stopped while reloading, the empty launcher's next press fires from a full magazine.
+		_buttons.SendMessage("RightWeaponPressed");
+		World.Frames(21, 0.1f);
+		Assert.IsType<RocketLauncherReloadingState>(launcher.GetCurrenState());
+		EventDispatcher.Instance.Dispatch("stopAllWeapons", null);
+		_buttons.SendMessage("RightWeaponPressed");
+		Assert.Equal(1u, launcher.Magazine);
 	}
 
 	[Fact]
