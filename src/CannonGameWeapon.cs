@@ -36,7 +36,10 @@ public class CannonGameWeapon : GameWeapon
     public override void Stop()
     {
         // Stopping always returns to idle, whatever state the weapon is in, including blocked;
-        // a zooming cannon ends its zoom first, as it does when blocked.
+        // a zooming cannon ends its zoom first, as it does when blocked. An empty magazine is
+        // refilled, as idle fires only with a shell left.
+        if (Magazine == 0)
+            Magazine = MagazineCapacity;
         if (GetCurrenState() == GetState(3))
             EventDispatcher.Instance.Dispatch("stopZoom", new System.EventArgs());
         SetCurrentState(GetState(0));

@@ -119,6 +119,21 @@ public class WeaponTests
 		Assert.True(aiming.Zoom);
 		EventDispatcher.Instance.Dispatch("stopAllWeapons", null);
 		Assert.False(aiming.Zoom);
+
+		// Stopped while reloading, the empty cannon's next shot comes from a full magazine.
+		for (int shot = 0; shot < 5; shot++)
+		{
+			_buttons.SendMessage("LeftWeaponPressed");
+			World.Frames(11, 0.1f);
+			_buttons.SendMessage("LeftWeaponReleased");
+			World.Frames(11, 0.1f);
+		}
+		Assert.IsType<CannonReloadingState>(cannon.GetCurrenState());
+		EventDispatcher.Instance.Dispatch("stopAllWeapons", null);
+		_buttons.SendMessage("LeftWeaponPressed");
+		World.Frames(11, 0.1f);
+		_buttons.SendMessage("LeftWeaponReleased");
+		Assert.Equal(4u, cannon.Magazine);
 	}
 
 	[Fact]
